@@ -1,0 +1,68 @@
+using UnityEngine;
+using TelreTro;
+using DG.Tweening;
+using UnityEngine.UI;
+using LorviRa.Presentation.Shop;
+
+/// <summary>
+/// Shop row for a resource pack: title, icon, amount and cost, with the format keys chosen by the
+/// pack's currency type.
+/// </summary>
+public class ResourceShopItemPresenter : Base
+{
+    public LocalText resourceItemTitle;
+    public Image resourceIcon;
+    public LocalText resourceAmount;
+    public LocalText resourceCost;
+    public LocalText discountAmount;
+
+    private Shop.ShopItemConfig data;
+
+    public ResourceShopItemPresenter Setup(Shop.ShopItemConfig shopItem, System.Action callback)
+    {
+        this.data = shopItem;
+
+        resourceItemTitle.SetText(data.Description);
+        resourceIcon.sprite = data.image;
+
+        string _key = string.Empty;
+        string _costKey = string.Empty;
+
+
+        // A currency type outside these three cases leaves both keys empty.
+        switch (data.GetCurrencyType())
+        {
+            case Shop.Currency.Type.RealMoney:
+                {
+                    _key = KitchenManagerUtility.GetMegaResourceAmount();
+                    // Real-money packs read the amount from their first mega ingredient, so that
+                    // list needs at least one entry.
+                    string.Format(_key, data.As<Shop.MegaIngredientShopItem>().megaIngredients[0].number);
+                    _costKey = KitchenManagerUtility.GetGemResourceCost();
+                    string.Format(_costKey, data.FinalPrice);
+                    break;
+                }
+            case Shop.Currency.Type.Gem:
+                {
+                    _key = KitchenManagerUtility.GetGemResourceAmount();
+                    string.Format(_key, data.As<Shop.GemShopItem>().TotalGem);
+                    _costKey = KitchenManagerUtility.GetGemResourceCost();
+                    string.Format(_costKey, data.FinalPrice);
+                    break;
+                }
+            case Shop.Currency.Type.Gold:
+                {
+                    _key = KitchenManagerUtility.GetGoldResourceAmount();
+                    string.Format(_key, data.As<Shop.GoldShopItem>().TotalGold);
+                    _costKey = KitchenManagerUtility.GetGoldResourceCost();
+                    string.Format(_costKey, data.FinalPrice);
+                    break;
+                }
+        }
+        // Both labels are set with no arguments, so the key strings chosen above do not reach
+        // them.
+        resourceAmount.SetFormatetText();
+        resourceCost.SetFormatetText();
+        return this;
+    }
+}

@@ -1,0 +1,8 @@
+using LorviRa.Game.Pvp.Level;
+
+/// <summary>
+/// Marker event with no data.
+/// </summary>
+public class StageStartedEvent : GameEvent
+{
+}
