@@ -1,4 +1,3 @@
-using LorviRa.Foundation.Base.Loading;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LorviRa.Game.GamePlay;
 using Profile;
 using UnityEngine;
 

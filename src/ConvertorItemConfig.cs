@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using TelreTro;
 using Spine.Unity;
-using LorviRa.Foundation.GameResource.NotificationSystem;
 using UnityEngine;
 
 [CreateAssetMenu(menuName = "Game/Items/Convertor Item/Normal")]

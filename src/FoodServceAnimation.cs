@@ -1,6 +1,5 @@
 using LorviRa.Foundation.Base.TimeManagement;
 using TelreTro;
-using TelreTro.UI;
 using UnityEngine;
 
 /// <summary>

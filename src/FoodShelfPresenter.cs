@@ -81,9 +81,9 @@ public class FoodShelfPresenter : FoodContainerPresenter
         if (wastePenalty == null)
             return;
         isWastePenaltyActive = true;
-        // The waste counter is shown only when the penalty effect is LOSE; other effects only set
+        // The waste counter is shown only when the penalty is a WinningCondition; other effects only set
         // the active flag.
-        if (wastePenalty.effect == ConditionConfig.Effect.LOSE)
+        if (wastePenalty.effect == ConditionConfig.Effect.WinningCondition)
         {
             wasteNumber.SetFormatetText(0);
             wasteCounter.gameObject.SetActive(true);

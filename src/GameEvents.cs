@@ -1,6 +1,3 @@
-using Game;
-using Game.Component.Event;
-using LorviRa.Foundation.Service;
 using Spine.Unity;
 using Object = UnityEngine.Object;
 using UnityEngine;
@@ -11,22 +8,13 @@ using Random = UnityEngine.Random;
 using Vector3 = UnityEngine.Vector3;
 using Vector2 = UnityEngine.Vector2;
 using Tween = DG.Tweening.Tween;
-using LorviRa.Game.Trophy;
-using LorviRa.Game.Helpers;
 using LorviRa.Game.Gameplay;
 using LorviRa.Foundation.Base;
 using DG.Tweening;
-using LorviRa.Foundation.GameData;
-using Sound;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using LorviRa.Foundation.Monetization.Core;
-using LorviRa.Editor.Base.Time;
-using LorviRa.PvP;
-using LorviRa.DataModels;
-using LorviRa.SharedLib;
-using Foundation.CommonUnityUI;
+using LorviRa;
 public class MegaIngredientFoundEvent : GameEvent
 {
     public readonly int megaIngredientId;

@@ -165,7 +165,7 @@ public class GameSoundService : Base, Service, EventListener
             PlayAudioClip(coinClip);
         else if (evt.currency.type == Shop.Currency.Type.Gem)
             PlayAudioClip(gemClip);
-        else if (evt.currency.type == Shop.Currency.Type.Shop)
+        else if (evt.currency.type == Shop.Currency.Type.RealMoney)
             PlayShopSuccessful();
     }
 

@@ -20,7 +20,7 @@ public class InGameConditionPresenter : Base {
 
 	[System.Serializable]
 	public class ClosingConditionSprites {
-		[Type(typeof(ClosingConditionChecker))]
+		[DalreTor.HexaWord.Utility.Type(typeof(ClosingConditionChecker))]
 		public string type;
 		public Sprite icon;
 	}

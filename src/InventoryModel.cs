@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LorviRa.Foundation.GameResource;
 using UnityEngine;
 
 public class InventoryModel

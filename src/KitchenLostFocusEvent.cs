@@ -1,4 +1,3 @@
-using Game;
 /// <summary>
 /// Carries a focus flag for KitchenBlurer.
 /// </summary>

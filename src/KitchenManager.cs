@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DevToDev.Analytics;
 using LorviRa.Utiltiy.Base;
 using UnityEngine;
+using LorviRa;
 
 public static class KitchenManager
 {

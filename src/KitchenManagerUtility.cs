@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using TMPro;
 using TelreTro;
 using DG.Tweening;
 using LorviRa.Utiltiy.Base;

@@ -6,7 +6,6 @@ using TelreTro;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LorviRa.Generic.Utility;
 
 [CreateAssetMenu(menuName = "Game/Level")]
 public class LevelConfig : ScriptableObject

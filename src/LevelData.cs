@@ -5,7 +5,6 @@ using UnityEngine;
 
 using LorviRa.Data.Configuration;
 using LorviRa.Game.Gameplay;
-using LorviRa.Game.Gameplay.ChunkBasedLevelOrderingFlowController;
 
 using LorviRa.Utiltiy.Base;
 

@@ -3,7 +3,6 @@ using TelreTro;
 using LorviRa;
 using UnityEngine.UI;
 using LorviRa.Foundation;
-using LorviRa.Foundation.Consumable;
 
 /// <summary>
 /// Shows a mega ingredient's stock against the required amount, for example "3/5"; the stock is

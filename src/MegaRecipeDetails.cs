@@ -3,15 +3,11 @@ using System.Collections;
 using LorviRa;
 using LorviRa.Foundation;
 using LorviRa.Foundation.Base.Logging;
-using LorviRa.Foundation.Gamification.Notification;
-using LorviRa.Foundation.Gamification.Tag;
-using LorviRa.Foundation.Gamification.Tutorial;
 using LorviRa.Presentation;
 using TelreTro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using LorviRa.Foundation.Consumable;
 
 /// <summary>
 /// Detail page for a mega recipe with locked, unlocked-but-uncooked and cooked states, and cooking
@@ -155,7 +151,7 @@ public class MegaRecipeDetails : Base
             gameManager.OpenPopup<LorviRa.Presentation.Shop.Resource.Popup_Resources>().Setup(delegate
             {
                 
-            }, "Cooking_Book").GoToResource(LorviRa.Presentation.Shop.ResourceType.MegaIngredient);
+            }, "Cooking_Book").GoToResource(Shop.ResourceType.MegaIngredient);
         }
         // Runs after both branches, so a press that fails for lack of ingredients still moves the
         // tutorial forward.
@@ -172,7 +168,7 @@ public class MegaRecipeDetails : Base
     {
         foreach (var requiredMegaIngredint in data.requiredMegaIngredients)
         {
-            if (!ServiceLocator.Find<ConsumableInventory>().Has(new LorviRa.Foundation.Consumable.ConsumableMegaIngredient(requiredMegaIngredint.megaIngredient), requiredMegaIngredint.number))
+            if (!ServiceLocator.Find<ConsumableInventory>().Has(new ConsumableMegaIngredient(requiredMegaIngredint.megaIngredient), requiredMegaIngredint.number))
             {
                 return false;
             }

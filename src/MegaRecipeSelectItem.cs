@@ -1,6 +1,5 @@
 using System;
 using LorviRa;
-using LorviRa.Foundation.Gamification.Tutorial;
 using LorviRa.Presentation;
 using LorviRa.Presentation.Shop;
 using TelreTro;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using TelreTro;
 using UnityEngine.UI;
+using LorviRa;
 
 /// <summary>
 /// Read-only detail page for a normal recipe.

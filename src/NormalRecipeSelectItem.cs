@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using LorviRa.Foundation;
 using LorviRa.Foundation.Base.Logging;
+using LorviRa;
 
 /// <summary>
 /// Cookbook list entry for a normal recipe; unseen entries are shown in grayscale and cannot be

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DevToDev.Analytics;
-using DevToDev.Analytics.Regions;
-using DevToDev.Analytics.Regions.Monetize;
-using Game.Interfaces;
 using LorviRa;
 using LorviRa.Foundation.Base.TimeManagement;
 using LorviRa.Game;

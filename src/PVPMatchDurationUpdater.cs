@@ -1,12 +1,8 @@
 using System;
-using LorviRa.Editor.Base.Time;
 using LorviRa.Foundation.Base;
 using LorviRa.Foundation.Base.TimeManagement;
 using LorviRa.Foundation.SystemUtilities;
 using LorviRa.Game.Gameplay;
-using LorviRa.Network;
-using LorviRa.Network.Service;
-using LorviRa.PvP;
 
 /// <summary>
 /// Sets PvP elapsed time from the system clock, not from summed frame deltas.

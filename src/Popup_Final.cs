@@ -3,6 +3,7 @@ using TelreTro;
 
 
 using LorviRa.Presentation;
+using LorviRa;
 
 public class Popup_Final : GameState
 {

@@ -1,4 +1,3 @@
-using Game.Data;
 using LorviRa;
 using LorviRa.Game.Gameplay;
 using LorviRa.Presentation;

@@ -3,6 +3,7 @@ using System;
 using UnityEngine;
 using TelreTro;
 using UnityEngine.UI;
+using LorviRa;
 
 /// <summary>
 /// Settings popup: reflects the music and sound mute state in its icons, opens the social pages and

@@ -1,11 +1,6 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Foundation.CommonUnityUI;
-using LorviRa.Foundation.Service;
-using LorviRa.Foundation.SystemDebugging;
 using LorviRa.Foundation.SystemUtilities;
-using Node;
-using UITemplate;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
@@ -13,6 +8,7 @@ using LorviRa.Foundation.Base;
 using UnityEngine.Events;
 using TelreTro;
 using System;
+using LorviRa;
 
 
 /// <summary>

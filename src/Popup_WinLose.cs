@@ -6,7 +6,6 @@ using LorviRa.Presentation;
 using LorviRa.Presentation.LevelStartPresentation;
 using UnityEngine;
 using UnityEngine.UI;
-using LorviRa.Presentation.Sfx;
 using LorviRa.Utiltiy.Base;
 
 using TelreTro;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using LorviRa.Foundation.Base.Configuration;
-using LorviRa.Game.GamePlay;
-using LorviRa.Game.Scripts.Utility.Extensions;
 using UnityEngine;
 
 public class PowerUpsDatabase : Service

@@ -5,14 +5,10 @@ using LorviRa.Game;
 using LorviRa.Game.DailyRewardManagement.Base;
 using LorviRa.Foundation.Base.Logging;
 using LorviRa.Foundation.Base.Server;
-using LorviRa.Foundation.Base.Social;
 using LorviRa.Presentation;
-using LorviRa.Presentation.Kitchen;
 using LorviRa.Presentation.Shop;
 using LorviRa.Presentation.Shop.Resource;
-using LorviRa.Presentation.Shop.Special;
 using TelreTro;
-using TelreTro.UI;
 using UnityEngine;
 using NiceJson;
 

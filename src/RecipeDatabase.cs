@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using LorviRa.Foundation.Base.Configuration;
-using LorviRa.Game.GamePlay;
 
 public class RecipeDatabase : Service
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AmazingAssets.TextToTexture;
 using RalbeRio.ShapeRunner.Utility;
 using TelreTro;
 

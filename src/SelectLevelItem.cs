@@ -2,6 +2,7 @@ using DG.Tweening;
 using TelreTro;
 using System;
 using UnityEngine;
+using LorviRa;
 
 /// <summary>
 /// Map pin for one level: picks the Normal or VIP visual set, shows stars or a done mark, and the

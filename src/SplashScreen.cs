@@ -3,7 +3,6 @@ using System;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using LorviRa;
-using LorviRa.Foundation.Base.Extension;
 using LorviRa.Foundation.Unity;
 
 /// <summary>

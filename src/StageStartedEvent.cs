@@ -1,4 +1,3 @@
-using LorviRa.Game.Pvp.Level;
 
 /// <summary>
 /// Marker event with no data.

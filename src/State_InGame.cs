@@ -323,7 +323,7 @@ public class State_InGame : GameState, EventListener
 
     private void CheckFoodBurnedTutorial (int obj)
     {
-        Tutorial.Check (Tutorial.ConditionType.FoodBurned, null, gameManager.TutorialSequenceNumber);
+        Tutorial.Check (Tutorial.ConditionType.FoodBurned, (UnityEngine.Object)null, gameManager.TutorialSequenceNumber);
     }
 
     private void CheckCustomerServicedTutorial (Customer customer)
@@ -564,7 +564,7 @@ public class State_InGame : GameState, EventListener
         StopControllers ();
         SetGamePause (true, false);
 
-        if (result == LevelWinningController.EndResult.WIN) {
+        if (result == LevelWinningController.EndResult.Win) {
             AnalyticsManager.SendKitchenEventAdjust (AnalyticsEventType.KitchenDoneStage, "null", "Done_Stage");
 
             KitchenManager.LevelFinished (true);
@@ -711,7 +711,7 @@ public class State_InGame : GameState, EventListener
         ConditionConfig conditionConfig = conditionObserver.GetDeliveryComboCondition ();
 
         // A missing combo condition, or a positive one, never blocks the win.
-        if (conditionConfig == null || conditionConfig.effect == ConditionConfig.Effect.POSITIVE) {
+        if (conditionConfig == null || conditionConfig.effect == ConditionConfig.Effect.SpecialCondition) {
             return true;
         }
 
@@ -727,7 +727,7 @@ public class State_InGame : GameState, EventListener
     {
         ConditionConfig conditionConfig = conditionObserver.GetActiveConvertorComboCondition ();
 
-        if (conditionConfig == null || conditionConfig.effect == ConditionConfig.Effect.POSITIVE) {
+        if (conditionConfig == null || conditionConfig.effect == ConditionConfig.Effect.SpecialCondition) {
             return true;
         }
 

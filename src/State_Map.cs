@@ -4,7 +4,7 @@ using LorviRa.Presentation;
 using LorviRa.Presentation.Map;
 using LorviRa.Presentation.Shop.Resource;
 using TelreTro;
-using TelreTro.Game;
+using static TelreTro.Game;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -12,6 +12,7 @@ using UnityEngine.UI;
 using LorviRa.Presentation.LevelStartPresentation;
 using LorviRa.Foundation.Base.Logging;
 using LorviRa.Foundation.Base.TimeManagement;
+using LorviRa;
 
 /// <summary>
 /// Map screen state: builds the map, runs the entry prompts in order, and keeps coin, gem, XP and
@@ -318,7 +319,7 @@ public class State_Map : GameState
     {
         if (KitchenManagerUtility.GetMaxUnlockedLevelIndex() > 7)
         {
-            Tutorial.Check(Tutorial.ConditionType.PvpAvailable, null, gameManager.TutorialSequenceNumber);
+            Tutorial.Check(Tutorial.ConditionType.PvpAvailable, (UnityEngine.Object)null, gameManager.TutorialSequenceNumber);
         }
 
         onFinished();
@@ -640,7 +641,7 @@ public class State_Map : GameState
             .Setup((status) =>
             {
                 UpdateMap();
-            }, "State_Map").GoToResource(LorviRa.Presentation.Shop.ResourceType.Gold);
+            }, "State_Map").GoToResource(Shop.ResourceType.Gold);
         AnalyticsManager.SendMainMenuEventAdjust(LorviRa.AnalyticsEventType.MapGold);
     }
 
@@ -651,7 +652,7 @@ public class State_Map : GameState
             .Setup((status) =>
             {
                 UpdateMap();
-            }, "State_Map").GoToResource(LorviRa.Presentation.Shop.ResourceType.Gem);
+            }, "State_Map").GoToResource(Shop.ResourceType.Gem);
         AnalyticsManager.SendMainMenuEventAdjust(LorviRa.AnalyticsEventType.MapGem);
     }
 
@@ -665,7 +666,7 @@ public class State_Map : GameState
     void CheckMapTutorial()
     {
         if (gameManager.tutorialSkipped) return;
-        Tutorial.Check(Tutorial.ConditionType.TutorialStart, null, gameManager.TutorialSequenceNumber);
+        Tutorial.Check(Tutorial.ConditionType.TutorialStart, (UnityEngine.Object)null, gameManager.TutorialSequenceNumber);
     }
 
     IEnumerator CheckForLevelUpPopup()

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Object = LorviRa.Game.Gameplay.Object;
 using LorviRa.Foundation.Base.Configuration;
 using TelreTro;
 

@@ -2,6 +2,7 @@ using System;
 using TelreTro;
 using UnityEngine;
 using UnityEngine.UI;
+using LorviRa;
 
 public class UpgradeItemPresenter : Base
 {

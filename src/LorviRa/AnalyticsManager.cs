@@ -1,11 +1,9 @@
 using UnityEngine;
-using DevToDev.Analytics;
 namespace LorviRa;
 using System;
 using LorviRa.Overlay;
 using LorviRa.Overlay.Analytics;
 using TelreTro;
-using AdsProvider;
 
 /// <summary>
 /// Static entry points that build analytics parameter sets and pass them to the EventManager found
@@ -547,7 +545,7 @@ public class AnalyticsManager : Base
     }
 
     public static void SendShopUpgradeEventAdjust(AnalyticsEventType evType, string costParam, string paramAction,
-        string paramConvertorType, int paramLevelUnitItem)
+        string paramConvertorType = null, int paramLevelUnitItem = 0)
     {
         var eventParams = EventParamsBase();
         eventParams.AddParam(Param.amount, costParam);
@@ -558,7 +556,7 @@ public class AnalyticsManager : Base
         ServiceLocator.Find<EventManager>().Propagate(eventParams, null);
     }
 
-    public static void SendShopResourceEventAdjust(AnalyticsEventType evType, string detail, string source, string type, string amount = null)
+    public static void SendShopResourceEventAdjust(AnalyticsEventType evType, string detail, string source, string type = null, string amount = null)
     {
         var eventParams = EventParamsBase();
         eventParams.AddParam(Param.details, detail);
@@ -587,7 +585,7 @@ public class AnalyticsManager : Base
         ServiceLocator.Find<EventManager>().Propagate(eventParams, null);
     }
 
-    public static void SendLowEnergyEventAdjust(AnalyticsEventType evType, string paramType, string paramAmount, string paramSource)
+    public static void SendLowEnergyEventAdjust(AnalyticsEventType evType, string paramType, string paramAmount, string paramSource = null)
     {
         var eventParams = new AdjustCustomEventParams();
         eventParams.AddParam(Param.type, paramType);
@@ -597,7 +595,7 @@ public class AnalyticsManager : Base
         ServiceLocator.Find<EventManager>().Propagate(eventParams, null);
     }
 
-    public static void SendShopPowerUpEventAdjust(AnalyticsEventType evType, string costAmountParam, string paramName, string paramState)
+    public static void SendShopPowerUpEventAdjust(AnalyticsEventType evType, string costAmountParam, string paramName, string paramState = null)
     {
         Debug.Log(Event.powerUp);
         var eventParams = EventParamsBase();
@@ -671,7 +669,7 @@ public class AnalyticsManager : Base
         ServiceLocator.Find<EventManager>().Propagate(eventParams, null);
     }
 
-    public static void SendResultEventAdjust(AnalyticsEventType evType, string paramReward, string paramType)
+    public static void SendResultEventAdjust(AnalyticsEventType evType, string paramReward, string paramType = null)
     {
         var eventParams = EventParamsBase();
         eventParams.AddParam(Param.type, paramType);
@@ -681,7 +679,7 @@ public class AnalyticsManager : Base
     }
 
     public static void SendShopItemEventAdjust(AnalyticsEventType evType, string costParam, string paramConvertorType, string itemParam,
-        string itemName)
+        string itemName = null)
     {
         var eventParams = EventParamsBase();
         eventParams.AddParam(Param.amount, costParam);
@@ -706,7 +704,7 @@ public class AnalyticsManager : Base
         ServiceLocator.Find<EventManager>().Propagate(eventParams, null);
     }
 
-    public static void SendKitchenEventAdjust(AnalyticsEventType evType, string paramType, string action, string item=null, string itemType = null)
+    public static void SendKitchenEventAdjust(AnalyticsEventType evType, string paramType = null, string action = null, string item=null, string itemType = null)
     {
         var eventParams = EventParamsBase();
         eventParams.AddParam(Param.type, paramType);

@@ -1,4 +1,3 @@
-using LorviRa.Foundation.Base.Bundle;
 using LorviRa.Foundation.Base.MarketFunctionality;
 using LorviRa.Foundation.Base.PlatformFunctionality;
 using LorviRa.Foundation.Base.Server;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using LorviRa.Game.InGame;
 using LorviRa.Game.PvP;
-using LorviRa.Game.PvP.ShopAttachment;
-using LorviRa.Game.PvP.ShopAttachment.ClientStateComponent;
 using LorviRa.Presentation.PvP;
-using LorviRa.Presentation.PvP.PvpLeaderboardItem;
+using static LorviRa.Presentation.PvP.PvpLeaderboardItem;
 using UnityEngine;
 
 namespace Network

@@ -1,5 +1,4 @@
 using LorviRa.Foundation.Base.PlatformFunctionality;
-using LorviRa.Foundation.Base.PlatformFunctionality.PlatformServices;
 using LorviRa.Presentation;
 
 namespace Network

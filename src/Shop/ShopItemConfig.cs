@@ -101,7 +101,7 @@ namespace Shop
         public ResourceType ResourceType()
         {
             // Every non-gem currency, RealMoney included, maps to Gold.
-            return type == Type.Gem ? LorviRa.Game.ResourceType.Gem : LorviRa.Game.ResourceType.Gold;
+            return type == Type.Gem ? Shop.ResourceType.Gem : Shop.ResourceType.Gold;
         }
 
         public Currency()

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using LorviRa.Game.Gameplay;
 using LorviRa.Data;
-using LorviRa.LifeTime;
 using System.Text;
-using LorviRa.Game.Gameplay.Order;
 using LorviRa.Game.Gameplay.Ordering;
 
 namespace LorviRa.Overlay

@@ -1,4 +1,3 @@
-using LorviRa.Game.Gameplay.Orders.OrderGeneration;
 using LorviRa.Data.Configuration;
 using Shop;
 

@@ -36,7 +36,7 @@ namespace LorviRa.UserTutorial
         private void HighlightObject(GameObject itemGO)
         {
             // Clicking any highlighted item moves the suite to its next page.
-            itemGO.AddComponent<ElementHighlighter>().Setup(g => suite.GoToNextPage(), isClickable: true, isDarkend: true, order: 100);
+            itemGO.AddComponent<ElementHighlighter>().Setup(g => suite.GoToNextPage(), overrideButton: true, shouldCallOverriddenButton: true, sortingOrder: 100);
             highlightedObjects.Add(itemGO);
             
             if(focusable.isScaleActive)

@@ -4,7 +4,7 @@ using UnityEngine;
 using RalbeRio.ShapeRunner.Utility;
 
 using LorviRa.Game.Gameplay;
-using LorviRa.Game.Gameplay.ChunkBasedLevelOrderingFlowController;
+using static LorviRa.Game.Gameplay.ChunkBasedLevelOrderingFlowController;
 using LorviRa.Game.Gameplay.Ordering;
 
 namespace LorviRa.Data.Configuration

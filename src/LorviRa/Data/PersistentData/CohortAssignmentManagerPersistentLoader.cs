@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using TelreTro;
-using Foundation.Analytics;
-using Foundation.Core.Extensions;
 using LorviRa.Foundation.Base.PersistentData;
 using LorviRa.Foundation.Base.SplitTesting;
 

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using TelreTro;
-using Foundation.Analytics;
 using LorviRa.Foundation.Base.PersistentData;
 
 namespace LorviRa.Data.PersistentData

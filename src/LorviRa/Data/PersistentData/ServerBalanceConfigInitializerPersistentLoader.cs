@@ -1,5 +1,4 @@
 using TelreTro;
-using Foundation.Analytics;
 using NiceJson;
 using LorviRa.Foundation.Base.PersistentData;
 using LorviRa.Foundation.Base.SplitTesting;

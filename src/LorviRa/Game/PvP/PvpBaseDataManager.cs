@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using LorviRa.Game.Network;
+using Network;
 
 namespace LorviRa.Game.PvP {
     /// <summary>

@@ -7,7 +7,6 @@ using LorviRa.Game.DailyRewardManagement;
 using LorviRa.Game.DailyRewardManagement.Base;
 using LorviRa.Game.Gameplay;
 using LorviRa.Presentation.DailyRewardPresentation;
-using LorviRa.Game.MegaIngredient;
 
 /// <summary>
 /// Analytics child class based on DevToDev
@@ -361,12 +360,12 @@ namespace LorviRa.Overlay.Analytics
             string sep = "=";
             return new Dictionary<string, object>
             {
-                { "energy-gem", params_.GetDevtodevParam("energy") + sep + params_.GetDevtodevParam("gem") },
-                { "gold", params_.GetDevtodevParam("gold") },
+                { "energy-gem", params_.GetDevtodevParam("currency1_inv") + sep + params_.GetDevtodevParam("currency3_inv") },
+                { "gold", params_.GetDevtodevParam("currency2_inv") },
                 { "max_stage-max_star",params_.GetDevtodevParam("max_stage") + sep + params_.GetDevtodevParam("max_star") },
                 { "player_level", params_.GetDevtodevParam("player_level") },
-                { "session_number", params_.GetDevtodevParam("session_number") },
-                { "stage-star",   params_.GetDevtodevParam("stage") + sep + params_.GetDevtodevParam("star") },
+                { "session_number", params_.GetDevtodevParam("session") },
+                { "stage-star",   params_.GetDevtodevParam("cur_stage") + sep + params_.GetDevtodevParam("cur_star") },
                 { "type", params_.GetDevtodevParam(AnalyticsManager.Param.type) },
                 { "item_amount", params_.GetDevtodevParam(AnalyticsManager.Param.item) + sep + params_.GetDevtodevParam(AnalyticsManager.Param.amount) },
                 { "detail_timeInPage", params_.GetDevtodevParam(AnalyticsManager.Param.details) + sep + params_.GetDevtodevParam(AnalyticsManager.Param.timeInPage) },

@@ -74,7 +74,7 @@ namespace LorviRa.Overlay.Analytics
 		{
 			var parans = BaseParams();
 			AddStageNumberPlusStars(parans);
-			var dailyRewardCollectionIndex = ServiceLocator.Find<DailyRewardManager>().CurrentRewardCollection();
+			var dailyRewardCollectionIndex = ServiceLocator.Find<DailyRewardManager>().CurrentRewardCollectionIndex();
 			var drPopupOpenedShownCollection = ServiceLocator.Find<DailyRewardManager>().CurrentRewardCollection();
 			// Add, unlike SetParam, throws if the key is already present, so this must stay the
 			// only write of dailyRewardFullIndex.

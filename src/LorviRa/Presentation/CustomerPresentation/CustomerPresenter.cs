@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using LorviRa.Foundation.Base.TimeManagement;
-using LorviRa.Foundation.Base.Utiltiy;
 using LorviRa.Foundation.Unity;
-using LorviRa.Foundation.Unity.Pref;
-using LorviRa.Foundation.Unity.Utility;
 using LorviRa.Game;
 using LorviRa.Game.Gameplay;
-using LorviRa.Game.Utility;
-using LorviRa.Presentation.General;
 using DalreTor.HexaWord.Utility;
 using TelreTro;
 using Spine;
@@ -152,9 +147,9 @@ namespace LorviRa.Presentation.CustomerPresentation
                                 .Setup(customer.Order());
             customer.StartOrder();
 
-            Tutorial.Check(Tutorial.ConditionType.OrderShow, customer.Order().recipe.food, gameManager.TutorialSequenceNumber);
+            Tutorial.Check(Tutorial.ConditionType.OrderShow, customer.Order().recipe.food, Base.gameManager.TutorialSequenceNumber);
 
-            AnalyticsManager.SendKitchenEventAdjust(AnalyticsEventType.KitchenCustomerArrive,fromScene:customer.Order().recipe.displayName_en);
+            AnalyticsManager.SendKitchenEventAdjust(AnalyticsEventType.KitchenCustomerArrive,paramType:customer.Order().recipe.displayName_en);
 
         }
 

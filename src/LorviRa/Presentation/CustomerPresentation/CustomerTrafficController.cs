@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LorviRa.Foundation.Unity;
-using LorviRa.Foundation.Unity.Utility;
 using LorviRa.Game.Gameplay;
 using LorviRa.Utiltiy.Base;
 using UnityEngine;

@@ -1,12 +1,9 @@
-using LorviRa.Foundation.Unity.Utility;
 using LorviRa.Game.DailyRewardManagement;
 using LorviRa.Game.DailyRewardManagement.Base;
-using proSDK;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using TelreTro;
-using UnityEngine.Serialization;
 
 namespace LorviRa.Presentation.DailyRewardPresentation
 {

@@ -1,14 +1,11 @@
 using System;
 using LorviRa.Foundation.Base.Configuration;
-using LorviRa.Foundation.Unity.Utility;
 using LorviRa.Game.DailyRewardManagement.Base;
 using UnityEngine;
 using UnityEngine.UI;
-using QuasaRex.Algorithm;
 using TelreTro;
 using LorviRa.Foundation.SystemUtilities;
 using LorviRa.Foundation.Unity;
-using LorviRa.Game.Utility;
 
 namespace LorviRa.Presentation.DailyRewardPresentation
 {

@@ -124,7 +124,7 @@ namespace LorviRa.Presentation.InGame
                 gameState.OnPowerUpUsed(powerUp);
                 Tutorial.Check(Tutorial.ConditionType.Tap, powerUp.Config(), gameManager.TutorialSequenceNumber);
             }
-            AnalyticsManager.SendKitchenEventAdjust(AnalyticsEventType.KitchenItemPowerup, powerUp: powerUp.Config().displayName_en);
+            AnalyticsManager.SendKitchenEventAdjust(AnalyticsEventType.KitchenItemPowerup, item: powerUp.Config().displayName_en);
         }
 
 
@@ -143,7 +143,7 @@ namespace LorviRa.Presentation.InGame
                 gameState.SetGamePause(false);
                 ResetUI();
             }, () => gameState.SetGamePause(false));
-            AnalyticsManager.SendShopPowerUpEventAdjust(AnalyticsEventType.PowerupPopupOpen, powerUp.Config().mainPrice.value.ToString(), powerUp: powerUp.Config().displayName_en);
+            AnalyticsManager.SendShopPowerUpEventAdjust(AnalyticsEventType.PowerupPopupOpen, powerUp.Config().mainPrice.value.ToString(), paramName: powerUp.Config().displayName_en);
             AnalyticsManager.SendKitchenEventAdjust(AnalyticsEventType.KitchenShopPowerup, powerUp.Config().displayName_en, "Shop");
         }
 

@@ -1,11 +1,6 @@
-using Facebook.Unity;
 using UnityEngine;
-using Ixlavel;
 using UnityEngine.UI;
-using Coffee.UIEffects;
 using TelreTro;
-using GoogleMobileAds;
-using GoogleMobileAds.Api;
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -23,7 +18,7 @@ namespace LorviRa.Presentation.LevelStartPresentation
         /// Back refunds this amount as gems, so whatever sets it must account for that refund.
         /// </summary>
         [HideInInspector]
-        public Shop.Currency gemSpent = new Shop.Currency { type = Shop.Currency.Type.Gem };
+        public global::Shop.Currency gemSpent = new global::Shop.Currency { type = global::Shop.Currency.Type.Gem };
 
         public LocalText levelNumberLabel;
         public LocalText levelName;
@@ -267,7 +262,7 @@ namespace LorviRa.Presentation.LevelStartPresentation
             {
                 foreach (var condition in KitchenManager.level.levelConfig.conditions)
                 {
-                    if (condition.effect == ConditionConfig.Effect.Positive && condition.icon != null)
+                    if (condition.effect == ConditionConfig.Effect.SpecialCondition && condition.icon != null)
                     {
                         conditionPrefab.Clone(conditionPrefab.rectTransform.parent).Setup(condition);
                     }

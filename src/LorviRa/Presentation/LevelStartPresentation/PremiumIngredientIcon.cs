@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Ixlavel;
-using LorviRa.Presentation.Achievement;
 using TelreTro;
 using UnityEngine;
 using UnityEngine.Events;

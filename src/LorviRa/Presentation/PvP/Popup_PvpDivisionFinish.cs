@@ -1,16 +1,11 @@
 using System;
 using LorviRa.Data.Configuration;
-using LorviRa.Foundation.Base.Application;
-using LorviRa.Game.Collectibles.Sketches.Components;
 using LorviRa.Game.PvP;
-using LorviRa.Presentation.Popup;
-using LorviRa.Presentation.UI.HUD;
 using Network;
 using TelreTro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
-using UnityEngine.SocialPlatforms.Impl;
 using UnityEngine.UI;
 
 namespace LorviRa.Presentation.PvP

@@ -1,9 +1,6 @@
 using LorviRa.Game.PvP;
-using LorviRa.Presentation.Popup;
-using LorviRa.Presentation.UI.HUD;
 using Network;
 using TelreTro;
-using UnityEngine.SocialPlatforms.Impl;
 
 namespace LorviRa.Presentation.PvP
 {

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using LorviRa.Game.PvP;
-using LorviRa.Utilities.Extensions;
 using LorviRa.Data.Configuration;
 
 namespace LorviRa.Presentation.PvP

@@ -12,7 +12,7 @@ namespace LorviRa.Foundation.Base.SplitTesting
 
         public RemoteBalanceManager()
         {
-            configurationManager = Foundation.Base.ServiceLocator.Find<ConfigurationManager>();
+            configurationManager = global::ServiceLocator.Find<ConfigurationManager>();
         }
         
         public JsonObject LastBalanceConfigData()

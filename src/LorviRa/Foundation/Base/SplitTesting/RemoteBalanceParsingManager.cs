@@ -88,7 +88,7 @@ namespace LorviRa.Foundation.Base.SplitTesting
             else
             {
                 var composite = new CompositeConfigurer<T>();
-                composite.AddConfigurer(currentConfigurer);
+                if (currentConfigurer != null) composite.AddConfigurer(currentConfigurer);
                 composite.AddConfigurer(configurer);
                 configManager.RemoveConfigurer<T>();
                 configManager.Register(composite);

@@ -1,0 +1,6 @@
+/// <summary>
+/// Key of the ConsumableInventory; subclasses compare by the config they wrap.
+/// </summary>
+public abstract class ConsumableType
+{
+}

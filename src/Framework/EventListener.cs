@@ -1,0 +1,4 @@
+public interface EventListener
+{
+    void OnEvent(GameEvent evt, object sender);
+}

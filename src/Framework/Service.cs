@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for anything the ServiceLocator holds.
+/// </summary>
+public interface Service
+{
+}

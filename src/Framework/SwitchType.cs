@@ -1,0 +1,8 @@
+public enum SwitchType
+{
+    Home,
+    Search,
+    Friend,
+    Achievement,
+    Profile
+}

@@ -1,0 +1,6 @@
+public enum UIDragState
+{
+    Normal,
+    Dragging,
+    Drop
+}

@@ -1,0 +1,8 @@
+namespace LorviRa.Foundation.Base.Server
+{
+    public enum HTTPRequestType
+    {
+        GET,
+        POST
+    }
+}

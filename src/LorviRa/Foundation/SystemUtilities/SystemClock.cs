@@ -1,0 +1,9 @@
+using System;
+
+namespace LorviRa.Foundation.SystemUtilities
+{
+    public interface SystemClock : Service
+    {
+        DateTime CurrentDate();
+    }
+}

@@ -1,0 +1,7 @@
+namespace LorviRa.Game.DailyRewardManagement.Base
+{
+    public interface DailyReward
+    {
+        void Apply();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shop
+{
+    public enum ResourceType
+    {
+        None,
+        Gem,
+        Gold,
+        MegaIngredient
+    }
+}

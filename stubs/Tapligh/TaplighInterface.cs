@@ -1,0 +1,91 @@
+// Stand-in for the Tapligh SDK's TaplighInterface, LoadErrorStatus and AdResult (not Tapligh's code): a plain stand-in; a load is answered with an ad and a shown ad gives its reward, each on the next frame.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public enum LoadErrorStatus
+{
+    NO_INTERNET_ACCSSES
+}
+
+public enum AdResult
+{
+    AD_VIDEO_CLOSED_AFTER_FULL_VIEW
+}
+
+public class TaplighInterface
+{
+    private static TaplighInterface instance;
+    private bool initialized;
+    private int tokenCount;
+    private readonly Dictionary<string, string> loadedTokens = new Dictionary<string, string>();
+
+    public Action<string, string> OnLoadReadyListener;
+    public Action<string, LoadErrorStatus> OnLoadErrorListener;
+    public Action<AdResult, string> OnAdListener;
+    public Action<string> OnRewardReadyListener;
+
+    public static TaplighInterface Instance
+    {
+        get { return instance ?? (instance = new TaplighInterface()); }
+    }
+
+    public void InitializeTapligh(string token)
+    {
+        initialized = true;
+    }
+
+    public bool IsInitializeDone()
+    {
+        return initialized;
+    }
+
+    /// <summary>On the next frame the unit has an ad ready, with a fresh token.</summary>
+    public void LoadAd(string unit)
+    {
+        string token = "stand-in-token-" + ++tokenCount;
+        loadedTokens[unit ?? string.Empty] = token;
+        TaplighRunner.NextFrame(() => OnLoadReadyListener?.Invoke(unit, token));
+    }
+
+    /// <summary>The unit's ad plays to its end: on the next frame the ad is reported viewed and the reward "1" is given.</summary>
+    public void ShowAd(string unit)
+    {
+        loadedTokens.TryGetValue(unit ?? string.Empty, out string token);
+        loadedTokens.Remove(unit ?? string.Empty);
+        Debug.Log("[Tapligh stand-in] showing ad of unit " + unit);
+        TaplighRunner.NextFrame(() =>
+        {
+            OnAdListener?.Invoke(AdResult.AD_VIDEO_CLOSED_AFTER_FULL_VIEW, token);
+            OnRewardReadyListener?.Invoke("1");
+        });
+    }
+}
+
+/// <summary>The hidden object that answers the SDK's calls on the next frame.</summary>
+internal sealed class TaplighRunner : MonoBehaviour
+{
+    private static TaplighRunner instance;
+    private static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
+
+    internal static void NextFrame(Action action)
+    {
+        if (instance == null)
+        {
+            pending.Clear();
+            var go = new GameObject("TaplighRunner");
+            instance = go.AddComponent<TaplighRunner>();
+            DontDestroyOnLoad(go);
+        }
+        pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
+    }
+
+    private void Update()
+    {
+        int frame = Time.frameCount;
+        List<KeyValuePair<int, Action>> due = pending.FindAll(p => p.Key < frame);
+        pending.RemoveAll(p => p.Key < frame);
+        foreach (KeyValuePair<int, Action> p in due)
+            p.Value();
+    }
+}

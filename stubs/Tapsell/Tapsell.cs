@@ -1,0 +1,112 @@
+// Stand-in for the Tapsell SDK's TapsellSDK namespace (not Tapsell's code): a plain stand-in; every ad request is answered with an ad, and a shown ad finishes rewarded, each on the next frame.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace TapsellSDK
+{
+    [Serializable]
+    public class TapsellAd
+    {
+        public string adId;
+        public string zoneId;
+    }
+
+    [Serializable]
+    public class TapsellError
+    {
+        public string error;
+    }
+
+    [Serializable]
+    public class TapsellAdFinishedResult
+    {
+        public string adId;
+        public string zoneId;
+        public bool completed;
+        public bool rewarded;
+    }
+
+    public class TapsellShowOptions
+    {
+        public const int ROTATION_LOCKED_LANDSCAPE = 2;
+        public const int ROTATION_UNLOCKED = 3;
+
+        public bool backDisabled;
+        public bool immersiveMode;
+        public int rotationMode = ROTATION_UNLOCKED;
+        public bool showDialog;
+    }
+
+    public static class Tapsell
+    {
+        private static Action<TapsellAdFinishedResult> rewardListener;
+        private static int adCount;
+
+        public static void initialize(string key)
+        {
+        }
+
+        public static string getVersion()
+        {
+            return "4.0.0 (stand-in)";
+        }
+
+        public static void setDebugMode(bool debug)
+        {
+        }
+
+        public static void setPermissionHandlerConfig(int permissionHandlerConfig)
+        {
+        }
+
+        public static void setRewardListener(Action<TapsellAdFinishedResult> listener)
+        {
+            rewardListener = listener;
+        }
+
+        /// <summary>Answers on the next frame with a fresh ad for the zone.</summary>
+        public static void requestAd(string zoneId, bool cached, Action<TapsellAd> onAdAvailable, Action<string> onNoAdAvailable,
+            Action<TapsellError> onError, Action<string> onNoNetwork, Action<TapsellAd> onExpiring)
+        {
+            var ad = new TapsellAd { adId = "stand-in-ad-" + ++adCount, zoneId = zoneId };
+            TapsellMessageHandler.NextFrame(() => onAdAvailable?.Invoke(ad));
+        }
+
+        /// <summary>The ad plays to its end: on the next frame the reward listener hears it was completed and rewarded.</summary>
+        public static void showAd(TapsellAd ad, TapsellShowOptions showOptions)
+        {
+            Debug.Log("[Tapsell stand-in] showing ad " + ad.adId + " of zone " + ad.zoneId);
+            var result = new TapsellAdFinishedResult { adId = ad.adId, zoneId = ad.zoneId, completed = true, rewarded = true };
+            TapsellMessageHandler.NextFrame(() => rewardListener?.Invoke(result));
+        }
+    }
+
+    /// <summary>The hidden object that answers the SDK's calls on the next frame.</summary>
+    internal sealed class TapsellMessageHandler : MonoBehaviour
+    {
+        private static TapsellMessageHandler instance;
+        private static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
+
+        internal static void NextFrame(Action action)
+        {
+            if (instance == null)
+            {
+                pending.Clear();
+                var go = new GameObject("TapsellMessageHandler");
+                instance = go.AddComponent<TapsellMessageHandler>();
+                DontDestroyOnLoad(go);
+            }
+            pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
+        }
+
+        private void Update()
+        {
+            int frame = Time.frameCount;
+            List<KeyValuePair<int, Action>> due = pending.FindAll(p => p.Key < frame);
+            pending.RemoveAll(p => p.Key < frame);
+            foreach (KeyValuePair<int, Action> p in due)
+                p.Value();
+        }
+    }
+}
