@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using LorviRa;
+using LorviRa.Data.Configuration;
 using LorviRa.Foundation.Base.TimeManagement;
 using LorviRa.Foundation.Unity;
 using LorviRa.Foundation.Unity.Configuration;
@@ -50,8 +51,11 @@ public static class Scenes
 
         var overlays = Child(root, "Overlays");
         var adjust = overlays.AddComponent<AnalyticsAdjust>();
+        adjust.adjustEventsData = Resources.Load<AdjustScriptableObject>("Analytics/AnalyticsEvents");
         var devToDev = overlays.AddComponent<DevToDevAnalyticsManager>();
         var recorder = overlays.AddComponent<GameplayRecorder>();
+        recorder.enable = true;
+        recorder.maxStageToRecord = 3;
         var orderingLogger = overlays.AddComponent<OrderingSystemLogger>();
         var statistics = overlays.AddComponent<GameplayStatisticsTracker>();
         overlays.AddComponent<CrashlyticCustomErrorReporter>();
@@ -81,11 +85,14 @@ public static class Scenes
             game.regions = Resources.LoadAll<RegionConfig>("GameObjects/Regions").OrderBy(r => r.id).ToList();
             game.serveConvertor = Resources.Load<ConvertorConfig>("GameObjects/ConvertorConfigs/Serve");
             game.userSystemConfig = Resources.Load<UserSystemConfig>("GameObjects/UserSystemConfig");
+            game.foodPrefab = Resources.Load<FoodPresenter>("GameObjects/Kitchen/Food");
+            game.inGameConvertorChoice = Resources.Load<InGameConvertorChoice>("GameObjects/Kitchen/ConvertorChoice");
+            game.inGameConvertorDisplayContentItem = Resources.Load<InGameConvertorDisplayContent>("GameObjects/Kitchen/ConvertorDisplayContent");
             game.purchaseSystem.gameObject.AddComponent<BazaarBridge>();
+            game.videoAdConfig = new VideoAdConfig { provider = VideoAdConfig.Provider.Tapsell, activate = true, rewardInTime = 30, rewardInEnergy = 2 };
             root.AddComponent<AnalyticsManager>();
             root.AddComponent<GameNotifier>();
             root.AddComponent<GeneralInGameMessageHandler>();
-            root.AddComponent<CrashlyticCustomErrorReporter>();
             root.SetActive(true);
         }
     }

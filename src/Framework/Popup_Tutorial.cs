@@ -27,6 +27,7 @@ public class Popup_Tutorial : GameState
     private bool hintsStopped;
     private ConvertorPresenter tweakedConvertor;
     private readonly List<ElementHighlighter> highlighters = new List<ElementHighlighter>();
+    private readonly List<ItemScaler> scalers = new List<ItemScaler>();
     private readonly List<GameObject> hiddenObjects = new List<GameObject>();
 
     public Popup_Tutorial Setup(Tutorial tutorial)
@@ -147,8 +148,8 @@ public class Popup_Tutorial : GameState
     }
 
     /// <summary>
-    /// Lifts every object the step focuses above the dark background. Their buttons keep their own
-    /// listeners, whose Tutorial.Check ends the step.
+    /// Lifts every object the step focuses above the dark background, pulsing it if the step asks.
+    /// Their buttons keep their own listeners, whose Tutorial.Check ends the step.
     /// </summary>
     private void Highlight(Tutorial.FocusableObject focusable)
     {
@@ -170,6 +171,12 @@ public class Popup_Tutorial : GameState
             if (target.GetComponent<ElementHighlighter>() == null)
             {
                 highlighters.Add(target.AddComponent<ElementHighlighter>().Setup(null, false, false));
+            }
+            if (focusable.isScaleActive)
+            {
+                var scaler = target.AddComponent<ItemScaler>();
+                scaler.HighlightUsingDOTween();
+                scalers.Add(scaler);
             }
         }
     }
@@ -198,6 +205,8 @@ public class Popup_Tutorial : GameState
         CancelInvoke(nameof(OnDelayEnded));
         highlighters.ForEach(x => { if (x != null) x.Destroy(); });
         highlighters.Clear();
+        scalers.ForEach(x => { if (x != null) x.Destroy(); });
+        scalers.Clear();
         hiddenObjects.ForEach(x => { if (x != null) x.SetActive(true); });
         hiddenObjects.Clear();
         if (tweakedConvertor != null)

@@ -4,14 +4,23 @@ using UnityEngine.UI;
 namespace TelreTro
 {
     /// <summary>
-    /// A label over a UI Text. SetText shows an already localized string; SetFormatetText fills
-    /// the label's own template (the text the label had when it was created) with its arguments.
+    /// A label over the UI Text on its own object. SetText shows an already localized string;
+    /// SetFormatetText fills the label's own template (the text the label had when it was
+    /// created) with its arguments.
     /// </summary>
     public class LocalText : Base
     {
-        public Text target;
-
+        private Text label;
         private string template;
+
+        public Text target
+        {
+            get
+            {
+                Init();
+                return label;
+            }
+        }
 
         private void Awake()
         {
@@ -20,7 +29,6 @@ namespace TelreTro
 
         public void SetText(string text)
         {
-            Init();
             target.text = text;
         }
 
@@ -30,25 +38,21 @@ namespace TelreTro
         /// </summary>
         public void SetFormatetText(params object[] args)
         {
-            Init();
             target.text = string.IsNullOrEmpty(template) ? string.Join(" ", args) : string.Format(template, args);
         }
 
         private void Init()
         {
-            if (template != null)
+            if (label != null)
             {
                 return;
             }
-            if (target == null)
+            label = GetComponent<Text>();
+            if (label == null)
             {
-                target = GetComponent<Text>();
-                if (target == null)
-                {
-                    target = gameObject.AddComponent<Text>();
-                }
+                label = gameObject.AddComponent<Text>();
             }
-            template = target.text ?? string.Empty;
+            template = label.text ?? string.Empty;
         }
     }
 }

@@ -13,6 +13,10 @@ namespace com.adjust.sdk
         internal string currency;
         internal readonly List<KeyValuePair<string, string>> partnerParameters = new List<KeyValuePair<string, string>>();
 
+        /// <summary>The stand-in's own record (not Adjust's API): the event's token and partner parameters, in the order added.</summary>
+        public string StandInEventToken => eventToken;
+        public IReadOnlyList<KeyValuePair<string, string>> StandInPartnerParameters => partnerParameters;
+
         public AdjustEvent(string eventToken)
         {
             this.eventToken = eventToken;

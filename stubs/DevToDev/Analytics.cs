@@ -10,6 +10,9 @@ namespace DevToDev
     {
         internal readonly List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>();
 
+        /// <summary>The stand-in's own record (not DevToDev's API): the parameters in the order added.</summary>
+        public IReadOnlyList<KeyValuePair<string, object>> StandInParameters => parameters;
+
         public void AddParam(string key, string value)
         {
             parameters.Add(new KeyValuePair<string, object>(key, value));

@@ -1,16 +1,18 @@
-// Stand-in for the Tapligh SDK's TaplighInterface, LoadErrorStatus and AdResult (not Tapligh's code): a plain stand-in; a load is answered with an ad and a shown ad gives its reward, each on the next frame.
+// Stand-in for the Tapligh SDK's TaplighInterface, LoadErrorStatus and AdResult (not Tapligh's code): a plain stand-in; a load is answered with an ad and a shown ad gives its reward, each on the next frame (a test may switch both off).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public enum LoadErrorStatus
 {
-    NO_INTERNET_ACCSSES
+    NO_INTERNET_ACCSSES,
+    NO_AD_READY
 }
 
 public enum AdResult
 {
-    AD_VIDEO_CLOSED_AFTER_FULL_VIEW
+    AD_VIDEO_CLOSED_AFTER_FULL_VIEW,
+    AD_VIDEO_CLOSED_ON_VIEW
 }
 
 public class TaplighInterface
@@ -24,6 +26,12 @@ public class TaplighInterface
     public Action<string, LoadErrorStatus> OnLoadErrorListener;
     public Action<AdResult, string> OnAdListener;
     public Action<string> OnRewardReadyListener;
+
+    /// <summary>The stand-in's own switch (not Tapligh's API): false answers every load with NO_AD_READY.</summary>
+    public static bool StandInAdAvailable = true;
+
+    /// <summary>The stand-in's own switch (not Tapligh's API): false closes every shown ad before its end, with the reward "0".</summary>
+    public static bool StandInAdCompleted = true;
 
     public static TaplighInterface Instance
     {
@@ -43,12 +51,17 @@ public class TaplighInterface
     /// <summary>On the next frame the unit has an ad ready, with a fresh token.</summary>
     public void LoadAd(string unit)
     {
+        if (!StandInAdAvailable)
+        {
+            TaplighRunner.NextFrame(() => OnLoadErrorListener?.Invoke(unit, LoadErrorStatus.NO_AD_READY));
+            return;
+        }
         string token = "stand-in-token-" + ++tokenCount;
         loadedTokens[unit ?? string.Empty] = token;
         TaplighRunner.NextFrame(() => OnLoadReadyListener?.Invoke(unit, token));
     }
 
-    /// <summary>The unit's ad plays to its end: on the next frame the ad is reported viewed and the reward "1" is given.</summary>
+    /// <summary>The unit's ad plays: on the next frame the ad is reported closed, with the reward "1" after a full view and "0" otherwise.</summary>
     public void ShowAd(string unit)
     {
         loadedTokens.TryGetValue(unit ?? string.Empty, out string token);
@@ -56,8 +69,8 @@ public class TaplighInterface
         Debug.Log("[Tapligh stand-in] showing ad of unit " + unit);
         TaplighRunner.NextFrame(() =>
         {
-            OnAdListener?.Invoke(AdResult.AD_VIDEO_CLOSED_AFTER_FULL_VIEW, token);
-            OnRewardReadyListener?.Invoke("1");
+            OnAdListener?.Invoke(StandInAdCompleted ? AdResult.AD_VIDEO_CLOSED_AFTER_FULL_VIEW : AdResult.AD_VIDEO_CLOSED_ON_VIEW, token);
+            OnRewardReadyListener?.Invoke(StandInAdCompleted ? "1" : "0");
         });
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Tapsell SDK's TapsellSDK namespace (not Tapsell's code): a plain stand-in; every ad request is answered with an ad, and a shown ad finishes rewarded, each on the next frame.
+// Stand-in for the Tapsell SDK's TapsellSDK namespace (not Tapsell's code): a plain stand-in; every ad request is answered with an ad, and a shown ad finishes rewarded, each on the next frame (a test may switch both off).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -43,6 +43,12 @@ namespace TapsellSDK
         private static Action<TapsellAdFinishedResult> rewardListener;
         private static int adCount;
 
+        /// <summary>The stand-in's own switch (not Tapsell's API): false answers every request with "no ad available".</summary>
+        public static bool StandInAdAvailable = true;
+
+        /// <summary>The stand-in's own switch (not Tapsell's API): false ends every shown ad skipped (not completed, not rewarded).</summary>
+        public static bool StandInAdCompleted = true;
+
         public static void initialize(string key)
         {
         }
@@ -69,15 +75,20 @@ namespace TapsellSDK
         public static void requestAd(string zoneId, bool cached, Action<TapsellAd> onAdAvailable, Action<string> onNoAdAvailable,
             Action<TapsellError> onError, Action<string> onNoNetwork, Action<TapsellAd> onExpiring)
         {
+            if (!StandInAdAvailable)
+            {
+                TapsellMessageHandler.NextFrame(() => onNoAdAvailable?.Invoke(zoneId));
+                return;
+            }
             var ad = new TapsellAd { adId = "stand-in-ad-" + ++adCount, zoneId = zoneId };
             TapsellMessageHandler.NextFrame(() => onAdAvailable?.Invoke(ad));
         }
 
-        /// <summary>The ad plays to its end: on the next frame the reward listener hears it was completed and rewarded.</summary>
+        /// <summary>The ad plays: on the next frame the reward listener hears whether it was completed and rewarded.</summary>
         public static void showAd(TapsellAd ad, TapsellShowOptions showOptions)
         {
             Debug.Log("[Tapsell stand-in] showing ad " + ad.adId + " of zone " + ad.zoneId);
-            var result = new TapsellAdFinishedResult { adId = ad.adId, zoneId = ad.zoneId, completed = true, rewarded = true };
+            var result = new TapsellAdFinishedResult { adId = ad.adId, zoneId = ad.zoneId, completed = StandInAdCompleted, rewarded = StandInAdCompleted };
             TapsellMessageHandler.NextFrame(() => rewardListener?.Invoke(result));
         }
     }

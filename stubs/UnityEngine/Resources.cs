@@ -2,14 +2,17 @@
 //   ScriptableObject (or other asset): {"$type": "Namespace.TypeName", "field": value, ...}; the type is found by full name, or by a unique short name.
 //   Field values follow Unity's rules (public or [SerializeField] fields; nested [Serializable] objects as JSON objects; lists/arrays as JSON arrays;
 //   enums as numbers or names; Vector2/Color etc. as {"x":..,"y":..}). Fields left out get what Unity's deserializer gives (empty lists, "",
-//   new [Serializable] objects, blank placeholders for object references); an explicit null stays null.
+//   new [Serializable] objects, blank placeholders for component/GameObject/Sprite references, null for ScriptableObject
+//   references, as Unity leaves them); an explicit null stays null.
 //   A reference to another asset: {"$ref": "Path/Under/Resources"} (loaded through Resources.Load, cached: one instance per path).
 //   Prefab (Load of a component or GameObject): {"$prefab": {"name": "..", "active": true, "components": [{"$type": "..", fields...}],
 //   "children": [{same shape}]}}. A component entry of type UnityEngine.RectTransform sets the object's own transform. Component entries
 //   may also set public properties by name (e.g. "sizeDelta", "text"). A reference inside a prefab to its own objects:
 //   {"$local": "child/grandchild", "$component": "TypeName"} ("" is the prefab root; leave out $component for the GameObject).
+//   A UnityEvent field may list its inspector-wired (persistent) calls: [{"target": <reference>, "method": "Name", "argument": value}]
+//   (argument optional; a one-parameter method without it gets the event's own argument).
 //   Prefabs are templates kept out of the scene (never updated, not destroyed by scene loads); the game clones them with Instantiate,
-//   which gives placeholders to references still null. A component path with no file gives a blank template holding that component;
+//   which copies references as they are (an explicit null stays null). A component path with no file gives a blank template holding that component;
 //   any Sprite path with no file gives a blank Sprite; a ScriptableObject path with no file gives null, as in Unity.
 using System;
 using System.Collections.Generic;
@@ -259,7 +262,18 @@ namespace UnityEngine
                 return list;
             }
             if (typeof(UnityEventBase).IsAssignableFrom(type))
-                return SerialRules.NewInstance(type);
+            {
+                var unityEvent = (UnityEventBase)SerialRules.NewInstance(type);
+                if (token is JArray calls)
+                    foreach (JObject call in calls.OfType<JObject>())
+                        unityEvent.persistentCalls.Add(new PersistentCall
+                        {
+                            target = ConvertReference(call["target"], typeof(Object), ctx),
+                            method = (string)call["method"],
+                            argument = (call["argument"] as JValue)?.Value
+                        });
+                return unityEvent;
+            }
             if (token is JObject obj && !type.IsPrimitive && type != typeof(string) && !type.IsEnum)
             {
                 object instance = SerialRules.NewInstance(type);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using UnityEngine;
 
 namespace TelreTro.Console
@@ -42,7 +43,9 @@ namespace TelreTro.Console
 
         /// <summary>
         /// Runs the command and returns the console's answer. An unknown command or an argument
-        /// that does not fit the parameter is answered with a message and runs nothing.
+        /// that does not fit the parameter is answered with a message and runs nothing. Words past
+        /// a last string parameter belong to it (e.g. "Game Log two words"). A command that
+        /// throws passes its own exception on.
         /// </summary>
         public static string Run(string group, string command, params string[] args)
         {
@@ -52,6 +55,11 @@ namespace TelreTro.Console
                 return string.Format("Unknown command '{0} {1}'", group, command);
 
             var parameters = method.GetParameters();
+            if (parameters.Length > 0 && args.Length > parameters.Length && parameters[parameters.Length - 1].ParameterType == typeof(string))
+            {
+                var last = string.Join(" ", args.Skip(parameters.Length - 1));
+                args = args.Take(parameters.Length - 1).Concat(new[] { last }).ToArray();
+            }
             if (args.Length > parameters.Length || args.Length < parameters.Count(p => !p.HasDefaultValue))
                 return string.Format("'{0} {1}' takes {2}", group, command, Usage(parameters));
 
@@ -78,7 +86,14 @@ namespace TelreTro.Console
 
             if (Logger.Enabled)
                 Debug.Log("Console: " + group + " " + command + " " + string.Join(" ", args));
-            method.Invoke(null, values);
+            try
+            {
+                method.Invoke(null, values);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
             return "OK";
         }
 

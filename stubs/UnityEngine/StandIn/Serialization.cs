@@ -163,13 +163,10 @@ namespace UnityEngine.StandIn
                 return NewChild(name, owner, objectDepth + 1).transform;
             if (typeof(Component).IsAssignableFrom(ft))
                 return NewChild(name, owner, objectDepth + 1).AddComponentInternal(ft, true, objectDepth + 1);
+            // An unassigned asset reference stays null, as Unity leaves it (game logic tests these
+            // for null, e.g. the next tutorial or level).
             if (typeof(ScriptableObject).IsAssignableFrom(ft))
-            {
-                ScriptableObject so = ScriptableObject.Create(ft, true, objectDepth + 1);
-                Messages.Send(so, "Awake");
-                Messages.Send(so, "OnEnable");
-                return so;
-            }
+                return null;
             return (Object)SerialRules.NewInstance(ft);
         }
 
@@ -220,10 +217,9 @@ namespace UnityEngine.StandIn
             map = map ?? new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<(Component, Component)>();
             GameObject root = CloneObject(original, null, map, pairs);
+            // As in Unity, a reference that is null in the original stays null in the clone.
             foreach ((Component from, Component to) in pairs)
                 CopyFields(from, to, map, 0);
-            foreach ((Component _, Component to) in pairs)
-                FieldFiller.Fill(to, to.owner, to.owner.placeholderDepth, null);
             root.name = original.name + "(Clone)";
             if (parent == null || worldPositionStays)
             {
@@ -294,7 +290,17 @@ namespace UnityEngine.StandIn
                 case string _:
                     return value;
                 case UnityEventBase e:
-                    return SerialRules.NewInstance(e.GetType());
+                    // Runtime listeners are not copied; persistent calls are, aimed at the clones.
+                    var copiedEvent = (UnityEventBase)SerialRules.NewInstance(e.GetType());
+                    foreach (PersistentCall call in e.persistentCalls)
+                        copiedEvent.persistentCalls.Add(new PersistentCall
+                        {
+                            target = (Object)CopyValue(call.target, map, depth),
+                            method = call.method,
+                            argument = call.argument,
+                            callState = call.callState
+                        });
+                    return copiedEvent;
             }
             Type t = value.GetType();
             if (t.IsPrimitive || t.IsEnum)

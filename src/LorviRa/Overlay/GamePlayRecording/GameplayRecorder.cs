@@ -53,6 +53,10 @@ namespace LorviRa.Overlay.GamePlayRecording
 
 		public int maxStageToRecord;
 		public bool enable;
+		/// <summary>
+		/// Host of the server that receives the records at /match/log.
+		/// </summary>
+		public string logServerAddress = "127.0.0.1";
 
 		private bool isRecording;
 		private float elapsedTime;
@@ -147,7 +151,7 @@ namespace LorviRa.Overlay.GamePlayRecording
 
 				var request = new HTTPRequestBuilder()
 					.SetType(HTTPRequestType.POST)
-					.SetURL(string.Format("{0}/match/log", "api.kitchen.example"))
+					.SetURL(string.Format("{0}/match/log", logServerAddress))
 					.AddHeader("Content-Type", "application/json")
 					.AddHeader("market", ServiceLocator.Find<MarketFunctionalityManager>().MarketName())
 					.AddHeader("client-version", ServiceLocator.Find<PlatformFunctionalityManager>().VersionCode().ToString())

@@ -1,28 +1,23 @@
 using System;
-using LorviRa.Foundation.Base.Configuration;
+using LorviRa.Foundation.Base.Server;
 using NiceJson;
 using UnityEngine;
 
 namespace LorviRa.Foundation.Base.SplitTesting
 {
     /// <summary>
-    /// Answers at once from the canned replies its configurer gives it, in the server's format:
-    /// cohortResponse like {"cohortVersion":2}, configsResponse like
-    /// {"configVersion":"5","configs":{...}}. An empty or unreadable reply counts as a failure.
+    /// Answers at once from the canned replies of a FakeServerConnection (filled by its
+    /// configurer), in the server's format: cohortResponse like {"cohortVersion":2},
+    /// configsResponse like {"configVersion":"5","configs":{...}}. An empty or unreadable reply
+    /// counts as a failure.
     /// </summary>
     public class FakeSplitTestServerCommunicator : SplitTestServerCommunicator
     {
-        public string configsResponse;
-        public string cohortResponse;
-
-        public FakeSplitTestServerCommunicator()
-        {
-            ServiceLocator.Find<ConfigurationManager>().Configure(this);
-        }
+        private readonly FakeServerConnection connection = new FakeServerConnection();
 
         public void RequestCohort(Action<int> onSuccess, Action onFailure)
         {
-            var reply = Parse(cohortResponse);
+            var reply = Parse(connection.cohortResponse);
             int cohortVersion;
             if (reply != null && TryReadCohort(reply, out cohortVersion))
                 onSuccess(cohortVersion);
@@ -52,7 +47,7 @@ namespace LorviRa.Foundation.Base.SplitTesting
         /// </summary>
         public void RequestBalanceConfig(int cohortVersion, Action<JsonObject> onSuccess, Action onFailure)
         {
-            var reply = Parse(configsResponse);
+            var reply = Parse(connection.configsResponse);
             if (reply != null)
                 onSuccess(reply);
             else

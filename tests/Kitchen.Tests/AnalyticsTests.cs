@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using com.adjust.sdk;
+using LorviRa;
+using LorviRa.Data.Configuration;
+using TelreTro;
+using TelreTro.Console;
+using UnityEngine;
+using Xunit;
+
+namespace Kitchen.Tests
+{
+    public class AnalyticsTests
+    {
+        private static Dictionary<string, string> Parameters(AdjustEvent adjustEvent)
+        {
+            return adjustEvent.StandInPartnerParameters.ToDictionary(p => p.Key, p => p.Value);
+        }
+
+        private static Dictionary<string, string> DevToDevParameters(string eventName)
+        {
+            var sent = DevToDev.Analytics.StandInCustomEvents.Last(e => e.Key == eventName).Value;
+            return sent.StandInParameters.ToDictionary(p => p.Key, p => p.Value.ToString());
+        }
+
+        [Fact]
+        public void AGoldChangeIsSentToBothSinksWithThePlayersStateUnderTheCallbackNames()
+        {
+            var game = GameRun.Start();
+            AdjustStandInClear();
+
+            Assert.Equal("OK", Commands.Run("more", "gold"));
+
+            var player = game.player;
+            var sent = Adjust.StandInTrackedEvents.Last(e => e.StandInEventToken == "khhagt");
+            var adjust = Parameters(sent);
+            Assert.Equal("gold", adjust["currency_name"]);
+            Assert.Equal("2000", adjust["amount"]);
+            Assert.Equal(player.level.ToString(), adjust["player_level"]);
+            Assert.Equal(player.energy.ToString(), adjust["currency1_inv"]);
+            Assert.Equal(player.totalCoins.ToString(), adjust["currency2_inv"]);
+            Assert.Equal(player.totalGems.ToString(), adjust["currency3_inv"]);
+            Assert.Contains("time_in_page", adjust.Keys);
+
+            var devToDev = DevToDevParameters(AnalyticsEventType.SinkAndSource.ToString());
+            Assert.Equal(player.energy + "=" + player.totalGems, devToDev["energy-gem"]);
+            Assert.Equal(player.totalCoins.ToString(), devToDev["gold"]);
+            Assert.Equal(player.level.ToString(), devToDev["player_level"]);
+            Assert.Equal(adjust["max_stage"] + "=" + adjust["max_star"], devToDev["max_stage-max_star"]);
+            Assert.Equal(adjust["cur_stage"] + "=" + adjust["cur_star"], devToDev["stage-star"]);
+            Assert.Equal("=2000", devToDev["item_amount"]);
+        }
+
+        [Theory]
+        [InlineData(AnalyticsEventType.ShopOpen, "TimeInShop")]
+        [InlineData(AnalyticsEventType.ShopPurchaseFailed, "TimeInShop")]
+        [InlineData(AnalyticsEventType.LowEnergyRefillSuccess, "TimeInShop")]
+        [InlineData(AnalyticsEventType.LowEnergyRefillFailed, "TimeInShop")]
+        [InlineData(AnalyticsEventType.PowerupPopupOpen, "TimeInShop")]
+        [InlineData(AnalyticsEventType.PremiumIngredientBuyFailed, "TimeInShop")]
+        [InlineData(AnalyticsEventType.TutorialStep, "TutorialStepTime")]
+        [InlineData(AnalyticsEventType.TutorialStage_6, "TutorialStepTime")]
+        [InlineData(AnalyticsEventType.KitchenCombo, "TimeInMatch")]
+        [InlineData(AnalyticsEventType.LowEnergyPopupOpen, "TimeInMatch")]
+        [InlineData(AnalyticsEventType.PvpResultWinPopup, "TimeInMatch")]
+        [InlineData(AnalyticsEventType.Cheat, "TimeInMatch")]
+        public void EachEventGetsTheTimerOfItsNumberRange(AnalyticsEventType eventType, string timer)
+        {
+            var data = ScriptableObject.CreateInstance<AdjustScriptableObject>();
+            data.analyticsEventData = new List<AdjustScriptableObject.AnalyticsConfigData>();
+
+            var parameters = data.GetListOfParameters(eventType);
+
+            Assert.Equal(new[] { "PlayerLevel", "MaxStage", "MaxStar", "Xp", "Energy", "Gold", "Gem", "Salt", "Stage", "Star", "MatchId", "InternetStatus", timer }, parameters);
+        }
+
+        [Theory]
+        [InlineData(AnalyticsEventType.AppOpen)]
+        [InlineData(AnalyticsEventType.AppLoad)]
+        [InlineData(AnalyticsEventType.FlagFirstOpen)]
+        public void AppStartEventsGetOnlyWhatTheirEntryAdds(AnalyticsEventType eventType)
+        {
+            var data = ScriptableObject.CreateInstance<AdjustScriptableObject>();
+            data.analyticsEventData = new List<AdjustScriptableObject.AnalyticsConfigData>
+            {
+                new AdjustScriptableObject.AnalyticsConfigData { EventType = eventType, TimeInShop = true }
+            };
+
+            Assert.Equal(new[] { "TimeInShop" }, data.GetListOfParameters(eventType));
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void OnlyACoinValueChangedOutsideThePlayerSettersRaisesTheCheatEvent(bool tampered)
+        {
+            var game = GameRun.Start();
+            var player = game.player;
+            int before = player.totalCoins;
+            if (tampered)
+                typeof(Player).GetField("_totalCoins", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(player, before + 5000);
+            AdjustStandInClear();
+
+            Commands.Run("more", "gold");
+
+            var cheats = Adjust.StandInTrackedEvents.Where(e => e.StandInEventToken == "1g5b9c").ToList();
+            if (!tampered)
+            {
+                Assert.Empty(cheats);
+                return;
+            }
+            var cheat = Parameters(Assert.Single(cheats));
+            Assert.Equal("cheat", cheat["Type"]);
+            Assert.Equal("COIN", cheat["detail"]);
+            // The value the setter was given as current and the new one, then the four copies that
+            // still hold the value from before the edit.
+            int current = before + 5000;
+            Assert.Equal(string.Join("_", current, current + 2000, before, before, before, before), cheat["activity_source"]);
+        }
+
+        private static void AdjustStandInClear()
+        {
+            Adjust.StandInTrackedEvents.Clear();
+            DevToDev.Analytics.StandInCustomEvents.Clear();
+        }
+    }
+}
