@@ -48,6 +48,9 @@ public static class Scenes
         main.secondaryCommonServicesContainer.AddComponent<UnityClock>();
         main.secondaryCommonServicesContainer.AddComponent<UnityInGameMessageLogger>();
         var burnTutorial = main.secondaryCommonServicesContainer.AddComponent<FoodBurnTutorialManager>();
+        // The burn tip is a popup prefab, not an object of the scene.
+        UnityEngine.Object.DestroyImmediate(burnTutorial.burnTutorial.gameObject);
+        burnTutorial.burnTutorial = Resources.Load<Popup_TutorialSuite>(GameManager.PrefabPath(typeof(Popup_TutorialSuite)));
 
         var overlays = Child(root, "Overlays");
         var adjust = overlays.AddComponent<AnalyticsAdjust>();
@@ -132,7 +135,7 @@ public static class Program
         if (!Host.QuitRequested) Host.ApplicationQuit();
     }
 
-    private static void Run(string[] words)
+    public static void Run(string[] words)
     {
         switch (words[0])
         {
@@ -181,13 +184,21 @@ public static class Program
         return open;
     }
 
+    /// <summary>
+    /// The object with that name in the open popups (top first), then the state; "NAME#N" picks the
+    /// Nth of several with the same name (active ones first).
+    /// </summary>
     private static GameObject Find(string name)
     {
+        int index = 1;
+        int mark = name.LastIndexOf('#');
+        if (mark > 0 && int.TryParse(name.Substring(mark + 1), out index))
+            name = name.Substring(0, mark);
         foreach (var state in Open())
         {
-            if (state.name.StartsWith(name)) return state.gameObject;
-            var found = state.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.gameObject.activeInHierarchy && t.name == name)
-                ?? state.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == name);
+            if (state.name.StartsWith(name) && index == 1) return state.gameObject;
+            var found = state.GetComponentsInChildren<Transform>(true).Where(t => t.name == name)
+                .OrderBy(t => t.gameObject.activeInHierarchy ? 0 : 1).Skip(index - 1).FirstOrDefault();
             if (found != null) return found.gameObject;
         }
         throw new ArgumentException("No object named '" + name + "' in the open state or popups.");

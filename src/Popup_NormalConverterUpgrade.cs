@@ -64,7 +64,7 @@ public class Popup_NormalConverterUpgrade : GameState
         }
         else
         {
-            upgradeBtn.GetComponentInChildren<LocalText>().SetText(LocalizationService.Get(111151));
+            upgradeBtn.GetComponentInChildren<LocalText>(true).SetText(LocalizationService.Get(111151));
         }
     }
 

@@ -383,6 +383,7 @@ public class State_InGamePvp : State_InGame
         {
             if (evt is RealTimeReadyEvent)
             {
+                pvpMatchData.isOpponentReady = true;
                 TryActivateStartCountdown();
             }
             else if (evt is RealTimeMatchCommitedEvent)

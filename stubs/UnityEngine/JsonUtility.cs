@@ -89,7 +89,7 @@ namespace UnityEngine
             }
         }
 
-        // Unity writes a null string as "" and a null list or array as [].
+        // Unity writes a null string as "" and a null list or array as []; it reads a JSON null into a string field as "".
         private sealed class UnityValueProvider : IValueProvider
         {
             private readonly IValueProvider inner;
@@ -117,7 +117,7 @@ namespace UnityEngine
 
             public void SetValue(object target, object value)
             {
-                inner.SetValue(target, value);
+                inner.SetValue(target, value == null && type == typeof(string) ? "" : value);
             }
         }
     }

@@ -203,6 +203,8 @@ namespace UnityEngine
                 go.transform.parentTransform = parent.transform;
                 parent.transform.children.Add(go.transform);
                 go.template = false;
+                // A child is no scene root (the constructor listed it as one before it had a parent).
+                Host.UpdateRootMembership(go);
             }
             if (json["components"] is JArray comps)
                 foreach (JObject entry in comps.OfType<JObject>())

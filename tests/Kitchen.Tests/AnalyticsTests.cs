@@ -28,24 +28,27 @@ namespace Kitchen.Tests
         public void AGoldChangeIsSentToBothSinksWithThePlayersStateUnderTheCallbackNames()
         {
             var game = GameRun.Start();
+            var player = game.player;
+            int coins = player.totalCoins;
             AdjustStandInClear();
 
             Assert.Equal("OK", Commands.Run("more", "gold"));
 
-            var player = game.player;
+            // The parameters are read when the event is sent, which is before the new total is
+            // stored.
             var sent = Adjust.StandInTrackedEvents.Last(e => e.StandInEventToken == "khhagt");
             var adjust = Parameters(sent);
             Assert.Equal("gold", adjust["currency_name"]);
             Assert.Equal("2000", adjust["amount"]);
             Assert.Equal(player.level.ToString(), adjust["player_level"]);
             Assert.Equal(player.energy.ToString(), adjust["currency1_inv"]);
-            Assert.Equal(player.totalCoins.ToString(), adjust["currency2_inv"]);
+            Assert.Equal(coins.ToString(), adjust["currency2_inv"]);
             Assert.Equal(player.totalGems.ToString(), adjust["currency3_inv"]);
             Assert.Contains("time_in_page", adjust.Keys);
 
             var devToDev = DevToDevParameters(AnalyticsEventType.SinkAndSource.ToString());
             Assert.Equal(player.energy + "=" + player.totalGems, devToDev["energy-gem"]);
-            Assert.Equal(player.totalCoins.ToString(), devToDev["gold"]);
+            Assert.Equal(coins.ToString(), devToDev["gold"]);
             Assert.Equal(player.level.ToString(), devToDev["player_level"]);
             Assert.Equal(adjust["max_stage"] + "=" + adjust["max_star"], devToDev["max_stage-max_star"]);
             Assert.Equal(adjust["cur_stage"] + "=" + adjust["cur_star"], devToDev["stage-star"]);

@@ -1,13 +1,48 @@
+using System.Linq;
+using LorviRa.Foundation.Base.Logging;
+using LorviRa.Foundation.Unity.Logging;
 using LorviRa.Presentation;
 using TelreTro;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using Commands = TelreTro.Console.Commands;
 
 namespace Kitchen.Tests
 {
     public class ScreenTests
     {
+        [Fact]
+        public void TheMapOpensAsAStateAndAPopupOverItClosesOnBack()
+        {
+            var folder = GameRun.NewDataFolder();
+            Host.Reset();
+            Host.DataFolder = folder;
+            PlayerPrefs.SetInt("tutorialSkipped", 1);
+            var game = GameRun.Start(folder);
+            var map = Assert.IsType<State_Map>(game.CurrentState);
+            GameRun.Wait(1f);
+            //X Assert.Equal("10/10", map.energyLabel.target.text);
+
+            Commands.Run("Game", "OpenSetting", new string[0]);
+            var settings = Assert.IsType<Popup_Settings>(game.CurrentPopup);
+            settings.Back();
+            GameRun.Wait(0.1f);
+            Assert.True(settings == null);
+            Assert.Null(game.CurrentPopup);
+            Assert.Same(map, game.CurrentState);
+
+            // A locked level's pin only shows a message.
+            var locked = map.GetComponentsInChildren<SelectLevelItem>().First(pin => !pin.data.isUnlocked);
+            locked.OnClick();
+            var toast = (UnityInGameMessageLogger)ServiceLocator.Find<InGameMessageLogger>();
+            Assert.Equal(LocalizationService.Get(111306), toast.messageLabel.text);
+            Assert.True(toast.messageLabel.gameObject.activeSelf);
+            Assert.Null(game.CurrentPopup);
+            GameRun.Wait(3.5f);
+            Assert.False(toast.messageLabel.gameObject.activeSelf);
+        }
+
         [Fact]
         public void BackClosesTheTopPopupFirstAndANewStateReplacesTheOldOne()
         {

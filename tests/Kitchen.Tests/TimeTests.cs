@@ -54,41 +54,70 @@ namespace Kitchen.Tests
         }
 
         [Fact]
-        public void PausingAParentChannelStopsTheChildChannelsUpdatableUntilResumed()
+        public void ALevelsTimersRunOnTheirChannelsAndThePausePopupStopsThemUntilResumed()
+        {
+            // A fresh install starts in the first tutorial level; its first customer comes in.
+            GameRun.Start();
+            GameRun.Wait(6f);
+            var level = Assert.IsType<State_InGame>(Base.gameManager.CurrentState);
+            var order = level.customerController.ActiveCustomers().First().Order();
+            var elapsed = level.stateController.elapsedTime.Value();
+            var patience = order.RemaingTime();
+            GameRun.Wait(1f);
+            Assert.InRange(level.stateController.elapsedTime.Value() - elapsed, 0.9f, 1.1f);
+            Assert.InRange(patience - order.RemaingTime(), 0.9f, 1.1f);
+
+            level.Back();
+            var pause = Assert.IsType<Popup_Pause>(Base.gameManager.CurrentPopup);
+            elapsed = level.stateController.elapsedTime.Value();
+            patience = order.RemaingTime();
+            GameRun.Wait(2f);
+            Assert.Equal(elapsed, level.stateController.elapsedTime.Value());
+            Assert.Equal(patience, order.RemaingTime());
+            Assert.True(ServiceLocator.Find<TimeManager>().IsChannelGloballyPaused(State_InGame.secondaryTimeChannel));
+
+            pause.OnResumeButtonClick();
+            GameRun.Wait(1f);
+            Assert.Null(Base.gameManager.CurrentPopup);
+            Assert.InRange(level.stateController.elapsedTime.Value() - elapsed, 0.9f, 1.1f);
+            Assert.InRange(patience - order.RemaingTime(), 0.9f, 1.1f);
+        }
+
+        [Fact]
+        public void PausingAParentChannelStopsTheUpdatablesOfTheChannelsUnderIt()
         {
             GameRun.Start();
             var timeManager = ServiceLocator.Find<TimeManager>();
             var listener = new Listener();
             ServiceLocator.Find<EventManager>().Register(listener);
-            var child = new Counter();
-            var other = new Counter();
-            // Main parents the secondary channel to the general gameplay channel.
-            timeManager.RegisterUpdatable(child, State_InGame.secondaryTimeChannel);
-            timeManager.RegisterUpdatable(other, new IDedChannel(2));
-
-            timeManager.Pause(new IDedChannel(0));
-            GameRun.Wait(1f);
-            Assert.Equal(0f, child.total);
-            Assert.True(other.total > 0.9f);
-            Assert.True(timeManager.IsChannelGloballyPaused(State_InGame.secondaryTimeChannel));
-            Assert.False(timeManager.IsChannelGloballyPaused(State_InGame.customerTimeChannel));
-            Assert.True(listener.events.Single().paused);
-
-            timeManager.Resume(State_InGame.generalGameplayTimeChannel);
-            GameRun.Wait(1f);
-            Assert.True(child.total > 0.9f && child.total < 1.1f);
-            Assert.False(listener.events.Last().paused);
-            Assert.Equal(new IDedChannel(0), listener.events.Last().channel);
-
-            // Pausing the child alone leaves its parent running.
+            // Channels of their own, so the running level's pauses do not interfere.
+            timeManager.RegisterChannel(new IDedChannel(100));
+            timeManager.RegisterChannelToParent(new IDedChannel(101), new IDedChannel(100));
+            timeManager.RegisterChannelToParent(new IDedChannel(102), new IDedChannel(101));
             var parent = new Counter();
-            timeManager.RegisterUpdatable(parent, State_InGame.generalGameplayTimeChannel);
-            timeManager.Pause(State_InGame.secondaryTimeChannel);
-            var before = child.total;
+            var grandchild = new Counter();
+            timeManager.RegisterUpdatable(parent, new IDedChannel(100));
+            timeManager.RegisterUpdatable(grandchild, new IDedChannel(102));
+
+            timeManager.Pause(new IDedChannel(100));
+            GameRun.Wait(1f);
+            Assert.Equal(0f, parent.total);
+            Assert.Equal(0f, grandchild.total);
+            Assert.True(timeManager.IsChannelGloballyPaused(new IDedChannel(102)));
+            var changed = listener.events.Single(e => e.channel.Equals(new IDedChannel(100)));
+            Assert.True(changed.paused);
+
+            timeManager.Resume(new IDedChannel(100));
+            GameRun.Wait(1f);
+            Assert.InRange(grandchild.total, 0.9f, 1.1f);
+            Assert.False(listener.events.Last(e => e.channel.Equals(new IDedChannel(100))).paused);
+
+            // Pausing the middle channel leaves its parent running.
+            timeManager.Pause(new IDedChannel(101));
             GameRun.Wait(0.5f);
-            Assert.Equal(before, child.total);
-            Assert.True(parent.total > 0.4f);
-            Assert.False(timeManager.IsChannelGloballyPaused(State_InGame.generalGameplayTimeChannel));
+            Assert.InRange(grandchild.total, 0.9f, 1.1f);
+            Assert.InRange(parent.total, 1.4f, 1.6f);
+            Assert.False(timeManager.IsChannelGloballyPaused(new IDedChannel(100)));
         }
 
         [Fact]
@@ -98,7 +127,7 @@ namespace Kitchen.Tests
             var timeManager = ServiceLocator.Find<TimeManager>();
             var fired = 0;
             // GameTimer stops itself before its callback, which starts it again.
-            var timer = new GameTimer(State_InGame.generalGameplayTimeChannel);
+            var timer = new GameTimer(new IDedChannel(100));
             timer.SetCallback(() =>
             {
                 fired++;

@@ -255,6 +255,8 @@ namespace UnityEngine.StandIn
                 go.transform.parentTransform = parent.transform;
                 parent.transform.children.Add(go.transform);
                 go.template = false;
+                // A child is no scene root (the constructor listed it as one before it had a parent).
+                Host.UpdateRootMembership(go);
             }
             map[src] = go;
             map[src.transform] = go.transform;
