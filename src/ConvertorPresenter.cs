@@ -536,6 +536,11 @@ public class ConvertorPresenter : FoodContainerPresenter, Updatable, EventListen
         isNoBurnActive = isActivated;
     }
 
+    public void SetInstantConvert(bool isActivated)
+    {
+        instantConvert = isActivated ? 0f : 1f;
+    }
+
 	private void IncreaseActiveConvertorCombo() {
         if (!isActiveConvertorComboEnabled)
         {

@@ -1,10 +1,11 @@
 using LorviRa.Game.PowerUp;
 using UnityEngine;
 
-/// <summary>
-/// Asset type that uses PowerUpConfig's default behaviour unchanged.
-/// </summary>
 [CreateAssetMenu(menuName ="Game/PowerUp/Helping Hand")]
 public class HelpingHandConfig : PowerUpConfig
 {
+    public override PowerUp CreatePowerUp()
+    {
+        return new HelpingHandPowerUp(this);
+    }
 }

@@ -8,11 +8,8 @@ using LorviRa.Game.PowerUp;
 [CreateAssetMenu(menuName = "Game/PowerUp/Instant Convert")]
 public class InstantConvertConfig : PowerUpConfig
 {
-    /// <summary>
-    /// Gives no power-up object, so callers must handle a null result for this asset.
-    /// </summary>
     public override PowerUp CreatePowerUp()
     {
-        return null;
+        return new InstantConvertPowerUp(this);
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using LorviRa;
 using LorviRa.UserTutorial;
 using TelreTro;
@@ -21,7 +22,6 @@ public class Popup_Tutorial : GameState
     [HideInInspector]
     public Tutorial data;
 
-    private int step;
     private float shownAt;
     private State_InGame pausedKitchen;
     private bool hintsStopped;
@@ -33,7 +33,6 @@ public class Popup_Tutorial : GameState
     public Popup_Tutorial Setup(Tutorial tutorial)
     {
         data = tutorial;
-        step++;
         shownAt = Time.time;
 
         var area = data.textArea;
@@ -157,11 +156,7 @@ public class Popup_Tutorial : GameState
         {
             return;
         }
-        var targets = new GameEntityFinder().FindFocusableObject(focusable);
-        if (targets.Count == 0 && !string.IsNullOrEmpty(focusable.tag))
-        {
-            targets.AddRange(GameObject.FindGameObjectsWithTag(focusable.tag));
-        }
+        var targets = FindTargets(focusable);
         if (targets.Count == 0)
         {
             Debug.LogWarningFormat("Tutorial {0}: nothing to focus of type {1}", data.id, focusable.type);
@@ -179,6 +174,34 @@ public class Popup_Tutorial : GameState
                 scalers.Add(scaler);
             }
         }
+    }
+
+    /// <summary>
+    /// The kitchen objects showing the step's item (a category's box, the order for a food), the
+    /// ones GameEntityFinder knows (convertors, burnt food, trash), or else the objects with the
+    /// step's tag.
+    /// </summary>
+    private static List<GameObject> FindTargets(Tutorial.FocusableObject focusable)
+    {
+        var item = focusable.targetItem;
+        var targets = new List<GameObject>();
+        switch (focusable.type)
+        {
+            case Tutorial.FocusableObject.Type.CategorySlot:
+                targets.AddRange(FindObjectsOfType<InGameCategorySlot>().Where(x => x.categoryRef == item).Select(x => x.gameObject));
+                break;
+            case Tutorial.FocusableObject.Type.OrderSlot:
+                targets.AddRange(FindObjectsOfType<OrderSlotPresenter>().Where(x => x.order != null && x.order.recipe.food == item).Select(x => x.gameObject));
+                break;
+            default:
+                targets.AddRange(new GameEntityFinder().FindFocusableObject(focusable));
+                break;
+        }
+        if (targets.Count == 0 && !string.IsNullOrEmpty(focusable.tag))
+        {
+            targets.AddRange(GameObject.FindGameObjectsWithTag(focusable.tag));
+        }
+        return targets;
     }
 
     private void HideTaggedObjects(List<string> tags)

@@ -4,9 +4,11 @@ using System.Reflection;
 using com.adjust.sdk;
 using LorviRa;
 using LorviRa.Data.Configuration;
+using LorviRa.Presentation;
 using TelreTro;
 using TelreTro.Console;
 using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Kitchen.Tests
@@ -30,7 +32,7 @@ namespace Kitchen.Tests
             var game = GameRun.Start();
             var player = game.player;
             int coins = player.totalCoins;
-            AdjustStandInClear();
+            ClearSentEvents();
 
             Assert.Equal("OK", Commands.Run("more", "gold"));
 
@@ -103,7 +105,7 @@ namespace Kitchen.Tests
             int before = player.totalCoins;
             if (tampered)
                 typeof(Player).GetField("_totalCoins", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(player, before + 5000);
-            AdjustStandInClear();
+            ClearSentEvents();
 
             Commands.Run("more", "gold");
 
@@ -122,7 +124,31 @@ namespace Kitchen.Tests
             Assert.Equal(string.Join("_", current, current + 2000, before, before, before, before), cheat["activity_source"]);
         }
 
-        private static void AdjustStandInClear()
+        [Fact]
+        public void WinningTheStageThatOpensAnItemBadgesItInTheShopAcrossARestartUntilTapped()
+        {
+            var folder = GameRun.NewDataFolder();
+            var game = GameRun.Start(folder);
+            var level = KitchenManager.region.levels.Single(l => l.levelIndex == 1);
+            var item = game.inventoryModel.specialItemConfigs.First(i => i.minRequiredStage == level);
+            ServiceLocator.Find<EventManager>().Propagate(new StageFinishEvent(KitchenManager.region.id, level.id, 0, level.type, true), null);
+            Host.ApplicationQuit();
+
+            GameRun.Start(folder);
+            var center = ServiceLocator.Find<GameNotificationCenter>();
+            Assert.True(center.HasNotification(GameNotificationTags.ShopItem, item.id.ToString()));
+            ServiceLocator.Find<GameStateTransitionManager>().GoToShop();
+            GameRun.Wait(3f);
+            var cell = Object.FindObjectsOfType<ShopItemConvertorItemPresenter>().Single(p => p.item.id == item.id);
+            Assert.True(cell.notificationImage.gameObject.activeSelf);
+
+            cell.OnClick();
+
+            Assert.False(cell.notificationImage.gameObject.activeSelf);
+            Assert.False(center.HasNotification(GameNotificationTags.ShopItem, item.id.ToString()));
+        }
+
+        private static void ClearSentEvents()
         {
             Adjust.StandInTrackedEvents.Clear();
             DevToDev.Analytics.StandInCustomEvents.Clear();

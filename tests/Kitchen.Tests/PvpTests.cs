@@ -35,7 +35,7 @@ namespace Kitchen.Tests
 
         /// <summary>
         /// A saved game past the tutorial with every level of the region unlocked (max level 8 or
-        /// more) and 2000 gold, started again on the map.
+        /// more), 2000 gold and 14 gems, started again on the map.
         /// </summary>
         private static State_Map StartOnTheMap()
         {
@@ -44,6 +44,7 @@ namespace Kitchen.Tests
             TelreTro.Console.Commands.Run("tutorial", "skip");
             TelreTro.Console.Commands.Run("levels", "unlock");
             TelreTro.Console.Commands.Run("more", "gold");
+            TelreTro.Console.Commands.Run("more", "gem");
             Host.ApplicationQuit();
             var game = GameRun.Start(folder);
             ServiceLocator.UnRegister<SystemClock>();
@@ -105,6 +106,13 @@ namespace Kitchen.Tests
             hub.OnPvpFightButtonClick();
             GameRun.Wait(0.5f);
             var preFight = Assert.IsType<State_PreFight>(Base.gameManager.CurrentState);
+            // Loadout: the first power-up on offer, bought on demand with gems.
+            preFight.userItemsContainer.GetComponentInChildren<PvpSpecialItemIcon>().OnClick();
+            var selector = Assert.IsType<Popup_PvpItemSelector>(Base.gameManager.CurrentPopup);
+            selector.itemContainer.GetComponentInChildren<PvpSelectableItemIcon>().OnClick();
+            Assert.IsType<Popup_OnDemandPurchase>(Base.gameManager.CurrentPopup).OnClickBuyButton();
+            GameRun.Wait(0.5f);
+            selector.OnSubmit();
             preFight.OnClickStartFight();
             GameRun.Wait(0.5f);
             TelreTro.Console.Commands.Run("PVP", "SendData", "0");
@@ -151,6 +159,9 @@ namespace Kitchen.Tests
             // League cost 50 at the start, the mock's 100 coins at the end, 2 energy.
             Assert.Equal(gold + 50, KitchenManager.player.totalCoins);
             Assert.Equal(energy - 2, KitchenManager.player.energy);
+            // Three bought for the loadout; the one brought and not used is spent at the end.
+            var timeFreeze = new ConsumablePowerUP(ServiceLocator.Find<PowerUpsDatabase>().GetById(1));
+            Assert.Equal(2, ServiceLocator.Find<ConsumableInventory>().GetStockNumber(timeFreeze));
             result.OnClickContinue();
             GameRun.Wait(0.5f);
             hub = Assert.IsType<State_HubDivision>(Base.gameManager.CurrentState);

@@ -18,11 +18,11 @@ namespace Kitchen.Tests
             var folder = GameRun.NewDataFolder();
             Host.Reset();
             Host.DataFolder = folder;
-            PlayerPrefs.SetInt("tutorialSkipped", 1);
+            PlayerPrefs.SetInt("tutorialStatus", 4);
             var game = GameRun.Start(folder);
             var map = Assert.IsType<State_Map>(game.CurrentState);
             GameRun.Wait(1f);
-            //X Assert.Equal("10/10", map.energyLabel.target.text);
+            Assert.Equal("10/10", map.energyLabel.target.text);
 
             Commands.Run("Game", "OpenSetting", new string[0]);
             var settings = Assert.IsType<Popup_Settings>(game.CurrentPopup);

@@ -3,6 +3,7 @@ using System.Linq;
 using LorviRa.Foundation.Base.TimeManagement;
 using LorviRa.Foundation.Unity;
 using LorviRa.Game;
+using LorviRa.Presentation.LevelStartPresentation;
 using TelreTro;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -56,10 +57,17 @@ namespace Kitchen.Tests
         [Fact]
         public void ALevelsTimersRunOnTheirChannelsAndThePausePopupStopsThemUntilResumed()
         {
-            // A fresh install starts in the first tutorial level; its first customer comes in.
-            GameRun.Start();
-            GameRun.Wait(6f);
-            var level = Assert.IsType<State_InGame>(Base.gameManager.CurrentState);
+            // Past the tutorial: from the map, level 1's pin, its start page, then the kitchen.
+            var folder = GameRun.NewDataFolder();
+            Host.Reset();
+            Host.DataFolder = folder;
+            PlayerPrefs.SetInt("tutorialStatus", 4);
+            var game = GameRun.Start(folder);
+            GameRun.Wait(1f);
+            game.CurrentState.GetComponentsInChildren<SelectLevelItem>().First(pin => pin.data.isUnlocked).OnClick();
+            game.GetPopupInstance<Popup_LevelStartPage>().OnStartLevel();
+            GameRun.Wait(8f);
+            var level = Assert.IsType<State_InGame>(game.CurrentState);
             var order = level.customerController.ActiveCustomers().First().Order();
             var elapsed = level.stateController.elapsedTime.Value();
             var patience = order.RemaingTime();
@@ -68,7 +76,7 @@ namespace Kitchen.Tests
             Assert.InRange(patience - order.RemaingTime(), 0.9f, 1.1f);
 
             level.Back();
-            var pause = Assert.IsType<Popup_Pause>(Base.gameManager.CurrentPopup);
+            var pause = Assert.IsType<Popup_Pause>(game.CurrentPopup);
             elapsed = level.stateController.elapsedTime.Value();
             patience = order.RemaingTime();
             GameRun.Wait(2f);
@@ -78,7 +86,7 @@ namespace Kitchen.Tests
 
             pause.OnResumeButtonClick();
             GameRun.Wait(1f);
-            Assert.Null(Base.gameManager.CurrentPopup);
+            Assert.Null(game.CurrentPopup);
             Assert.InRange(level.stateController.elapsedTime.Value() - elapsed, 0.9f, 1.1f);
             Assert.InRange(patience - order.RemaingTime(), 0.9f, 1.1f);
         }

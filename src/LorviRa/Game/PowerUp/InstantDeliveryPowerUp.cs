@@ -5,7 +5,7 @@ namespace LorviRa.Game.PowerUp {
     /// Delivers the target order at once; nothing to undo on completion.
     /// </summary>
     public class InstantDeliveryPowerUp : PowerUp {
-        private FoodOrder order;
+        protected FoodOrder order;
 
         public InstantDeliveryPowerUp(PowerUpConfig config) : base(config) {
         }

@@ -1,0 +1,53 @@
+using System.Linq;
+using LorviRa.Game.Gameplay.HintSystem;
+using TelreTro;
+using UnityEngine;
+using Xunit;
+using static Kitchen.Tests.TutorialTests;
+
+namespace Kitchen.Tests
+{
+    public class HintTests
+    {
+        [Theory]
+        [InlineData(4, true)]   // past the tutorial: idling shows the hint
+        [InlineData(1, false)]  // in tutorial level 1 the open step holds the hint back
+        public void IdlingInAHintedStagePointsAtTheNextThingToDo(int sequence, bool hinted)
+        {
+            Game game = StartNewGame();
+            Type("console tutorial resetSequence " + sequence, "wait 5");
+            var level = Assert.IsType<State_InGame>(game.CurrentState);
+            Transform sign = level.dynamicHintPresenter.hintSign.transform;
+            Assert.Equal(2000f, sign.position.x);
+
+            Type("wait 6");
+
+            Vector3 vegetables = level.GetCategorySlot(KitchenManager.level.levelRef.visibleIngredients[0]).transform.position;
+            Assert.Equal(hinted, sign.position == vegetables);
+        }
+
+        [Theory]
+        [InlineData(0, "Put RawPatty in BBQ")]
+        [InlineData(2, "Activate BBQ")]
+        [InlineData(4, "Put GrilledPatty in Serve")]
+        [InlineData(9, "Server Burger")]
+        public void TheHintWithTheHighestPriorityIsChosen(int actions, string expected)
+        {
+            Game game = StartNewGame();
+            GoToSequence(2);
+            Type("wait 5");
+            string[] burger =
+            {
+                "tap Meat OnSelect 0", "drag Food(Clone) Grill", "tap Choice(Clone) OnClick", "wait 5",
+                "tap Kitchen(Clone) OnCloseCategoryConsole", "drag Food(Clone) Serve", "tap Bakery OnSelect 0", "drag Food(Clone) Serve",
+                "tap Kitchen(Clone) OnCloseCategoryConsole"
+            };
+            Type(burger.Take(actions).ToArray());
+            var level = Assert.IsType<State_InGame>(game.CurrentState);
+
+            Hint hint = new HintDeterminer().Determine(level.customerController.ActiveCustomers().Single(), level.Converters());
+
+            Assert.Equal(expected, hint.ToString());
+        }
+    }
+}
