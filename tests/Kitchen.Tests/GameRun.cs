@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using TelreTro;
 using UnityEngine.StandIn;
 using Xunit;
@@ -23,6 +24,8 @@ namespace Kitchen.Tests
 
         public static Game Start(string dataFolder = null)
         {
+            // A new app start: the game's tutorial list is read again, as in a new process.
+            typeof(Tutorial).GetField("all", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Host.Reset();
             Host.DataFolder = dataFolder ?? NewDataFolder();
             Host.SceneRootsFactory = Scenes.Create;

@@ -14,7 +14,7 @@ namespace Kitchen.Tests
         [InlineData(1, false)]  // in tutorial level 1 the open step holds the hint back
         public void IdlingInAHintedStagePointsAtTheNextThingToDo(int sequence, bool hinted)
         {
-            Game game = StartNewGame();
+            Game game = GameRun.Start();
             Type("console tutorial resetSequence " + sequence, "wait 5");
             var level = Assert.IsType<State_InGame>(game.CurrentState);
             Transform sign = level.dynamicHintPresenter.hintSign.transform;
@@ -33,7 +33,7 @@ namespace Kitchen.Tests
         [InlineData(9, "Server Burger")]
         public void TheHintWithTheHighestPriorityIsChosen(int actions, string expected)
         {
-            Game game = StartNewGame();
+            Game game = GameRun.Start();
             GoToSequence(2);
             Type("wait 5");
             string[] burger =

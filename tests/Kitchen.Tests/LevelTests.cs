@@ -39,7 +39,7 @@ namespace Kitchen.Tests
         private static Game StartOnTheMap()
         {
             Game game = GameRun.Start();
-            Type("console tutorial skip", "tap State_InGame OnClickPause", "tap Popup_Pause OnExitButtonClick", "wait 3");
+            Type("console tutorial resetSequence 4", "tap State_InGame OnClickPause", "tap Popup_Pause OnExitButtonClick", "wait 3");
             Assert.IsType<State_Map>(game.CurrentState);
             return game;
         }
@@ -105,8 +105,8 @@ namespace Kitchen.Tests
         [Fact]
         public void PauseStopsTheLevelClockAndTheCustomersPatience()
         {
-            Game game = GameRun.Start();
-            Type("wait 5");
+            Game game = StartOnTheMap();
+            Type("tap LevelPin(Clone) OnClick", "tap Popup_LevelStartPage OnStartLevel", "wait 8");
             var level = Assert.IsType<State_InGame>(game.CurrentState);
             FoodOrder order = level.customerController.ActiveCustomers().Single().Order();
             float elapsed = level.stateController.elapsedTime.Value(), patience = order.RemaingTime();

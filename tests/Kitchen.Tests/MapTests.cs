@@ -40,7 +40,7 @@ namespace Kitchen.Tests
         private static Game StartOnTheMap(string folder)
         {
             Game game = GameRun.Start(folder);
-            Type("console tutorial skip", "tap State_InGame OnClickPause", "tap Popup_Pause OnExitButtonClick", "wait 3");
+            Type("console tutorial resetSequence 4", "tap State_InGame OnClickPause", "tap Popup_Pause OnExitButtonClick", "wait 3");
             Assert.IsType<State_Map>(game.CurrentState);
             return game;
         }

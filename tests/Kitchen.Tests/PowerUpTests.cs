@@ -51,7 +51,7 @@ namespace Kitchen.Tests
         private static Game StartOnTheMap()
         {
             Game game = GameRun.Start();
-            Type("console tutorial skip", "console levels unlock", "tap State_InGame OnClickPause",
+            Type("console tutorial resetSequence 4", "console levels unlock", "tap State_InGame OnClickPause",
                  "tap Popup_Pause OnExitButtonClick", "wait 3");
             Assert.IsType<State_Map>(game.CurrentState);
             return game;

@@ -27,16 +27,6 @@ namespace Kitchen.Tests
             }
         }
 
-        /// <summary>
-        /// A new app start: the tutorial assets are read again (Tutorial keeps them in a static list
-        /// for the session), then the game starts on a new save.
-        /// </summary>
-        internal static Game StartNewGame()
-        {
-            typeof(Tutorial).GetField("all", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            return GameRun.Start();
-        }
-
         /// <summary>Leaves tutorial level 1 with the tutorial at that sequence: the map, or the sequence's level.</summary>
         internal static void GoToSequence(int sequence)
         {
@@ -52,7 +42,7 @@ namespace Kitchen.Tests
         [Fact]
         public void ANewSaveIsGuidedThroughTutorialLevel1AndWinningItOpensTutorialLevel2()
         {
-            Game game = StartNewGame();
+            Game game = GameRun.Start();
             Type("wait 5");
             var level = Assert.IsType<State_InGame>(game.CurrentState);
             var popup = game.GetPopupInstance<Popup_Tutorial>();
@@ -85,13 +75,13 @@ namespace Kitchen.Tests
         [Fact]
         public void ATapOnThePopupMovesOnOnlyAStepThatAsksForItAndTheKitchenCannotBePausedMeanwhile()
         {
-            Game game = StartNewGame();
+            Game game = GameRun.Start();
             Type("wait 5", "tap Popup_Tutorial OnClickBackground");
             Assert.Equal(1012100, ShownStep(game));
             game.CurrentState.Back();
             Assert.Null(game.GetPopupInstance<Popup_Pause>());
 
-            game = StartNewGame();
+            game = GameRun.Start();
             GoToSequence(3);
             Assert.Equal(3, KitchenManager.level.levelRef.levelIndex);
             Assert.Equal(1012300, ShownStep(game));
@@ -104,7 +94,7 @@ namespace Kitchen.Tests
         [Fact]
         public void TheBurnTipShowsOnTheFirstBurntFoodOnlyAndItsTapsThrowTheFoodAway()
         {
-            Game game = StartNewGame();
+            Game game = GameRun.Start();
             GoToSequence(4);
             Type("tap LevelPin(Clone) OnClick", "console add condition 1", "tap Popup_LevelStartPage OnStartLevel", "wait 5",
                 "tap Vegetables OnSelect 0", "drag Food(Clone) Pan", "tap Choice(Clone) OnClick", "tap Kitchen(Clone) OnCloseCategoryConsole", "wait 12");
