@@ -38,5 +38,30 @@ namespace Kitchen.Tests
         {
             Program.Wait(seconds);
         }
+
+        /// <summary>Tutorial marked done and tutorial level 1 left for the map.</summary>
+        public static Game StartOnTheMap(string dataFolder = null)
+        {
+            Game game = Start(dataFolder);
+            Type("console tutorial resetSequence 4", "tap State_InGame OnClickPause", "tap Popup_Pause OnExitButtonClick", "wait 3");
+            Assert.IsType<State_Map>(game.CurrentState);
+            return game;
+        }
+
+        /// <summary>Lines typed into the example, run as it runs them.</summary>
+        public static void Type(params string[] lines)
+        {
+            foreach (string line in lines)
+            {
+                try
+                {
+                    Program.Run(line.Split(' '));
+                }
+                catch (Exception e)
+                {
+                    throw new InvalidOperationException("'" + line + "' failed", e);
+                }
+            }
+        }
     }
 }

@@ -3,6 +3,7 @@ using LorviRa.Game.Gameplay.HintSystem;
 using TelreTro;
 using UnityEngine;
 using Xunit;
+using static Kitchen.Tests.GameRun;
 using static Kitchen.Tests.TutorialTests;
 
 namespace Kitchen.Tests

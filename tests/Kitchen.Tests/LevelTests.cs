@@ -9,40 +9,17 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+using static Kitchen.Tests.GameRun;
+
 namespace Kitchen.Tests
 {
     public class LevelTests
     {
-        /// <summary>Lines typed into the example, run as it runs them.</summary>
-        private static void Type(params string[] lines)
-        {
-            foreach (string line in lines)
-            {
-                try
-                {
-                    Program.Run(line.Split(' '));
-                }
-                catch (Exception e)
-                {
-                    throw new InvalidOperationException("'" + line + "' failed", e);
-                }
-            }
-        }
-
         private static readonly string[] ServeFries =
         {
             "tap Vegetables OnSelect 0", "drag Food(Clone) Pan", "tap Choice(Clone) OnClick", "wait 4",
             "tap Kitchen(Clone) OnCloseCategoryConsole", "drag Food(Clone) Serve", "drag Food(Clone) OrderSlot(Clone)"
         };
-
-        /// <summary>A new save, the tutorial skipped, and tutorial level 1 left for the map.</summary>
-        private static Game StartOnTheMap()
-        {
-            Game game = GameRun.Start();
-            Type("console tutorial resetSequence 4", "tap State_InGame OnClickPause", "tap Popup_Pause OnExitButtonClick", "wait 3");
-            Assert.IsType<State_Map>(game.CurrentState);
-            return game;
-        }
 
         private static bool Shown(GameState popup, string text)
         {

@@ -7,6 +7,8 @@ using TelreTro;
 using UnityEngine;
 using Xunit;
 
+using static Kitchen.Tests.GameRun;
+
 namespace Kitchen.Tests
 {
     /// <summary>Premium ingredients, power-ups and the second chance, played through typed lines.</summary>
@@ -27,21 +29,6 @@ namespace Kitchen.Tests
             {
                 if (evt is CustomerScoreAppliedEvent score)
                     premiumScore = score.orderPremiumIngredientScore;
-            }
-        }
-
-        private static void Type(params string[] lines)
-        {
-            foreach (string line in lines)
-            {
-                try
-                {
-                    Program.Run(line.Split(' '));
-                }
-                catch (Exception e)
-                {
-                    throw new InvalidOperationException("'" + line + "' failed", e);
-                }
             }
         }
 

@@ -7,26 +7,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+using static Kitchen.Tests.GameRun;
+
 namespace Kitchen.Tests
 {
     public class TutorialTests
     {
-        /// <summary>Lines typed into the example, run as it runs them.</summary>
-        internal static void Type(params string[] lines)
-        {
-            foreach (string line in lines)
-            {
-                try
-                {
-                    Program.Run(line.Split(' '));
-                }
-                catch (Exception e)
-                {
-                    throw new InvalidOperationException("'" + line + "' failed", e);
-                }
-            }
-        }
-
         /// <summary>Leaves tutorial level 1 with the tutorial at that sequence: the map, or the sequence's level.</summary>
         internal static void GoToSequence(int sequence)
         {
