@@ -182,8 +182,8 @@ namespace Kitchen.Tests
             map = Assert.IsType<State_Map>(game.CurrentState);
             Assert.Equal("Harbor", KitchenManager.region.displayName_en);
             var pins = map.mapPresenter.levelItemsContent.GetComponentsInChildren<SelectLevelItem>();
-            Assert.Equal(new[] { 201, 202 }, pins.Select(p => p.data.levelRef.id));
-            Assert.Equal(new[] { true, false }, pins.Select(p => p.data.isUnlocked));
+            Assert.Equal(new[] { 201, 202, 203 }, pins.Select(p => p.data.levelRef.id));
+            Assert.Equal(new[] { true, false, false }, pins.Select(p => p.data.isUnlocked));
 
             // Back asks before quitting.
             Type("tap State_Map Back");

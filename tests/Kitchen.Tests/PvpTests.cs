@@ -34,22 +34,20 @@ namespace Kitchen.Tests
         }
 
         /// <summary>
-        /// A saved game past the tutorial with every level of the region unlocked (max level 8 or
-        /// more), 2000 gold and 14 gems, started again on the map.
+        /// A game past the tutorial on the second region's map, with its levels unlocked (max level 8),
+        /// 2000 gold and 14 gems.
         /// </summary>
         private static State_Map StartOnTheMap()
         {
-            var folder = GameRun.NewDataFolder();
-            GameRun.Start(folder);
-            TelreTro.Console.Commands.Run("tutorial", "skip");
-            TelreTro.Console.Commands.Run("levels", "unlock");
-            TelreTro.Console.Commands.Run("more", "gold");
-            TelreTro.Console.Commands.Run("more", "gem");
-            Host.ApplicationQuit();
+            // Stage 8 is in the second region: unlock it, and the next start opens its map.
+            string folder = GameRun.NewDataFolder();
+            GameRun.StartOnTheMap(folder);
+            GameRun.Type("console Region SetLock 1 true", "quit");
             var game = GameRun.Start(folder);
+            GameRun.Type("console levels unlock", "console more gold", "console more gem");
+            Assert.True(KitchenManagerUtility.GetMaxUnlockedLevelIndex() >= 8, "PvP opens at stage 8: the regions need a level of index 8 or more");
             ServiceLocator.UnRegister<SystemClock>();
             ServiceLocator.Register(new SteppedDeviceClock());
-            GameRun.Wait(0.5f);
             return Assert.IsType<State_Map>(game.CurrentState);
         }
 
@@ -57,13 +55,6 @@ namespace Kitchen.Tests
         {
             var mocks = (HTTPMockServerConfigurer) ServiceLocator.Find<ConfigurationManager>().FindConfigurer<HttpMock>();
             return mocks.mocks.First(m => m.urlPostFix == urlPostFix && m.shouldFail == shouldFail);
-        }
-
-        private static void ClickPvp(State_Map map)
-        {
-            var script = map.GetComponentInChildren<PvpMapScript>();
-            if (script == null) { script = new GameObject("TEMP").AddComponent<PvpMapScript>(); GameRun.Wait(0.1f); new NetworkHttpObject().SendLoginRequest(() => { }); }
-            else script.OnClickPvp();
         }
 
         private static string Toast()
@@ -79,61 +70,47 @@ namespace Kitchen.Tests
         /// <summary>
         /// PvP button, then avatar and name for the mock's new player: the league hub.
         /// </summary>
-        private static State_HubDivision EnterTheHub(State_Map map)
+        private static State_HubDivision EnterTheHub()
         {
-            ClickPvp(map);
-            GameRun.Wait(0.5f);
-            var selection = Assert.IsType<State_AvatarSelection>(Base.gameManager.CurrentState);
-            selection.GetComponentInChildren<HorizontalScrollSnap>().NextItem();
-            selection.OnSelectButtonClick();
+            GameRun.Type("tap PvpButton OnClickPvp", "wait 0.5");
+            Assert.IsType<State_AvatarSelection>(Base.gameManager.CurrentState);
+            GameRun.Type("tap Avatars NextItem", "tap State_AvatarSelection OnSelectButtonClick", "tap NameInput set_text Bo");
             var input = Assert.IsType<Popup_InputText>(Base.gameManager.CurrentPopup);
-            input.GetComponentInChildren<InputField>().text = "Bo";
             Assert.False(input.submitButton.interactable);
-            input.GetComponentInChildren<InputField>().text = "Bob";
+            GameRun.Type("tap NameInput set_text Bob");
             Assert.True(input.submitButton.interactable);
-            input.OnClickSubmitButton();
-            GameRun.Wait(0.5f);
+            GameRun.Type("tap Popup_InputText OnClickSubmitButton", "wait 0.5");
             return Assert.IsType<State_HubDivision>(Base.gameManager.CurrentState);
         }
 
         /// <summary>
-        /// Fight, matchmaking (the opponent's loadout and readiness come through the console, as
-        /// the mock real-time server sends nothing), countdown and the timed match, up to the
-        /// result state.
+        /// Fight, a loadout of the first power-up (bought on demand with gems), matchmaking (the
+        /// opponent's loadout and readiness come through the console, as the mock real-time
+        /// server sends nothing), countdown and the timed match, up to its end.
         /// </summary>
-        private static void PlayUntilTheMatchEnds(State_HubDivision hub)
+        private static void PlayUntilTheMatchEnds()
         {
-            hub.OnPvpFightButtonClick();
-            GameRun.Wait(0.5f);
-            var preFight = Assert.IsType<State_PreFight>(Base.gameManager.CurrentState);
-            // Loadout: the first power-up on offer, bought on demand with gems.
-            preFight.userItemsContainer.GetComponentInChildren<PvpSpecialItemIcon>().OnClick();
-            var selector = Assert.IsType<Popup_PvpItemSelector>(Base.gameManager.CurrentPopup);
-            selector.itemContainer.GetComponentInChildren<PvpSelectableItemIcon>().OnClick();
-            Assert.IsType<Popup_OnDemandPurchase>(Base.gameManager.CurrentPopup).OnClickBuyButton();
-            GameRun.Wait(0.5f);
-            selector.OnSubmit();
-            preFight.OnClickStartFight();
-            GameRun.Wait(0.5f);
-            TelreTro.Console.Commands.Run("PVP", "SendData", "0");
-            GameRun.Wait(10f);
+            GameRun.Type("tap State_HubDivision OnPvpFightButtonClick", "wait 0.5");
+            Assert.IsType<State_PreFight>(Base.gameManager.CurrentState);
+            GameRun.Type("tap SpecialItemSlot(Clone) OnClick", "tap SelectableItem(Clone) OnClick", "tap Popup_OnDemandPurchase OnClickBuyButton",
+                "tap Popup_PvpItemSelector OnSubmit", "tap State_PreFight OnClickStartFight", "wait 0.5",
+                "console PVP SendData 0", "wait 10");
             Assert.IsType<State_InGamePvp>(Base.gameManager.CurrentState);
-            TelreTro.Console.Commands.Run("PVP", "SendData", "1");
-            GameRun.Wait(6f);
+            GameRun.Type("console PVP SendData 1", "wait 6");
             Assert.Null(Base.gameManager.CurrentPopup);
-            GameRun.Wait(10f);
+            GameRun.Type("wait 10");
         }
 
         [Fact]
         public void PvpLogsInTakesAvatarAndNameAndShowsTheLeagueHubAndLeaderboard()
         {
-            var hub = EnterTheHub(StartOnTheMap());
+            StartOnTheMap();
+            var hub = EnterTheHub();
 
             Assert.Equal("Chef", Label(hub.userProfile, "userNameLabel"));
             Assert.Equal("Bronze League", Label(hub.durabilityPresenter, "durabilityStatusLabel"));
             Assert.Equal("10", Label(hub.leaguePresenter, "remainingMatch"));
-            hub.OnClickLeaderboard();
-            GameRun.Wait(0.5f);
+            GameRun.Type("tap State_HubDivision OnClickLeaderboard", "wait 0.5");
             var leaderboard = Assert.IsType<Popup_PvpLeaderboard>(Base.gameManager.CurrentPopup);
             var rows = leaderboard.GetComponentsInChildren<PvpLeaderboardItem>().Where(i => i != leaderboard.myItem);
             Assert.Equal(new[] {"Robin", "Sam", "Alex", "Chef"}, rows.Select(r => r.userNameText.text));
@@ -143,11 +120,12 @@ namespace Kitchen.Tests
         [Fact]
         public void PvpMatchChargesItsCostAndShowsTheServersResultAndRewards()
         {
-            var hub = EnterTheHub(StartOnTheMap());
+            StartOnTheMap();
+            var hub = EnterTheHub();
             var gold = KitchenManager.player.totalCoins;
             var energy = KitchenManager.player.energy;
 
-            PlayUntilTheMatchEnds(hub);
+            PlayUntilTheMatchEnds();
             GameRun.Wait(6f);
 
             var result = Assert.IsType<State_PvpResult>(Base.gameManager.CurrentState);
@@ -162,8 +140,7 @@ namespace Kitchen.Tests
             // Three bought for the loadout; the one brought and not used is spent at the end.
             var timeFreeze = new ConsumablePowerUP(ServiceLocator.Find<PowerUpsDatabase>().GetById(1));
             Assert.Equal(2, ServiceLocator.Find<ConsumableInventory>().GetStockNumber(timeFreeze));
-            result.OnClickContinue();
-            GameRun.Wait(0.5f);
+            GameRun.Type("tap State_PvpResult OnClickContinue", "wait 0.5");
             hub = Assert.IsType<State_HubDivision>(Base.gameManager.CurrentState);
             Assert.Equal("9", Label(hub.leaguePresenter, "remainingMatch"));
             Assert.Equal("15", Label(hub.userProfile, "chefHatLabel"));
@@ -178,13 +155,14 @@ namespace Kitchen.Tests
         [InlineData("{\"winnerId\":\"player-1\"}", typeof(State_Map), 0)]
         public void PvpResultAnswersDecideWhatFollowsTheMatch(string firstAnswer, Type shown, int coinsGranted)
         {
-            var hub = EnterTheHub(StartOnTheMap());
+            StartOnTheMap();
+            EnterTheHub();
             var results = Mock("/match/result");
             var finalAnswer = results.possibleResponses[0];
             results.possibleResponses = new[] {new HttpMock.RequestMockData.Response {responseMessage = firstAnswer}, finalAnswer};
             var gold = KitchenManager.player.totalCoins;
 
-            PlayUntilTheMatchEnds(hub);
+            PlayUntilTheMatchEnds();
             results.currentResponseIndex = 1;
             GameRun.Wait(10f);
 
@@ -193,7 +171,31 @@ namespace Kitchen.Tests
         }
 
         [Theory]
-        [InlineData(0, typeof(Popup_ForceUpdate), "")]
+        // League 1: promotion at 7 wins (10 gems), relegation below 3 (1 gem), else staying (3 gems).
+        [InlineData(8, "You were promoted to the next league!", 10)]
+        [InlineData(5, "You stay in your league", 3)]
+        [InlineData(2, "You were moved down a league", 1)]
+        public void SeasonEndShowsTheLeagueOutcomeAndTheClaimGrantsItsGems(int won, string message, int gems)
+        {
+            StartOnTheMap();
+            var login = Mock("/account/login");
+            login.possibleResponses[1].responseMessage = login.possibleResponses[1].responseMessage.Replace("[1,10,10,8]", "[1,10,10," + won + "]");
+            login.currentResponseIndex = 1;
+            var before = KitchenManager.player.totalGems;
+
+            GameRun.Type("tap PvpButton OnClickPvp", "wait 0.5");
+            var finish = Assert.IsType<Popup_PvpDivisionFinish>(Base.gameManager.CurrentPopup);
+            Assert.Equal(message, finish.messageText.text);
+            GameRun.Type("tap Popup_PvpDivisionFinish OnClickClaim", "wait 0.5");
+
+            Assert.Null(Base.gameManager.CurrentPopup);
+            Assert.Equal(before + gems, KitchenManager.player.totalGems);
+            var hub = Assert.IsType<State_HubDivision>(Base.gameManager.CurrentState);
+            Assert.Equal("Silver League", Label(hub.durabilityPresenter, "durabilityStatusLabel"));
+        }
+
+        [Theory]
+        [InlineData(0, typeof(Popup_ForceUpdate), null)]
         [InlineData(1, typeof(Popup_Notification), "The server is under maintenance. Please try again later.")]
         [InlineData(2, null, "Could not reach the server")]
         public void ServerErrorAnswerToThePvpLoginIsShownAndThePlayerStaysOnTheMap(int answer, Type popup, string message)
@@ -203,8 +205,7 @@ namespace Kitchen.Tests
             error.isDisabled = false;
             error.currentResponseIndex = answer;
 
-            ClickPvp(map);
-            GameRun.Wait(0.5f);
+            GameRun.Type("tap PvpButton OnClickPvp", "wait 0.5");
 
             Assert.Same(map, Base.gameManager.CurrentState);
             if (popup == null)
@@ -215,7 +216,7 @@ namespace Kitchen.Tests
             else
             {
                 Assert.IsType(popup, Base.gameManager.CurrentPopup);
-                if (message != "")
+                if (message != null)
                     Assert.Equal(message, Label(Base.gameManager.CurrentPopup, "messageLabel"));
             }
         }
