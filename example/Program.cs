@@ -207,6 +207,12 @@ public static class Program
     private static void Tap(string target, string method, string[] args)
     {
         var targetObject = Find(target);
+        var button = targetObject.GetComponent<Selectable>();
+        if (button != null && !button.interactable)
+        {
+            System.Console.WriteLine("'" + target + "' is not interactable.");
+            return;
+        }
         foreach (var component in targetObject.GetComponents<MonoBehaviour>())
         {
             var handler = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
