@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.StandIn;
 
 public class BazaarBridge : MonoBehaviour
 {
@@ -19,7 +20,6 @@ public class BazaarBridge : MonoBehaviour
     [NonSerialized] public Action<string, string> OnConsumeSucceed;
 
     [NonSerialized] private readonly List<string> skus = new List<string>();
-    [NonSerialized] private readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
     [NonSerialized] private string paidSku;
     [NonSerialized] private string paidToken;
     [NonSerialized] private int purchaseCount;
@@ -53,7 +53,7 @@ public class BazaarBridge : MonoBehaviour
     /// <summary>Answers on the next frame: paid with a new token when a test set StandInPays and the sku is listed, else failed.</summary>
     public void Purchase(string sku)
     {
-        NextFrame(() =>
+        Host.NextFrame(() =>
         {
             if (StandInStoreInstalled && StandInPays && skus.Contains(sku))
             {
@@ -71,7 +71,7 @@ public class BazaarBridge : MonoBehaviour
     /// <summary>Consumes the last paid purchase on the next frame; with none, the consume fails.</summary>
     public void Consume()
     {
-        NextFrame(() =>
+        Host.NextFrame(() =>
         {
             if (paidSku == null)
             {
@@ -82,19 +82,5 @@ public class BazaarBridge : MonoBehaviour
             paidSku = paidToken = null;
             OnConsumeSucceed?.Invoke(sku, token);
         });
-    }
-
-    private void NextFrame(Action action)
-    {
-        pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
-    }
-
-    private void Update()
-    {
-        int frame = Time.frameCount;
-        List<KeyValuePair<int, Action>> due = pending.FindAll(p => p.Key < frame);
-        pending.RemoveAll(p => p.Key < frame);
-        foreach (KeyValuePair<int, Action> p in due)
-            p.Value();
     }
 }

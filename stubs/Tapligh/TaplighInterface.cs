@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.StandIn;
 
 public enum LoadErrorStatus
 {
@@ -53,12 +54,12 @@ public class TaplighInterface
     {
         if (!StandInAdAvailable)
         {
-            TaplighRunner.NextFrame(() => OnLoadErrorListener?.Invoke(unit, LoadErrorStatus.NO_AD_READY));
+            Host.NextFrame(() => OnLoadErrorListener?.Invoke(unit, LoadErrorStatus.NO_AD_READY));
             return;
         }
         string token = "stand-in-token-" + ++tokenCount;
         loadedTokens[unit ?? string.Empty] = token;
-        TaplighRunner.NextFrame(() => OnLoadReadyListener?.Invoke(unit, token));
+        Host.NextFrame(() => OnLoadReadyListener?.Invoke(unit, token));
     }
 
     /// <summary>The unit's ad plays: on the next frame the ad is reported closed, with the reward "1" after a full view and "0" otherwise.</summary>
@@ -67,7 +68,7 @@ public class TaplighInterface
         loadedTokens.TryGetValue(unit ?? string.Empty, out string token);
         loadedTokens.Remove(unit ?? string.Empty);
         Debug.Log("[Tapligh stand-in] showing ad of unit " + unit);
-        TaplighRunner.NextFrame(() =>
+        Host.NextFrame(() =>
         {
             OnAdListener?.Invoke(StandInAdCompleted ? AdResult.AD_VIDEO_CLOSED_AFTER_FULL_VIEW : AdResult.AD_VIDEO_CLOSED_ON_VIEW, token);
             OnRewardReadyListener?.Invoke(StandInAdCompleted ? "1" : "0");
@@ -75,30 +76,3 @@ public class TaplighInterface
     }
 }
 
-/// <summary>The hidden object that answers the SDK's calls on the next frame.</summary>
-internal sealed class TaplighRunner : MonoBehaviour
-{
-    private static TaplighRunner instance;
-    private static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
-
-    internal static void NextFrame(Action action)
-    {
-        if (instance == null)
-        {
-            pending.Clear();
-            var go = new GameObject("TaplighRunner");
-            instance = go.AddComponent<TaplighRunner>();
-            DontDestroyOnLoad(go);
-        }
-        pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
-    }
-
-    private void Update()
-    {
-        int frame = Time.frameCount;
-        List<KeyValuePair<int, Action>> due = pending.FindAll(p => p.Key < frame);
-        pending.RemoveAll(p => p.Key < frame);
-        foreach (KeyValuePair<int, Action> p in due)
-            p.Value();
-    }
-}

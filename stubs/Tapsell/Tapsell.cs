@@ -1,7 +1,7 @@
 // Stand-in for the Tapsell SDK's TapsellSDK namespace (not Tapsell's code): a plain stand-in; every ad request is answered with an ad, and a shown ad finishes rewarded, each on the next frame (a test may switch both off).
 using System;
-using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.StandIn;
 
 namespace TapsellSDK
 {
@@ -77,11 +77,11 @@ namespace TapsellSDK
         {
             if (!StandInAdAvailable)
             {
-                TapsellMessageHandler.NextFrame(() => onNoAdAvailable?.Invoke(zoneId));
+                Host.NextFrame(() => onNoAdAvailable?.Invoke(zoneId));
                 return;
             }
             var ad = new TapsellAd { adId = "stand-in-ad-" + ++adCount, zoneId = zoneId };
-            TapsellMessageHandler.NextFrame(() => onAdAvailable?.Invoke(ad));
+            Host.NextFrame(() => onAdAvailable?.Invoke(ad));
         }
 
         /// <summary>The ad plays: on the next frame the reward listener hears whether it was completed and rewarded.</summary>
@@ -89,35 +89,7 @@ namespace TapsellSDK
         {
             Debug.Log("[Tapsell stand-in] showing ad " + ad.adId + " of zone " + ad.zoneId);
             var result = new TapsellAdFinishedResult { adId = ad.adId, zoneId = ad.zoneId, completed = StandInAdCompleted, rewarded = StandInAdCompleted };
-            TapsellMessageHandler.NextFrame(() => rewardListener?.Invoke(result));
-        }
-    }
-
-    /// <summary>The hidden object that answers the SDK's calls on the next frame.</summary>
-    internal sealed class TapsellMessageHandler : MonoBehaviour
-    {
-        private static TapsellMessageHandler instance;
-        private static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
-
-        internal static void NextFrame(Action action)
-        {
-            if (instance == null)
-            {
-                pending.Clear();
-                var go = new GameObject("TapsellMessageHandler");
-                instance = go.AddComponent<TapsellMessageHandler>();
-                DontDestroyOnLoad(go);
-            }
-            pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
-        }
-
-        private void Update()
-        {
-            int frame = Time.frameCount;
-            List<KeyValuePair<int, Action>> due = pending.FindAll(p => p.Key < frame);
-            pending.RemoveAll(p => p.Key < frame);
-            foreach (KeyValuePair<int, Action> p in due)
-                p.Value();
+            Host.NextFrame(() => rewardListener?.Invoke(result));
         }
     }
 }

@@ -17,6 +17,7 @@ namespace UnityEngine.StandIn
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         private static readonly List<AsyncOperation> operations = new List<AsyncOperation>();
+        private static List<Action> nextFrame = new List<Action>();
         private static string pendingScene;
         private static bool inStep, quitPending, quitSent;
         private static string dataFolder;
@@ -89,6 +90,15 @@ namespace UnityEngine.StandIn
                 Step(Math.Min(frameTime, end - Time.unscaledTime));
         }
 
+        /// <summary>
+        /// A native SDK's answer, delivered on the main thread in the next frame (as Unity delivers
+        /// a plugin's messages); the SDK stand-ins answer through it.
+        /// </summary>
+        internal static void NextFrame(Action action)
+        {
+            nextFrame.Add(action);
+        }
+
         public static void Step(float deltaTime)
         {
             inStep = true;
@@ -106,6 +116,10 @@ namespace UnityEngine.StandIn
             foreach (AsyncOperation op in operations.ToArray())
                 op.Tick();
             operations.RemoveAll(o => o.isDone);
+            List<Action> due = nextFrame;
+            nextFrame = new List<Action>();
+            foreach (Action action in due)
+                action();
 
             MonoBehaviour[] snapshot = behaviours.ToArray();
             foreach (MonoBehaviour mb in snapshot)
@@ -147,6 +161,7 @@ namespace UnityEngine.StandIn
             coroutines.Clear();
             invokes.Clear();
             operations.Clear();
+            nextFrame.Clear();
             pendingScene = null;
             inStep = quitPending = quitSent = false;
             QuitRequested = false;

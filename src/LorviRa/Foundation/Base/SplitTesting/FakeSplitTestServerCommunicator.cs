@@ -1,7 +1,6 @@
 using System;
 using LorviRa.Foundation.Base.Server;
 using NiceJson;
-using UnityEngine;
 
 namespace LorviRa.Foundation.Base.SplitTesting
 {
@@ -17,29 +16,12 @@ namespace LorviRa.Foundation.Base.SplitTesting
 
         public void RequestCohort(Action<int> onSuccess, Action onFailure)
         {
-            var reply = Parse(connection.cohortResponse);
+            var reply = SplitTestServerReply.Parse(connection.cohortResponse);
             int cohortVersion;
-            if (reply != null && TryReadCohort(reply, out cohortVersion))
+            if (SplitTestServerReply.TryReadCohort(reply, out cohortVersion))
                 onSuccess(cohortVersion);
             else
                 onFailure();
-        }
-
-        private static bool TryReadCohort(JsonObject reply, out int cohortVersion)
-        {
-            cohortVersion = 0;
-            try
-            {
-                if (!reply.ContainsKey("cohortVersion"))
-                    return false;
-                cohortVersion = (int) reply["cohortVersion"];
-                return true;
-            }
-            catch (Exception e)
-            {
-                Debug.LogErrorFormat("Fake split test server: unreadable cohort:\n{0}", e);
-                return false;
-            }
         }
 
         /// <summary>
@@ -47,26 +29,11 @@ namespace LorviRa.Foundation.Base.SplitTesting
         /// </summary>
         public void RequestBalanceConfig(int cohortVersion, Action<JsonObject> onSuccess, Action onFailure)
         {
-            var reply = Parse(connection.configsResponse);
+            var reply = SplitTestServerReply.Parse(connection.configsResponse);
             if (reply != null)
                 onSuccess(reply);
             else
                 onFailure();
-        }
-
-        private static JsonObject Parse(string response)
-        {
-            if (string.IsNullOrEmpty(response))
-                return null;
-            try
-            {
-                return JsonNode.ParseJsonString(response) as JsonObject;
-            }
-            catch (Exception e)
-            {
-                Debug.LogErrorFormat("Fake split test server: couldn't parse \"{0}\":\n{1}", response, e);
-                return null;
-            }
         }
     }
 }

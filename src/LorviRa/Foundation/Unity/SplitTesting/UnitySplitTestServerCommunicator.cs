@@ -35,29 +35,13 @@ namespace LorviRa.Foundation.Unity.SplitTesting
             Send(request, reply =>
             {
                 int cohortVersion;
-                if (TryReadCohort(reply, out cohortVersion))
+                if (SplitTestServerReply.TryReadCohort(reply, out cohortVersion))
                     onSuccess(cohortVersion);
                 else
                     onFailure();
             }, onFailure);
         }
 
-        private static bool TryReadCohort(JsonObject reply, out int cohortVersion)
-        {
-            cohortVersion = 0;
-            try
-            {
-                if (!reply.ContainsKey("cohortVersion"))
-                    return false;
-                cohortVersion = (int) reply["cohortVersion"];
-                return true;
-            }
-            catch (Exception e)
-            {
-                Debug.LogErrorFormat("Split test server sent an unreadable cohort:\n{0}", e);
-                return false;
-            }
-        }
 
         public void RequestBalanceConfig(int cohortVersion, Action<JsonObject> onSuccess, Action onFailure)
         {
@@ -72,15 +56,7 @@ namespace LorviRa.Foundation.Unity.SplitTesting
         {
             ServiceLocator.Find<ServerConnection>().Request(request, text =>
             {
-                JsonObject reply = null;
-                try
-                {
-                    reply = JsonNode.ParseJsonString(text) as JsonObject;
-                }
-                catch (Exception e)
-                {
-                    Debug.LogErrorFormat("Split test server reply to {0} isn't JSON:\n{1}", request.url, e);
-                }
+                JsonObject reply = SplitTestServerReply.Parse(text);
                 if (reply != null)
                     onReply(reply);
                 else
