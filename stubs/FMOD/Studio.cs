@@ -60,12 +60,6 @@ namespace FMOD.Studio
             return RESULT.OK;
         }
 
-        public RESULT getPaused(out bool paused)
-        {
-            paused = data != null && data.paused;
-            return data == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
-        }
-
         public RESULT getParameter(string name, out ParameterInstance instance)
         {
             instance = default(ParameterInstance);
@@ -94,12 +88,6 @@ namespace FMOD.Studio
             data.value = value;
             return RESULT.OK;
         }
-
-        public RESULT getValue(out float value)
-        {
-            value = data == null ? 0f : data.value;
-            return data == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
-        }
     }
 
     public struct Bus
@@ -117,12 +105,6 @@ namespace FMOD.Studio
                 return RESULT.ERR_INVALID_HANDLE;
             data.mute = mute;
             return RESULT.OK;
-        }
-
-        public RESULT getMute(out bool mute)
-        {
-            mute = data != null && data.mute;
-            return data == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
         }
     }
 }

@@ -27,11 +27,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         internal Object ShallowCopy()
         {
             return (Object)MemberwiseClone();

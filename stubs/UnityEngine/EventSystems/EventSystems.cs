@@ -58,7 +58,6 @@ namespace UnityEngine.EventSystems
         {
         }
 
-        public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }

@@ -12,7 +12,6 @@ namespace UnityEngine.UI
 
         [SerializeField] private Color m_Color = Color.white;
         [SerializeField] private Material m_Material;
-        [SerializeField] private bool m_RaycastTarget = true;
 
         public static Material defaultGraphicMaterial => defaultMaterial ?? (defaultMaterial = new Material(Shader.Find("UI/Default")));
 
@@ -30,12 +29,6 @@ namespace UnityEngine.UI
 
         public virtual Material materialForRendering => material;
 
-        public virtual bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
-        }
-
         public RectTransform rectTransform => (RectTransform)transform;
 
         public virtual void SetNativeSize()
@@ -45,7 +38,6 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     public class Image : MaskableGraphic
