@@ -21,12 +21,6 @@ namespace TelreTro.Console
             return (group + " " + command).ToLowerInvariant();
         }
 
-        public static IEnumerable<string> Names()
-        {
-            Find();
-            return commands.Keys;
-        }
-
         private static void Find()
         {
             if (commands != null) return;
