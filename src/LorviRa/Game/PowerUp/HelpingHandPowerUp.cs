@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace LorviRa.Game.PowerUp {
     /// <summary>
     /// Points the player at the raw ingredients of the target order's recipe; the order is picked

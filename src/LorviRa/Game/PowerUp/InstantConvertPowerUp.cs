@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace LorviRa.Game.PowerUp {
     /// <summary>
     /// Convertors finish what they cook at once while the power-up runs.
