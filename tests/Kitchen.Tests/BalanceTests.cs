@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.Reflection;
 using LorviRa.Foundation.Base.SplitTesting;
 using LorviRa.Game.DailyRewardManagement.Base;
 using TelreTro;
@@ -18,10 +17,7 @@ namespace Kitchen.Tests
         /// </summary>
         private static void Boot(string folder, bool useFakeServer, string configsReply = null)
         {
-            typeof(Tutorial).GetField("all", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            Host.Reset();
-            Host.DataFolder = folder;
-            Host.SceneRootsFactory = Scenes.Create;
+            GameRun.Reset(folder);
             var fake = Resources.Load<FakeServerCommunicationManagerConfigurer>("Configurations/FakeServerCommunicationManagerConfigurer");
             fake.useFakeServer = useFakeServer;
             if (configsReply != null)

@@ -22,13 +22,25 @@ namespace Kitchen.Tests
             return folder;
         }
 
-        public static Game Start(string dataFolder = null)
+        /// <summary>
+        /// A new app start on that data folder, before its boot: the last run's objects go, and so
+        /// do the game's statics that a new process would not have.
+        /// </summary>
+        public static void Reset(string dataFolder)
         {
-            // A new app start: the game's tutorial list is read again, as in a new process.
+            // RateUsManager's finalizer looks up the event manager; in one app run it never runs,
+            // but here many starts share a process and it would run on the GC's thread mid-test.
+            if (Base.gameManager != null)
+                GC.SuppressFinalize(Base.gameManager.rateUsManager);
             typeof(Tutorial).GetField("all", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Host.Reset();
-            Host.DataFolder = dataFolder ?? NewDataFolder();
+            Host.DataFolder = dataFolder;
             Host.SceneRootsFactory = Scenes.Create;
+        }
+
+        public static Game Start(string dataFolder = null)
+        {
+            Reset(dataFolder ?? NewDataFolder());
             Scenes.CreateBoot();
             Program.Wait(10f, () => Base.gameManager != null && Base.gameManager.CurrentState != null);
             return Base.gameManager;

@@ -20,8 +20,7 @@ namespace Kitchen.Tests
         private static string WriteVersion4Save(int coins, int gems, int level, bool progress, int saveVersion = -1)
         {
             var folder = GameRun.NewDataFolder();
-            Host.Reset();
-            Host.DataFolder = folder;
+            GameRun.Reset(folder);
             var profile = new ProfileVer3(4) { totalCoin = coins, totalGem = gems, level = level };
             var region = new ProfileVer1.RegionProgressData { id = 1, isUnlocked = true };
             profile.regionProgressDatas.Add(region);

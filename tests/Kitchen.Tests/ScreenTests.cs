@@ -16,8 +16,7 @@ namespace Kitchen.Tests
         public void TheMapOpensAsAStateAndAPopupOverItClosesOnBack()
         {
             var folder = GameRun.NewDataFolder();
-            Host.Reset();
-            Host.DataFolder = folder;
+            GameRun.Reset(folder);
             PlayerPrefs.SetInt("tutorialStatus", 4);
             var game = GameRun.Start(folder);
             var map = Assert.IsType<State_Map>(game.CurrentState);

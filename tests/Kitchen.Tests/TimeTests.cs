@@ -37,9 +37,7 @@ namespace Kitchen.Tests
         [Fact]
         public void SplashHandsOverToTheGameSceneAfterThreeSecondsOfUnityClock()
         {
-            Host.Reset();
-            Host.DataFolder = GameRun.NewDataFolder();
-            Host.SceneRootsFactory = Scenes.Create;
+            GameRun.Reset(GameRun.NewDataFolder());
             Scenes.CreateBoot();
             // The splash's start chain runs on its first frame and schedules the hand-over.
             Host.Step(Scenes.Frame);
@@ -59,8 +57,7 @@ namespace Kitchen.Tests
         {
             // Past the tutorial: from the map, level 1's pin, its start page, then the kitchen.
             var folder = GameRun.NewDataFolder();
-            Host.Reset();
-            Host.DataFolder = folder;
+            GameRun.Reset(folder);
             PlayerPrefs.SetInt("tutorialStatus", 4);
             var game = GameRun.Start(folder);
             GameRun.Wait(1f);
