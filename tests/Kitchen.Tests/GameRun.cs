@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Collections.Generic;
 using System.Reflection;
 using TelreTro;
 using UnityEngine.StandIn;
@@ -32,10 +34,41 @@ namespace Kitchen.Tests
             // but here many starts share a process and it would run on the GC's thread mid-test.
             if (Base.gameManager != null)
                 GC.SuppressFinalize(Base.gameManager.rateUsManager);
-            typeof(Tutorial).GetField("all", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            RestoreStatics();
             Host.Reset();
             Host.DataFolder = dataFolder;
             Host.SceneRootsFactory = Scenes.Create;
+        }
+
+        private static List<(FieldInfo field, object value)> statics;
+
+        /// <summary>
+        /// The game's mutable static fields (last played stage, tutorial list, cached services...)
+        /// as a new process has them: read once before the first start, put back at every start.
+        /// </summary>
+        private static void RestoreStatics()
+        {
+            if (statics == null)
+            {
+                statics = typeof(Game).Assembly.GetTypes()
+                    .Where(t => !t.IsGenericTypeDefinition && !t.Name.Contains('<'))
+                    .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    .Where(f => !f.IsLiteral && !f.IsInitOnly && !f.Name.Contains('<'))
+                    .Select(f => (f, Copy(f.GetValue(null))))
+                    .ToList();
+                return;
+            }
+            foreach (var (field, value) in statics)
+                field.SetValue(null, Copy(value));
+        }
+
+        private static object Copy(object value)
+        {
+            // A collection comes back as a new one with the first contents; other values as they were.
+            var type = value?.GetType();
+            return type != null && type.IsGenericType && type.Namespace == "System.Collections.Generic"
+                ? Activator.CreateInstance(type, value)
+                : value;
         }
 
         public static Game Start(string dataFolder = null)
