@@ -5,6 +5,9 @@ using com.adjust.sdk;
 using LorviRa;
 using LorviRa.Data.Configuration;
 using LorviRa.Presentation;
+using NiceJson;
+using LorviRa.Utiltiy.Base;
+using LorviRa.Foundation.Base.Server;
 using TelreTro;
 using TelreTro.Console;
 using UnityEngine;
@@ -15,6 +18,60 @@ namespace Kitchen.Tests
 {
     public class AnalyticsTests
     {
+        /// <summary>The ServerConnection service in the game's place: keeps the requests it is sent.</summary>
+        private class SentRequests : ServerConnection
+        {
+            public readonly List<HTTPRequest> requests = new List<HTTPRequest>();
+
+            public void Request(HTTPRequest request, System.Action<string> onSuccess, System.Action<string> onFailure)
+            {
+                requests.Add(request);
+            }
+        }
+
+        [Fact]
+        public void PausingTheGameSchedulesTheEnergyFullDailyRewardAndNextDayPushes()
+        {
+            GameRun.StartOnTheMap();
+            GameRun.Type("console consume energy 4", "console DailyReward Claim");
+            var pushes = new List<string>();
+            Application.logMessageReceived += (message, stack, type) =>
+            {
+                if (message.StartsWith("[Push] in")) pushes.Add(message);
+            };
+
+            Host.ApplicationPause(true);
+
+            // 4 missing energy take two regeneration periods of 900 s, counted from the last tick.
+            Assert.Equal(3, pushes.Count);
+            Assert.Matches(@"^\[Push\] in 1[78]\d\d s .*energy is full", pushes[0]);
+            Assert.Contains(LocalizationService.Get(111600), pushes[1]);
+            Assert.Contains("in 86400 s", pushes[2]);
+        }
+
+        [Fact]
+        public void APlayedStageIsRecordedGzippedAndPostedToTheLogServerOnThisMachine()
+        {
+            GameRun.StartOnTheMap();
+            var sent = new SentRequests();
+            ServiceLocator.UnRegister<ServerConnection>();
+            ServiceLocator.Register(sent);
+
+            GameRun.Type("tap LevelPin(Clone) OnClick", "tap Popup_LevelStartPage OnStartLevel", "wait 5");
+            GameRun.Type(GameRun.ServeFries);
+            GameRun.Type("wait 4");
+
+            var log = Assert.Single(sent.requests, r => r.url.EndsWith("/match/log"));
+            Assert.Equal("127.0.0.1/match/log", log.url);
+            Assert.Equal(HTTPRequestType.POST, log.requestType);
+            var body = JsonNode.ParseJsonString(log.body);
+            Assert.Equal(1, (int)body["stage"]);
+            Assert.Equal("true", body["completed"].ToJsonString());
+            var session = JsonNode.ParseJsonString(StringCompressionUtility.UnCompress((string)body["data"]));
+            Assert.True(session.ContainsKey("Meta"));
+            Assert.NotEqual(0, ((JsonArray)session["Records"]).Count);
+        }
+
         private static Dictionary<string, string> Parameters(AdjustEvent adjustEvent)
         {
             return adjustEvent.StandInPartnerParameters.ToDictionary(p => p.Key, p => p.Value);

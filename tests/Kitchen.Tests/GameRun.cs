@@ -84,6 +84,13 @@ namespace Kitchen.Tests
             Program.Wait(seconds);
         }
 
+        /// <summary>Level 1's order in the Downtown kitchen: fries cooked in the pan, plated and served.</summary>
+        public static readonly string[] ServeFries =
+        {
+            "tap Vegetables OnSelect 0", "drag Food(Clone) Pan", "tap Choice(Clone) OnClick", "wait 4",
+            "tap Kitchen(Clone) OnCloseCategoryConsole", "drag Food(Clone) Serve", "drag Food(Clone) OrderSlot(Clone)"
+        };
+
         /// <summary>Tutorial marked done and tutorial level 1 left for the map.</summary>
         public static Game StartOnTheMap(string dataFolder = null)
         {

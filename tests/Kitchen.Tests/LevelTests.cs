@@ -15,12 +15,6 @@ namespace Kitchen.Tests
 {
     public class LevelTests
     {
-        private static readonly string[] ServeFries =
-        {
-            "tap Vegetables OnSelect 0", "drag Food(Clone) Pan", "tap Choice(Clone) OnClick", "wait 4",
-            "tap Kitchen(Clone) OnCloseCategoryConsole", "drag Food(Clone) Serve", "drag Food(Clone) OrderSlot(Clone)"
-        };
-
         private static bool Shown(GameState popup, string text)
         {
             return popup.GetComponentsInChildren<Text>().Any(t => t.text == text);

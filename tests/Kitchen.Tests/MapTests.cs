@@ -16,12 +16,6 @@ namespace Kitchen.Tests
 {
     public class MapTests
     {
-        private static readonly string[] ServeFries =
-        {
-            "tap Vegetables OnSelect 0", "drag Food(Clone) Pan", "tap Choice(Clone) OnClick", "wait 4",
-            "tap Kitchen(Clone) OnCloseCategoryConsole", "drag Food(Clone) Serve", "drag Food(Clone) OrderSlot(Clone)", "wait 4"
-        };
-
         /// <summary>Quits, then starts again on the same save and lets the map open.</summary>
         private static Game Restart(string folder)
         {
@@ -206,6 +200,7 @@ namespace Kitchen.Tests
             Assert.Equal(LocalizationService.Get(111202), Toast());
             Type("tap Popup_CookingBook OnClose", "tap LevelPin(Clone) OnClick", "tap Popup_LevelStartPage OnStartLevel", "wait 5");
             Type(ServeFries);
+            Type("wait 4");
             Type("tap Popup_WinLose OnCloseButton", "wait 4");
             Assert.True(KitchenManager.GetMegaRecipeData(recipe).isUnlocked);
             Assert.Equal(2, salt.OwnedAmount());
