@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using LorviRa.Utiltiy.Base;
 
 /// <summary>
 /// Helpers on objects, strings and Unity components; each can be called as an extension or as
@@ -37,20 +38,7 @@ public static class MonoEx
     /// </summary>
     public static T FindMax<T, K>(IEnumerable<T> items, Func<T, K> key) where K : IComparable<K>
     {
-        T best = default(T);
-        K bestKey = default(K);
-        bool found = false;
-        foreach (T item in items)
-        {
-            K k = key(item);
-            if (!found || k.CompareTo(bestKey) > 0)
-            {
-                best = item;
-                bestKey = k;
-                found = true;
-            }
-        }
-        return best;
+        return items.MaxElement(key);
     }
 
     /// <summary>
