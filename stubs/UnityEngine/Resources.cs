@@ -1,9 +1,9 @@
 // Stand-in for Unity's UnityEngine.Resources (not Unity's code): assets are JSON files under Host.ResourcesRoot, "<path>.json".
 //   ScriptableObject (or other asset): {"$type": "Namespace.TypeName", "field": value, ...}; the type is found by full name, or by a unique short name.
 //   Field values follow Unity's rules (public or [SerializeField] fields; nested [Serializable] objects as JSON objects; lists/arrays as JSON arrays;
-//   enums as numbers or names; Vector2/Color etc. as {"x":..,"y":..}). Fields left out get what Unity's deserializer gives (empty lists, "",
-//   new [Serializable] objects, blank placeholders for component/GameObject/Sprite references, null for ScriptableObject
-//   references, as Unity leaves them); an explicit null stays null.
+//   enums as numbers or names; Vector2/Color etc. as {"x":..,"y":..}). Fields left out get empty lists, "" and new [Serializable] objects
+//   as Unity's deserializer gives, null for ScriptableObject references as Unity leaves them, and, for component/GameObject/Sprite
+//   references, the stand-in's own blank placeholders for art and objects not shipped; an explicit null stays null.
 //   A reference to another asset: {"$ref": "Path/Under/Resources"} (loaded through Resources.Load, cached: one instance per path).
 //   Prefab (Load of a component or GameObject): {"$prefab": {"name": "..", "active": true, "components": [{"$type": "..", fields...}],
 //   "children": [{same shape}]}}. A component entry of type UnityEngine.RectTransform sets the object's own transform. Component entries
@@ -12,8 +12,8 @@
 //   A UnityEvent field may list its inspector-wired (persistent) calls: [{"target": <reference>, "method": "Name", "argument": value}]
 //   (argument optional; a one-parameter method without it gets the event's own argument).
 //   Prefabs are templates kept out of the scene (never updated, not destroyed by scene loads); the game clones them with Instantiate,
-//   which copies references as they are (an explicit null stays null). A component path with no file gives a blank template holding that component;
-//   any Sprite path with no file gives a blank Sprite; a ScriptableObject path with no file gives null, as in Unity.
+//   which copies references as they are (an explicit null stays null). A component, GameObject or ScriptableObject path with no file gives null,
+//   as in Unity; a Sprite path with no file gives the stand-in's blank Sprite (art is not shipped).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,7 +28,6 @@ namespace UnityEngine
     public static class Resources
     {
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-        private static readonly HashSet<string> blankPaths = new HashSet<string>();
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
         private sealed class PrefabContext
@@ -54,10 +53,7 @@ namespace UnityEngine
                 asset = ReadAsset(path, type);
             if (asset == null)
                 return null;
-            Object picked = Pick(asset, type);
-            if (picked == null && asset is GameObject go && blankPaths.Contains(path) && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-                picked = go.AddComponentInternal(type, true, 0);
-            return picked;
+            return Pick(asset, type);
         }
 
         public static T[] LoadAll<T>(string path) where T : Object
@@ -88,7 +84,6 @@ namespace UnityEngine
         internal static void ClearCache()
         {
             cache.Clear();
-            blankPaths.Clear();
         }
 
         private static string Normalize(string path)
@@ -112,7 +107,7 @@ namespace UnityEngine
             string file = Path.Combine(Host.ResourcesRoot, path + ".json");
             string name = path.Split('/').Last();
             if (!File.Exists(file))
-                return Blank(path, name, type);
+                return BlankSprite(path, name, type);
             JObject json;
             try
             {
@@ -144,25 +139,14 @@ namespace UnityEngine
             return asset;
         }
 
-        private static Object Blank(string path, string name, Type type)
+        private static Object BlankSprite(string path, string name, Type type)
         {
-            Object asset = null;
-            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-            {
-                var go = new GameObject(name, true);
-                if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-                    go.AddComponentInternal(type, true, 0);
-                blankPaths.Add(path);
-                asset = go;
-            }
-            else if (type == typeof(Sprite))
-            {
-                asset = (Object)SerialRules.NewInstance(type);
-                asset.name = name;
-            }
-            if (asset != null)
-                cache[path] = asset;
-            return asset;
+            if (type != typeof(Sprite))
+                return null;
+            var sprite = (Object)SerialRules.NewInstance(type);
+            sprite.name = name;
+            cache[path] = sprite;
+            return sprite;
         }
 
         private static GameObject BuildPrefab(string path, JObject json)
