@@ -217,7 +217,7 @@ namespace Kitchen.Tests
             {
                 Assert.IsType(popup, Base.gameManager.CurrentPopup);
                 if (message != null)
-                    Assert.Equal(message, Label(Base.gameManager.CurrentPopup, "messageLabel"));
+                    Assert.Equal(message, Label(Base.gameManager.CurrentPopup, "Message"));
             }
         }
     }
