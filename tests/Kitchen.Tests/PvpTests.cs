@@ -102,19 +102,24 @@ namespace Kitchen.Tests
         }
 
         [Fact]
-        public void PvpLogsInTakesAvatarAndNameAndShowsTheLeagueHubAndLeaderboard()
+        public void PvpLogsInTakesAvatarAndNameAndShowsTheLeagueHubLeaderboardAndLeagues()
         {
             StartOnTheMap();
             var hub = EnterTheHub();
 
-            Assert.Equal("Chef", Label(hub.userProfile, "userNameLabel"));
-            Assert.Equal("Bronze League", Label(hub.durabilityPresenter, "durabilityStatusLabel"));
-            Assert.Equal("10", Label(hub.leaguePresenter, "remainingMatch"));
+            Assert.Equal("Chef", Label(hub.userProfile, "Name"));
+            Assert.Equal("Bronze League", Label(hub.durabilityPresenter, "LeagueName"));
+            Assert.Equal("10 matches left", Label(hub.leaguePresenter, "RemainingMatches"));
             GameRun.Type("tap State_HubDivision OnClickLeaderboard", "wait 0.5");
             var leaderboard = Assert.IsType<Popup_PvpLeaderboard>(Base.gameManager.CurrentPopup);
             var rows = leaderboard.GetComponentsInChildren<PvpLeaderboardItem>().Where(i => i != leaderboard.myItem);
             Assert.Equal(new[] {"Robin", "Sam", "Alex", "Chef"}, rows.Select(r => r.userNameText.text));
             Assert.Equal("4", leaderboard.myItem.rankText.text);
+            GameRun.Type("tap Popup_PvpLeaderboard CloseThis", "tap State_HubDivision OnClickDivisionGuide");
+            var guide = Assert.IsType<Popup_PvpDivisionGuide>(Base.gameManager.CurrentPopup);
+            Assert.Equal(new[] {"Bronze League", "Silver League", "Gold League"}, guide.GetComponentsInChildren<PvpDivisionGuidItem>().Select(i => i.divisionTitle.text));
+            GameRun.Type("tap Popup_PvpDivisionGuide CloseThis", "tap State_HubDivision OnClickDivisionStaticInfo");
+            Assert.IsType<Popup_PvpDivisionStatic>(Base.gameManager.CurrentPopup);
         }
 
         [Fact]
@@ -142,8 +147,8 @@ namespace Kitchen.Tests
             Assert.Equal(2, ServiceLocator.Find<ConsumableInventory>().GetStockNumber(timeFreeze));
             GameRun.Type("tap State_PvpResult OnClickContinue", "wait 0.5");
             hub = Assert.IsType<State_HubDivision>(Base.gameManager.CurrentState);
-            Assert.Equal("9", Label(hub.leaguePresenter, "remainingMatch"));
-            Assert.Equal("15", Label(hub.userProfile, "chefHatLabel"));
+            Assert.Equal("9 matches left", Label(hub.leaguePresenter, "RemainingMatches"));
+            Assert.Equal("15", Label(hub.userProfile, "ChefHats"));
         }
 
         [Theory]
@@ -191,7 +196,7 @@ namespace Kitchen.Tests
             Assert.Null(Base.gameManager.CurrentPopup);
             Assert.Equal(before + gems, KitchenManager.player.totalGems);
             var hub = Assert.IsType<State_HubDivision>(Base.gameManager.CurrentState);
-            Assert.Equal("Silver League", Label(hub.durabilityPresenter, "durabilityStatusLabel"));
+            Assert.Equal("Silver League", Label(hub.durabilityPresenter, "LeagueName"));
         }
 
         [Theory]
