@@ -90,6 +90,10 @@ namespace Kitchen.Tests
             Type("tap Popup_Pause OnResumeButtonClick", "wait 1");
             Assert.InRange(level.stateController.elapsedTime.Value() - elapsed, 0.9f, 1.2f);
             Assert.InRange(patience - order.RemaingTime(), 0.9f, 1.2f);
+
+            // The order's recipe pauses the level too, and closing it resumes: one more second counts.
+            Type("tap OrderSlot(Clone) OnDisplayOrder", "wait 5", "tap Popup_ShowRecipe ClosePopup", "wait 1");
+            Assert.InRange(level.stateController.elapsedTime.Value() - elapsed, 1.8f, 2.4f);
         }
 
         [Theory]

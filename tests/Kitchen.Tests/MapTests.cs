@@ -211,6 +211,16 @@ namespace Kitchen.Tests
             var details = game.CurrentPopup.GetComponentInChildren<MegaRecipeDetails>();
             Assert.Contains(details.GetComponentsInChildren<UnityEngine.UI.Text>(), t => t.text == "Cooked");
 
+            // Fries, now seen, lists its two steps by number: potato in the pan, then fried potato served.
+            Type("tap Popup_CookingBook OnBackFromRecipeDetails", "tap RecipeItem(Clone) OnClick", "tap RecipeDetails OnShowRecipeButtonClick");
+            var fries = Resources.Load<RecipeConfig>("GameObjects/Downtown/Recipes/Fries");
+            var steps = Assert.IsType<Popup_ShowRecipe>(game.CurrentPopup).content.GetComponentsInChildren<OperationPresenter>();
+            Assert.Equal(new[] { "1", "2" }, steps.Select(s => s.operationStepNumberLabel.target.text));
+            Assert.Equal(fries.operations.Select(o => (o.inputs.Single().image, o.convertor.icon, o.output.image)),
+                steps.Select(s => (s.inputContent.GetComponentInChildren<OperationInputIcon>().GetComponent<UnityEngine.UI.Image>().sprite, s.convertorImage.sprite, s.outputItem.sprite)));
+            Type("tap Popup_ShowRecipe ClosePopup");
+            Assert.IsType<Popup_CookingBook>(game.CurrentPopup);
+
             game = Restart(folder);
             Assert.True(KitchenManager.GetMegaRecipeData(recipe).isCooked);
             Assert.Equal(0, salt.OwnedAmount());
