@@ -81,6 +81,22 @@ namespace Kitchen.Tests
         }
 
         [Theory]
+        // The fourth day of the first week gives one sea salt; of the last week, 300 gold with it.
+        [InlineData(0, 0)]
+        [InlineData(1, 300)]
+        public void TheFourthDayGivesASeaSaltAndInTheLastWeekGoldWithIt(int collection, int gold)
+        {
+            var game = GameRun.Start();
+            var salt = Resources.Load<MegaIngredientConfig>("GameObjects/MegaIngredients/SeaSalt");
+            int coins = game.player.totalCoins;
+
+            GameRun.Type("console DailyReward SetReward " + collection + " 3", "console DailyReward Claim");
+
+            Assert.Equal(1, salt.OwnedAmount());
+            Assert.Equal(coins + gold, game.player.totalCoins);
+        }
+
+        [Theory]
         [InlineData(5, 3, 0)]
         [InlineData(5, 5, 1)]
         [InlineData(5, 10, 1)]
