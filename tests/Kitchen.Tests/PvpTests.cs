@@ -86,9 +86,9 @@ namespace Kitchen.Tests
         /// <summary>
         /// Fight, a loadout of the first power-up (bought on demand with gems), matchmaking (the
         /// opponent's loadout and readiness come through the console, as the mock real-time
-        /// server sends nothing), countdown and the timed match, up to its end.
+        /// server sends nothing) and countdown, up to the start of the timed match.
         /// </summary>
-        private static void PlayUntilTheMatchEnds()
+        private static State_InGamePvp StartTheMatch()
         {
             GameRun.Type("tap State_HubDivision OnPvpFightButtonClick", "wait 0.5");
             Assert.IsType<State_PreFight>(Base.gameManager.CurrentState);
@@ -98,6 +98,12 @@ namespace Kitchen.Tests
             Assert.IsType<State_InGamePvp>(Base.gameManager.CurrentState);
             GameRun.Type("console PVP SendData 1", "wait 6");
             Assert.Null(Base.gameManager.CurrentPopup);
+            return (State_InGamePvp) Base.gameManager.CurrentState;
+        }
+
+        private static void PlayUntilTheMatchEnds()
+        {
+            StartTheMatch();
             GameRun.Type("wait 10");
         }
 
@@ -144,6 +150,20 @@ namespace Kitchen.Tests
             hub = Assert.IsType<State_HubDivision>(Base.gameManager.CurrentState);
             Assert.Equal("9", Label(hub.leaguePresenter, "remainingMatch"));
             Assert.Equal("15", Label(hub.userProfile, "chefHatLabel"));
+        }
+
+        [Fact]
+        public void TheOpponentsDeliveryShowsItsRecipeAndScore()
+        {
+            StartOnTheMap();
+            EnterTheHub();
+            var match = StartTheMatch();
+
+            GameRun.Type("console PVP SendData 4");
+
+            var delivery = match.GetComponentInChildren<OpponentDeliveryPresenter>();
+            Assert.Same(ServiceLocator.Find<RecipeDatabase>().Find(1903).image, delivery.recipeImage.sprite);
+            Assert.Equal("0", Label(match, "OpponentScore"));
         }
 
         [Theory]
