@@ -59,7 +59,9 @@ public static class Scenes
         var recorder = overlays.AddComponent<GameplayRecorder>();
         recorder.enable = true;
         recorder.maxStageToRecord = 3;
+        recorder.logServerAddress = "127.0.0.1";
         var orderingLogger = overlays.AddComponent<OrderingSystemLogger>();
+        orderingLogger.enable = true;
         var statistics = overlays.AddComponent<GameplayStatisticsTracker>();
         overlays.AddComponent<CrashlyticCustomErrorReporter>();
 

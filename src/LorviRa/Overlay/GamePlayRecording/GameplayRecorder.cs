@@ -56,7 +56,7 @@ namespace LorviRa.Overlay.GamePlayRecording
 		/// <summary>
 		/// Host of the server that receives the records at /match/log.
 		/// </summary>
-		public string logServerAddress = "127.0.0.1";
+		public string logServerAddress = "api.kitchen.example";
 
 		private bool isRecording;
 		private float elapsedTime;
