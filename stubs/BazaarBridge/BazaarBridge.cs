@@ -1,4 +1,4 @@
-// Stand-in for the Cafe Bazaar billing plugin's BazaarBridge component (not its code): answers unpaid (store not installed, purchase failed) unless a test sets it to pay.
+// Stand-in for the Cafe Bazaar billing plugin's BazaarBridge component (not its code): answers unpaid (store not installed, purchase failed, nothing to consume).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,20 +9,12 @@ public class BazaarBridge : MonoBehaviour
     /// <summary>The stand-in's own switch (not the plugin's API), set only by tests: the store app is installed.</summary>
     public static bool StandInStoreInstalled;
 
-    /// <summary>The stand-in's own switch (not the plugin's API), set only by tests: a purchase of a listed sku is paid.</summary>
-    public static bool StandInPays;
-
     private static BazaarBridge instance;
 
     [NonSerialized] public Action<string> OnPurchaseFailed;
     [NonSerialized] public Action<string, string> OnPurchseSucceed;
     [NonSerialized] public Action<string> OnConsumeFailed;
     [NonSerialized] public Action<string, string> OnConsumeSucceed;
-
-    [NonSerialized] private readonly List<string> skus = new List<string>();
-    [NonSerialized] private string paidSku;
-    [NonSerialized] private string paidToken;
-    [NonSerialized] private int purchaseCount;
 
     public static BazaarBridge Instance
     {
@@ -40,9 +32,6 @@ public class BazaarBridge : MonoBehaviour
 
     public void SetBazaarSKUList(List<string> skuList)
     {
-        skus.Clear();
-        if (skuList != null)
-            skus.AddRange(skuList);
     }
 
     public bool IsStorePackageInstalled()
@@ -50,37 +39,15 @@ public class BazaarBridge : MonoBehaviour
         return StandInStoreInstalled;
     }
 
-    /// <summary>Answers on the next frame: paid with a new token when a test set StandInPays and the sku is listed, else failed.</summary>
+    /// <summary>Fails on the next frame.</summary>
     public void Purchase(string sku)
     {
-        Host.NextFrame(() =>
-        {
-            if (StandInStoreInstalled && StandInPays && skus.Contains(sku))
-            {
-                paidSku = sku;
-                paidToken = "stand-in-purchase-" + ++purchaseCount + "-" + Guid.NewGuid().ToString("N");
-                OnPurchseSucceed?.Invoke(sku, paidToken);
-            }
-            else
-            {
-                OnPurchaseFailed?.Invoke("Purchase of " + sku + " was not paid");
-            }
-        });
+        Host.NextFrame(() => OnPurchaseFailed?.Invoke("Purchase of " + sku + " was not paid"));
     }
 
-    /// <summary>Consumes the last paid purchase on the next frame; with none, the consume fails.</summary>
+    /// <summary>Fails on the next frame: nothing was paid.</summary>
     public void Consume()
     {
-        Host.NextFrame(() =>
-        {
-            if (paidSku == null)
-            {
-                OnConsumeFailed?.Invoke("Nothing to consume");
-                return;
-            }
-            string sku = paidSku, token = paidToken;
-            paidSku = paidToken = null;
-            OnConsumeSucceed?.Invoke(sku, token);
-        });
+        Host.NextFrame(() => OnConsumeFailed?.Invoke("Nothing to consume"));
     }
 }

@@ -209,7 +209,7 @@ namespace UnityEngine
         W = 119
     }
 
-    /// <summary>No real input: reads what the host feeds through UnityEngine.StandIn.Host.</summary>
+    /// <summary>No real input: no mouse button is pressed; the rest reads what the host feeds through UnityEngine.StandIn.Host.</summary>
     public static class Input
     {
         public static int touchCount => Host.Touches.Length;
@@ -223,17 +223,17 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button)
         {
-            return Host.mouseHeld[button];
+            return false;
         }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return Host.mouseDownFrame[button] == Time.frameCount && Time.frameCount > 0;
+            return false;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return Host.mouseUpFrame[button] == Time.frameCount && Time.frameCount > 0;
+            return false;
         }
 
         public static bool GetKeyDown(KeyCode key)

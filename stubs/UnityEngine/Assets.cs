@@ -72,7 +72,6 @@ namespace UnityEngine
     public class Material : Object
     {
         [SerializeField] private Shader m_Shader;
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 
         private Material()
@@ -89,8 +88,6 @@ namespace UnityEngine
         {
             m_Shader = source.m_Shader;
             name = source.name;
-            foreach (KeyValuePair<string, float> p in source.floats)
-                floats[p.Key] = p.Value;
             foreach (KeyValuePair<string, int> p in source.ints)
                 ints[p.Key] = p.Value;
         }
@@ -99,12 +96,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value)
         {
-            floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            return floats.TryGetValue(name, out float v) ? v : 0f;
         }
 
         public void SetInt(string name, int value)

@@ -82,8 +82,6 @@ namespace UnityEngine
                 Host.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled => m_Enabled && owner != null && owner.IsLive;
     }
 
     public class MonoBehaviour : Behaviour
@@ -91,16 +89,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Host.StartCoroutine(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Host.StopCoroutine(this, routine, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Host.StopCoroutine(this, null, routine);
         }
 
         public void StopAllCoroutines()
@@ -126,11 +114,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Host.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Host.IsInvoking(this, methodName);
         }
 
         public static void print(object message)

@@ -25,8 +25,6 @@ namespace UnityEngine
                             var entry = (JObject)p.Value;
                             if (entry["int"] != null)
                                 values[p.Name] = (int)entry["int"];
-                            else if (entry["float"] != null)
-                                values[p.Name] = (float)entry["float"];
                             else
                                 values[p.Name] = (string)entry["string"] ?? "";
                         }
@@ -40,22 +38,12 @@ namespace UnityEngine
             return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         }
 
         public static void SetInt(string key, int value)
-        {
-            Set(key, value);
-        }
-
-        public static void SetFloat(string key, float value)
         {
             Set(key, value);
         }
@@ -86,7 +74,7 @@ namespace UnityEngine
         {
             var json = new JObject();
             foreach (KeyValuePair<string, object> p in Values)
-                json[p.Key] = new JObject { [p.Value is int ? "int" : p.Value is float ? "float" : "string"] = JToken.FromObject(p.Value) };
+                json[p.Key] = new JObject { [p.Value is int ? "int" : "string"] = JToken.FromObject(p.Value) };
             Directory.CreateDirectory(Host.DataFolder);
             string temp = FilePath + ".tmp";
             File.WriteAllText(temp, json.ToString());

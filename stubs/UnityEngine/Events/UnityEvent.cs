@@ -91,11 +91,6 @@ namespace UnityEngine.Events
             Calls.RemoveAll(c => c == call);
         }
 
-        public void RemoveAllListeners()
-        {
-            Calls.Clear();
-        }
-
         public void Invoke()
         {
             InvokePersistent();
@@ -119,11 +114,6 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call)
         {
             Calls.RemoveAll(c => c == call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            Calls.Clear();
         }
 
         public void Invoke(T0 arg0)

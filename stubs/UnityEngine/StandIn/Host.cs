@@ -53,25 +53,12 @@ namespace UnityEngine.StandIn
             set { dataFolder = value; }
         }
 
-        // Input the host feeds in; Input reads it. Down/up events belong to the frame they were raised in (or the next one).
+        // Input the host feeds in; Input reads it. A key press belongs to the frame it was raised in (or the next one).
         public static Vector3 MousePosition;
         public static Touch[] Touches = new Touch[0];
-        internal static readonly bool[] mouseHeld = new bool[3];
-        internal static readonly int[] mouseDownFrame = new int[3], mouseUpFrame = new int[3];
         internal static readonly Dictionary<KeyCode, int> keyDownFrame = new Dictionary<KeyCode, int>();
 
         private static int EventFrame => inStep ? Time.frameCount : Time.frameCount + 1;
-
-        public static void SetMouseButton(int button, bool held)
-        {
-            if (mouseHeld[button] == held)
-                return;
-            mouseHeld[button] = held;
-            if (held)
-                mouseDownFrame[button] = EventFrame;
-            else
-                mouseUpFrame[button] = EventFrame;
-        }
 
         public static void PressKey(KeyCode key)
         {
@@ -81,13 +68,6 @@ namespace UnityEngine.StandIn
         public static IEnumerable<GameObject> AllRootObjects()
         {
             return roots.Where(r => !r.destroyed).ToArray();
-        }
-
-        public static void Advance(float seconds, float frameTime = 1f / 30f)
-        {
-            float end = Time.unscaledTime + seconds;
-            while (!QuitRequested && Time.unscaledTime < end - 1e-5f)
-                Step(Math.Min(frameTime, end - Time.unscaledTime));
         }
 
         /// <summary>
@@ -173,9 +153,6 @@ namespace UnityEngine.StandIn
             Application.ResetEvents();
             MousePosition = Vector3.zero;
             Touches = new Touch[0];
-            Array.Clear(mouseHeld, 0, 3);
-            Array.Clear(mouseDownFrame, 0, 3);
-            Array.Clear(mouseUpFrame, 0, 3);
             keyDownFrame.Clear();
         }
 
@@ -414,7 +391,7 @@ namespace UnityEngine.StandIn
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, routine = routine };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Run(co);
@@ -425,13 +402,6 @@ namespace UnityEngine.StandIn
         {
             foreach (Coroutine co in coroutines)
                 if (co.owner == (object)owner)
-                    co.done = true;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine handle, IEnumerator routine)
-        {
-            foreach (Coroutine co in coroutines)
-                if (co.owner == (object)owner && (co == (object)handle || (routine != null && co.routine == routine)))
                     co.done = true;
         }
 
@@ -522,11 +492,6 @@ namespace UnityEngine.StandIn
                 if (e.target == (object)target && (name == null || e.name == name))
                     e.cancelled = true;
             invokes.RemoveAll(e => e.cancelled);
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string name)
-        {
-            return invokes.Any(e => !e.cancelled && e.target == (object)target && (name == null || e.name == name));
         }
 
         // Unity calls a due invoke at most once per frame; a repeating one is rescheduled from its due time.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI (not Unity's code): graphics, selectables and layout components as data holders; Button raises onClick.
+// Stand-in for Unity's UnityEngine.UI (not Unity's code): graphics, selectables and layout components as data holders; Button holds onClick.
 using System;
 using System.Linq;
 using UnityEngine.Events;
@@ -129,14 +129,9 @@ namespace UnityEngine.UI
             get { return targetGraphic as Image; }
             set { m_TargetGraphic = value; }
         }
-
-        public virtual bool IsInteractable()
-        {
-            return m_Interactable;
-        }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -149,13 +144,6 @@ namespace UnityEngine.UI
         {
             get { return m_OnClick; }
             set { m_OnClick = value; }
-        }
-
-        /// <summary>As in Unity, a click does nothing unless the button is active and interactable.</summary>
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled && IsInteractable())
-                m_OnClick.Invoke();
         }
     }
 
