@@ -66,9 +66,8 @@ namespace LorviRa.Foundation.Base.TimeManagement
         /// </summary>
         public bool IsChannelGloballyPaused(Channel channel)
         {
-            // The step limit only guards against a parent loop.
             var current = channel;
-            for (int steps = 0; current != null && steps <= channelParents.Count; steps++)
+            while (current != null)
             {
                 if (pausedChannels.Contains(current))
                     return true;
