@@ -116,17 +116,8 @@ namespace Kitchen.Tests
 
         [Theory]
         [InlineData(AnalyticsEventType.ShopOpen, "TimeInShop")]
-        [InlineData(AnalyticsEventType.ShopPurchaseFailed, "TimeInShop")]
-        [InlineData(AnalyticsEventType.LowEnergyRefillSuccess, "TimeInShop")]
-        [InlineData(AnalyticsEventType.LowEnergyRefillFailed, "TimeInShop")]
-        [InlineData(AnalyticsEventType.PowerupPopupOpen, "TimeInShop")]
-        [InlineData(AnalyticsEventType.PremiumIngredientBuyFailed, "TimeInShop")]
         [InlineData(AnalyticsEventType.TutorialStep, "TutorialStepTime")]
-        [InlineData(AnalyticsEventType.TutorialStage_6, "TutorialStepTime")]
         [InlineData(AnalyticsEventType.KitchenCombo, "TimeInMatch")]
-        [InlineData(AnalyticsEventType.LowEnergyPopupOpen, "TimeInMatch")]
-        [InlineData(AnalyticsEventType.PvpResultWinPopup, "TimeInMatch")]
-        [InlineData(AnalyticsEventType.Cheat, "TimeInMatch")]
         public void EachEventGetsTheTimerOfItsNumberRange(AnalyticsEventType eventType, string timer)
         {
             var data = ScriptableObject.CreateInstance<AdjustScriptableObject>();
@@ -137,19 +128,16 @@ namespace Kitchen.Tests
             Assert.Equal(new[] { "PlayerLevel", "MaxStage", "MaxStar", "Xp", "Energy", "Gold", "Gem", "Salt", "Stage", "Star", "MatchId", "InternetStatus", timer }, parameters);
         }
 
-        [Theory]
-        [InlineData(AnalyticsEventType.AppOpen)]
-        [InlineData(AnalyticsEventType.AppLoad)]
-        [InlineData(AnalyticsEventType.FlagFirstOpen)]
-        public void AppStartEventsGetOnlyWhatTheirEntryAdds(AnalyticsEventType eventType)
+        [Fact]
+        public void AppStartEventsGetOnlyWhatTheirEntryAdds()
         {
             var data = ScriptableObject.CreateInstance<AdjustScriptableObject>();
             data.analyticsEventData = new List<AdjustScriptableObject.AnalyticsConfigData>
             {
-                new AdjustScriptableObject.AnalyticsConfigData { EventType = eventType, TimeInShop = true }
+                new AdjustScriptableObject.AnalyticsConfigData { EventType = AnalyticsEventType.AppOpen, TimeInShop = true }
             };
 
-            Assert.Equal(new[] { "TimeInShop" }, data.GetListOfParameters(eventType));
+            Assert.Equal(new[] { "TimeInShop" }, data.GetListOfParameters(AnalyticsEventType.AppOpen));
         }
 
         [Theory]

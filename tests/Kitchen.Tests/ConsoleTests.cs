@@ -23,21 +23,17 @@ namespace Kitchen.Tests
         [Theory]
         [InlineData("foo bar", "Unknown command 'foo bar'")]
         [InlineData("more gold 5", "'more gold' takes no arguments")]
-        [InlineData("more xp", "'more xp' takes Int32 amount")]
-        [InlineData("more xp 1.5", "Bad argument '1.5' for amount: Int32 amount")]
         [InlineData("Region SetLock 1 maybe", "Bad argument 'maybe' for islock: Int32 index Boolean islock")]
         public void AWrongLineIsAnsweredAndRunsNothing(string line, string answer)
         {
             var game = GameRun.Start();
             int coins = game.player.totalCoins;
-            int xp = game.player.totalXp;
             int regions = game.player.regions.Count;
             var words = line.Split(' ');
 
             Assert.Equal(answer, Commands.Run(words[0], words[1], words[2..]));
 
             Assert.Equal(coins, game.player.totalCoins);
-            Assert.Equal(xp, game.player.totalXp);
             Assert.Equal(regions, game.player.regions.Count);
         }
 

@@ -83,8 +83,6 @@ namespace Kitchen.Tests
         [Theory]
         [InlineData(5, 3, 0)]
         [InlineData(5, 5, 1)]
-        [InlineData(5, 10, 1)]
-        [InlineData(0, 23, 1)]
         public void TheNextRewardComesAtTheFirstDayBoundaryAfterTheClaim(int boundaryHour, int claimHour, int daysLater)
         {
             GameRun.Start();

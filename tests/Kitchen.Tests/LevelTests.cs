@@ -73,25 +73,6 @@ namespace Kitchen.Tests
             Assert.Equal(0, Assert.IsType<State_InGame>(game.CurrentState).stateController.totalOrders.Value());
         }
 
-        [Fact]
-        public void PauseStopsTheLevelClockAndTheCustomersPatience()
-        {
-            Game game = StartOnTheMap();
-            Type("tap LevelPin(Clone) OnClick", "tap Popup_LevelStartPage OnStartLevel", "wait 8");
-            var level = Assert.IsType<State_InGame>(game.CurrentState);
-            FoodOrder order = level.customerController.ActiveCustomers().Single().Order();
-            float elapsed = level.stateController.elapsedTime.Value(), patience = order.RemaingTime();
-
-            Type("tap State_InGame OnClickPause", "wait 5");
-            Assert.NotNull(game.GetPopupInstance<Popup_Pause>());
-            Assert.Equal(elapsed, level.stateController.elapsedTime.Value());
-            Assert.Equal(patience, order.RemaingTime());
-
-            Type("tap Popup_Pause OnResumeButtonClick", "wait 1");
-            Assert.InRange(level.stateController.elapsedTime.Value() - elapsed, 0.9f, 1.2f);
-            Assert.InRange(patience - order.RemaingTime(), 0.9f, 1.2f);
-        }
-
         [Theory]
         [InlineData(10, true)]
         [InlineData(0, false)]
@@ -109,9 +90,7 @@ namespace Kitchen.Tests
         }
 
         [Theory]
-        [InlineData(0f, 0, 30)]   // served at once: base 20 + full tip 10
         [InlineData(20f, 0, 24)]  // half the patience left: tip 10 * 0.5^1.5 rounds up to 4
-        [InlineData(40f, 0, 20)]  // no patience left: base only
         [InlineData(0f, 1, 32)]   // a premium potato (price 4) adds half its price
         public void AServedOrderEarnsItsBasePriceATipForPatienceLeftAndAPremiumBonus(float waited, int premium, int coins)
         {

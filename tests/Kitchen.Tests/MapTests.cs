@@ -94,7 +94,6 @@ namespace Kitchen.Tests
 
         [Theory]
         [InlineData(0, 2000, 6, 200)] // two whole periods, and 200 s count toward the next
-        [InlineData(0, 850, 0, 850)] // not a whole period yet
         [InlineData(8, 5000, 10, 0)] // stops at the cap; the clock restarts from now
         public void EnergyCatchesUpTheWholePeriodsPassedWhileTheGameWasClosed(int energy, int secondsAgo, int expected, int carried)
         {

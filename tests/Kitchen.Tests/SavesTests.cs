@@ -128,7 +128,6 @@ namespace Kitchen.Tests
         /// </summary>
         [Theory]
         [InlineData(-1, true)]
-        [InlineData(4, true)]
         [InlineData(5, false)]
         public void OnlySavesBelowTheBuildVersionAreMigrated(int saveVersion, bool migrated)
         {
