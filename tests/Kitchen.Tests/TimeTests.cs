@@ -86,6 +86,10 @@ namespace Kitchen.Tests
             Assert.Null(game.CurrentPopup);
             Assert.InRange(level.stateController.elapsedTime.Value() - elapsed, 0.9f, 1.1f);
             Assert.InRange(patience - order.RemaingTime(), 0.9f, 1.1f);
+
+            // The order's recipe pauses the level too, and closing it resumes it.
+            GameRun.Type("tap OrderSlot(Clone) OnDisplayOrder", "wait 5", "tap Popup_ShowRecipe ClosePopup", "wait 1");
+            Assert.InRange(level.stateController.elapsedTime.Value() - elapsed, 1.8f, 2.2f);
         }
 
         [Fact]
