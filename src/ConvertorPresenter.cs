@@ -284,8 +284,13 @@ public class ConvertorPresenter : FoodContainerPresenter, Updatable, EventListen
     {
         // Waits until the food has nearly arrived at foodPosition. The threshold is the squared
         // distance compared against this frame's deltaTime, so at 60 fps the food must be within
-        // about 0.13 units.
-        yield return new WaitUntil(() => {return (food.rectTransform.anchoredPosition - foodPosition).sqrMagnitude < Time.deltaTime;});
+        // about 0.13 units. It also ends when the food is sent elsewhere meanwhile.
+        yield return new WaitUntil(() => {return food.blender.value != foodPosition || (food.rectTransform.anchoredPosition - foodPosition).sqrMagnitude < Time.deltaTime;});
+        // Not added when it went elsewhere, or when a second tap's coroutine already added it.
+        if (food.blender.value != foodPosition || food.owner == this)
+        {
+            yield break;
+        }
         AddFood(food);
         callback();
     }

@@ -222,8 +222,11 @@ public class FoodShelfPresenter : FoodContainerPresenter
     System.Collections.IEnumerator WaitForFood(FoodPresenter food, System.Action callback)
     {
         // Waits until the squared distance to the target is under the frame's delta time, so the
-        // finish radius scales with frame length.
-        yield return new WaitUntil(() => (food.rectTransform.anchoredPosition - foodPosition).sqrMagnitude < Time.deltaTime);
+        // finish radius scales with frame length. It also ends when the food is sent elsewhere.
+        yield return new WaitUntil(() => food.blender.value != foodPosition || (food.rectTransform.anchoredPosition - foodPosition).sqrMagnitude < Time.deltaTime);
+        // Not added when it went elsewhere, or when a second tap's coroutine already added it.
+        if (food.blender.value != foodPosition || food.owner == this)
+            yield break;
         AddFood(food);
         callback.Invoke();
     }
