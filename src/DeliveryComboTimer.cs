@@ -85,7 +85,7 @@ public class DeliveryComboTimer : Base
     public IEnumerator ShowTheNumber()
     {
         // Index 0 holds the sprite for a multiplier of 2, matching the first increment.
-        this.deliveryComboCounter.sprite = this.comboNumbers[this.deliveryComboMultiplier - 2];
+        this.deliveryComboCounter.sprite = this.comboNumbers[Mathf.Min(this.deliveryComboMultiplier - 2, this.comboNumbers.Count - 1)];
         this.deliveryComboObject.SetActive(true);
         yield return new WaitForSeconds(1.0f);
         this.deliveryComboObject.SetActive(false);
