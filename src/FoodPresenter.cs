@@ -351,7 +351,7 @@ public class FoodPresenter : Base, Updatable, EventListener
             // outside UpdateTime.
             var isPaused =
                 ServiceLocator.Find<TimeManager>().IsChannelGloballyPaused(State_InGame.secondaryTimeChannel);
-            backgroundEffect.freeze = isPaused;
+            if (backgroundEffect != null) backgroundEffect.freeze = isPaused;
             burningEffect.freeze = isPaused;
         }
     }
