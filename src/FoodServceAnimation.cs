@@ -58,7 +58,7 @@ public class FoodServceAnimation : Base, Updatable
 				// first.
 				activateMove = false;
 			}
-			rectTransform.anchoredPosition = Vector2.Lerp(initPosition, finalPoisiotn, moveTimer);
+			rectTransform.anchoredPosition = Vector2.Lerp(initPosition, finalPoisiotn, moveTimer / moveTotalTime);
 		}
 
 		if (activateScale)
@@ -68,7 +68,7 @@ public class FoodServceAnimation : Base, Updatable
 			{
 				activateScale = false;
 			}
-			rectTransform.localScale = Vector2.Lerp(initScale, finalScale, scaleTimer);
+			rectTransform.localScale = Vector2.Lerp(initScale, finalScale, scaleTimer / scaleTotalTime);
 		}
 	}
 }
