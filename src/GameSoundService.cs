@@ -73,6 +73,7 @@ public class GameSoundService : Base, Service, EventListener
     public void PlayKitchenMusic()
     {
         PlayMusic(kitchenMusicEventPath);
+        kitchenMusicInstance = musicInstance;
     }
 
     private void PlayMusic(string eventPath)
@@ -86,8 +87,8 @@ public class GameSoundService : Base, Service, EventListener
 
     public void PauseKitchenMusic()
     {
-        // kitchenMusicInstance is never assigned in this class, so the validity check keeps this a
-        // no-op instead of calling an empty handle.
+        // kitchenMusicInstance is only assigned once kitchen music starts, so the validity check keeps
+        // this a no-op instead of calling an empty handle.
         if (kitchenMusicInstance.isValid())
             kitchenMusicInstance.setPaused(true);
     }
