@@ -49,7 +49,9 @@ public class HorizontalScroll : MonoBehaviour
     private void ReloadData() {
         itemsCount = itemsPanel.childCount;
         itemsWidth = itemsPanel.sizeDelta.x;
+        StopAllCoroutines();
         itemsPanel.anchoredPosition = new Vector2(0, itemsPanel.anchoredPosition.y);
+        itemsPos = 0;
     }
     private void LeftDrag_OnClick() {
         // One step is the panel width divided by the item count. With 600 width and 4 items, each
