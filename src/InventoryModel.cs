@@ -26,7 +26,7 @@ public class InventoryModel
     }
 
     /// <summary>
-    /// Ensures the player has one ConvertorData per enum value; missing types get a new entry at
+    /// Ensures the player has one ConvertorData per enum value that has a loaded config; missing types get a new entry at
     /// level -1 with nothing equipped. Existing entries are left untouched.
     /// </summary>
     private void InitializeCurrentConvertors()
@@ -37,10 +37,11 @@ public class InventoryModel
             var convertor = player.currentConvertors.Find(x => x.convertorRef.type == convertorType);
             if (convertor == null)
             {
-                // Yields null when no loaded config has this type, so the added entry then has a
-                // null convertorRef.
+                // Yields null when no loaded config has this type, in which case no entry is
+                // added.
                 var v = convertorConfigs.Find(x => x.type == convertorType);
-                player.currentConvertors.Add(new ConvertorData(v, null));
+                if (v != null)
+                    player.currentConvertors.Add(new ConvertorData(v, null));
             }
         }
     }
