@@ -40,12 +40,12 @@ namespace Kitchen.Configuration
         public ChefCharacterAssembelyConfig baseConfig;
 
         /// <summary>
-        /// Starts from the assembly built by the parent class, then replaces only the parts this
+        /// Starts from the assembly built by the base config, then replaces only the parts this
         /// asset sets.
         /// </summary>
         public override ChefCharacter.BodyAssembely Assembly()
         {
-            var newAssembly = base.Assembly();
+            var newAssembly = baseConfig != null ? baseConfig.Assembly() : base.Assembly();
             TrySet(ref newAssembly.head, head);
             TrySet(ref newAssembly.torso, torso);
             TrySet(ref newAssembly.rightHand, rightHand);
