@@ -345,7 +345,7 @@ public class AnalyticsManager : Base
         eventParams.AddParam(Param.stageNumber, KitchenManager.level.levelRef.levelIndex.ToString());
         eventParams.AddParam(Param.action, paramAction);
         eventParams.AddParam(Param.result, paramResult);
-        eventParams.AddParam(Param.internetStatusParam, gameManager.analyticData.matchId);
+        eventParams.AddParam(Param.internetStatusParam, internetStatus);
 
         ServiceLocator.Find<EventManager>().Propagate(eventParams, null);
     }
@@ -576,10 +576,10 @@ public class AnalyticsManager : Base
     {
         var eventParams = EventParamsBase();
         eventParams.AddParam(Param.details, detail);
-        // float.ToString follows the current culture, so some device locales may write a comma as
-        // the decimal separator.
-        eventParams.AddParam("revenue", (price / 10000f).ToString());
-        eventParams.AddParam(Param.amount, (price / 10000f).ToString());
+        // The value is formatted with the invariant culture, so a dot is always the decimal
+        // separator.
+        eventParams.AddParam("revenue", (price / 10000f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+        eventParams.AddParam(Param.amount, (price / 10000f).ToString(System.Globalization.CultureInfo.InvariantCulture));
         eventParams.AddParam(Param.type, type);
         eventParams.eventName = evType;
         ServiceLocator.Find<EventManager>().Propagate(eventParams, null);
