@@ -6,7 +6,7 @@ namespace LorviRa.Game
 {
     /// <summary>
     /// Runs callbacks after a delay and keys each timer by its delegate, so scheduling the same
-    /// delegate again replaces the stored timer without stopping the old one.
+    /// delegate again stops the old timer and replaces it.
     /// </summary>
     public class GameClock : Service
     {
@@ -18,6 +18,7 @@ namespace LorviRa.Game
 
         public void Schedule(float delay, Action callback, Channel channel)
         {
+            UnSchedule(callback);
             GameTimer gameTimer = new GameTimer(channel);
             gameTimer.SetCallback(callback);
             gameTimer.Start(delay);
