@@ -326,7 +326,7 @@ namespace LorviRa.Overlay.Analytics
             }
             else
             {
-                addParameter = (string)value;
+                addParameter = value != null ? value.ToString() : null;
             }
 
             if (addParameter != null)
