@@ -94,9 +94,9 @@ namespace LorviRa.Overlay.Analytics
             else if (evt is PopupEvent)
             {
                 ProcessPopupOpenCloseEvent(evt as PopupEvent);
-                // The daily reward popup sends both the generic popup event and its own popup
-                // event.
-                if ((evt as PopupEvent).popupType.Equals(typeof(Popup_DailyReward)))
+                // Opening the daily reward popup sends both the generic popup event and its own
+                // popup event.
+                if (evt is PopupOpenEvent && (evt as PopupEvent).popupType.Equals(typeof(Popup_DailyReward)))
                 {
                     ProcessDailyRewardPopupOpenEvent();
                 }

@@ -19,9 +19,9 @@ namespace LorviRa.Overlay.Analytics
 				ProcessAudioSettingEvent(evt as AudioSettingChangedEvent);
 			} else if(evt is PopupEvent) {
 				ProcessPopupOpenCloseEvent(evt as PopupEvent);
-				// A daily reward popup also gets its own event, in addition to the generic
-				// open/close event sent just before it.
-				if(evt.As<PopupEvent>().popupType.Equals(typeof(Popup_DailyReward))) {
+				// Opening a daily reward popup also sends its own event, in addition to the generic
+				// open event sent just before it.
+				if(evt is PopupOpenEvent && evt.As<PopupEvent>().popupType.Equals(typeof(Popup_DailyReward))) {
 					ProcessDailyRewardPopupOpenEvent();
 				}
 			} else if(evt is OpenUrlSettingsEvent) {
