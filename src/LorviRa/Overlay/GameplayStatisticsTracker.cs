@@ -148,6 +148,7 @@ namespace LorviRa.Overlay
 
         void StopTacking()
         {
+            if (!isTracking) return;
             isTracking = false;
             // The report is built twice, once for the stored logs and once inside LogStatistics.
             logs.Add(StringifyReport());
