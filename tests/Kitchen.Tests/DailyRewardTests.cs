@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
 using LorviRa.Data.PersistentData;
+using LorviRa.Foundation.SystemUtilities;
 using LorviRa.Game.DailyRewardManagement.Base;
+using LorviRa.Presentation.DailyRewardPresentation;
 using LorviRa.Presentation.Shop.Resource;
 using TelreTro;
 using UnityEngine;
@@ -35,6 +37,23 @@ namespace Kitchen.Tests
             PlayerPrefs.SetString(DailyRewardManagementPersistentLoader.key, JsonUtility.ToJson(saved));
         }
 
+        /// <summary>
+        /// The device clock, moved by the frame loop; many reads in one frame mean a loop that never
+        /// lets the frame end.
+        /// </summary>
+        private class SteppedDeviceClock : SystemClock
+        {
+            public DateTime start;
+            private int frame, reads;
+
+            public DateTime CurrentDate()
+            {
+                if (frame != Time.frameCount) { frame = Time.frameCount; reads = 0; }
+                if (++reads > 100) throw new InvalidOperationException("The clock is read in a loop within one frame");
+                return start.AddSeconds(Time.unscaledTime);
+            }
+        }
+
         [Fact]
         public void TheDailyRewardIsClaimedOnceADayAndTheNextOneOnceTheDateMovesOn()
         {
@@ -57,6 +76,25 @@ namespace Kitchen.Tests
             OpenShopStrip(game).OnClickClaimButton();
             Assert.Equal(gold + 300, game.player.totalCoins);
             Assert.Equal(2, ServiceLocator.Find<DailyRewardManager>().CurrentRewardIndex());
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheClaimButtonCountsDownToClaimWhenTheNextRewardComesMidSecond(bool shop)
+        {
+            var game = GameRun.Start();
+            var rewards = ServiceLocator.Find<DailyRewardManager>();
+            rewards.SetLastRewardDate(new DateTime(2026, 3, 10, 12, 0, 0));
+            // The next reward comes 2.5 seconds from now.
+            ServiceLocator.UnRegister<SystemClock>();
+            ServiceLocator.Register(new SteppedDeviceClock { start = rewards.NextRewardDate().AddSeconds(-2.5 - Time.unscaledTime) });
+            var label = shop ? OpenShopStrip(game).claimButtonLabel : game.OpenPopup<Popup_DailyReward>().Setup().claimButtonLabel;
+            Assert.Equal("00:00:02", label.target.text);
+
+            GameRun.Wait(4f);
+
+            Assert.Equal("Claim", label.target.text);
         }
 
         [Theory]

@@ -83,7 +83,7 @@ namespace LorviRa.Presentation.DailyRewardPresentation
             if (remainingTime >= 0)
                 ServiceLocator.Find<UnityClock>().Schedule(1.0f, UpdateButtonTimer);
             else
-                SetupClaimButton(); //setup claim all over again when the respective claim time is feteched
+                ServiceLocator.Find<UnityClock>().Schedule(1.0f, SetupClaimButton); //setup claim all over again when the respective claim time is feteched
         }
 
         /// <summary>
@@ -125,6 +125,7 @@ namespace LorviRa.Presentation.DailyRewardPresentation
 
             // stop the claim button updates when this popus is closed
             ServiceLocator.Find<UnityClock>().UnSchedule(UpdateButtonTimer);
+            ServiceLocator.Find<UnityClock>().UnSchedule(SetupClaimButton);
         }
     }
 }

@@ -77,7 +77,7 @@ namespace LorviRa.Presentation.Shop.Resource
             if (remainingTime >= 0)
                 ServiceLocator.Find<UnityClock>().Schedule(1, UpdateButtonTimer);
             else
-                SetupClaimButton();
+                ServiceLocator.Find<UnityClock>().Schedule(1, SetupClaimButton);
         }
 
 
@@ -112,6 +112,7 @@ namespace LorviRa.Presentation.Shop.Resource
         {
             // Stops the one-second timer so it never calls into a destroyed object.
             ServiceLocator.Find<UnityClock>().UnSchedule(UpdateButtonTimer);
+            ServiceLocator.Find<UnityClock>().UnSchedule(SetupClaimButton);
         }
     }
 }
