@@ -52,7 +52,7 @@ namespace LorviRa.Presentation
         {
             foreach (var dotweenAnim in dotweenAnimations)
             {
-                DOTween.Play(dotweenAnim);
+                DOTween.Play(dotweenAnim.gameObject);
             }
         }
 
@@ -60,7 +60,7 @@ namespace LorviRa.Presentation
         {
             foreach (var dotweenAnim in dotweenAnimations)
             {
-                DOTween.Pause(dotweenAnim);
+                DOTween.Pause(dotweenAnim.gameObject);
             }
         }
     }
