@@ -29,9 +29,13 @@ namespace LorviRa.Presentation.HintSystem
         {
             this.hintController = hintController;
             this.gameState = gameState;
-            // Resumes at the first unsatisfied step. If every step is satisfied FindIndex gives
-            // -1, and steps[-1] throws.
+            // Resumes at the first unsatisfied step. If every step is satisfied the sequence is
+            // reported finished.
             currentStepIndex = steps.FindIndex((HintStep x) => !x.IsSatisfied());
+            if (currentStepIndex < 0)
+            {
+                currentStepIndex = steps.Count;
+            }
             Execute(currentStepIndex);
         }
 
