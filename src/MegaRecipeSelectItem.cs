@@ -67,6 +67,6 @@ public class MegaRecipeSelectItem : Base
             AnalyticsManager.SendCookingBookEventsAdjust(LorviRa.AnalyticsEventType.BookFoodDetail, data.displayName_en);
         }
         else
-            AnalyticsManager.SendCookingBookEventsAdjust(LorviRa.AnalyticsEventType.BookLock, data.displayName_en);
+            AnalyticsManager.SendCookingBookEventsAdjust(LorviRa.AnalyticsEventType.BookLock, string.Empty);
     }
 }

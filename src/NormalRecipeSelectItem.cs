@@ -49,7 +49,7 @@ public class NormalRecipeSelectItem : Base
 		}
 		else {
 			ServiceLocator.Find<InGameMessageLogger>().Log(LocalizationService.Get(111201));
-			AnalyticsManager.SendCookingBookEventsAdjust(LorviRa.AnalyticsEventType.BookLock, data.displayName_en);
+			AnalyticsManager.SendCookingBookEventsAdjust(LorviRa.AnalyticsEventType.BookLock, data != null ? data.displayName_en : string.Empty);
 		}
 	}
 }
