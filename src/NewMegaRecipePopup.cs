@@ -41,9 +41,8 @@ public class NewMegaRecipePopup : Base
         float firstSpeed = 2.1f;
         float secondSpeed = 2.4f;    
 
-        // This local hides the field, so Update lerps from the field's initScale, not from the
-        // current scale.
-        Vector3 initScale = rectTransform.localScale;
+        // Update lerps from the field initScale, which each phase sets from the current scale.
+        this.initScale = rectTransform.localScale;
 
         //move up with scale 
         this.initPosition = this.rectTransform.anchoredPosition;
