@@ -24,6 +24,7 @@ public class Popup_SlopingPresenter : GameState
     private int targetSiblingIndex;
     private Transform originParent;
     private Transform targetParent;
+    private bool isSloping;
 
     /// <summary>
     /// Null arguments keep the inspector-assigned origin and target. Both are reparented under this
@@ -73,6 +74,7 @@ public class Popup_SlopingPresenter : GameState
             slope.slopeVelocity = slopeTrails[i].slopeVelocity;
             slope.StartSloping();
         }
+        isSloping = true;
         StartCoroutine(WaitForAction(callBack));
     }
 
@@ -90,6 +92,7 @@ public class Popup_SlopingPresenter : GameState
         origin.SetSiblingIndex(originSiblingIndex);
         target.SetParent(targetParent);
         target.SetSiblingIndex(targetSiblingIndex);
+        isSloping = false;
         // This calls base.Back because the override below is empty, which keeps a normal Back from
         // closing the popup mid-animation.
         base.Back();
@@ -97,7 +100,7 @@ public class Popup_SlopingPresenter : GameState
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.W))
+        if (Input.GetKeyDown(KeyCode.W) && !isSloping)
             Setup();
     }
 
