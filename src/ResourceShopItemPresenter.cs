@@ -37,32 +37,31 @@ public class ResourceShopItemPresenter : Base
                     _key = KitchenManagerUtility.GetMegaResourceAmount();
                     // Real-money packs read the amount from their first mega ingredient, so that
                     // list needs at least one entry.
-                    string.Format(_key, data.As<Shop.MegaIngredientShopItem>().megaIngredients[0].number);
+                    _key = string.Format(_key, data.As<Shop.MegaIngredientShopItem>().megaIngredients[0].number);
                     _costKey = KitchenManagerUtility.GetGemResourceCost();
-                    string.Format(_costKey, data.FinalPrice);
+                    _costKey = string.Format(_costKey, data.FinalPrice);
                     break;
                 }
             case Shop.Currency.Type.Gem:
                 {
                     _key = KitchenManagerUtility.GetGemResourceAmount();
-                    string.Format(_key, data.As<Shop.GemShopItem>().TotalGem);
+                    _key = string.Format(_key, data.As<Shop.GemShopItem>().TotalGem);
                     _costKey = KitchenManagerUtility.GetGemResourceCost();
-                    string.Format(_costKey, data.FinalPrice);
+                    _costKey = string.Format(_costKey, data.FinalPrice);
                     break;
                 }
             case Shop.Currency.Type.Gold:
                 {
                     _key = KitchenManagerUtility.GetGoldResourceAmount();
-                    string.Format(_key, data.As<Shop.GoldShopItem>().TotalGold);
+                    _key = string.Format(_key, data.As<Shop.GoldShopItem>().TotalGold);
                     _costKey = KitchenManagerUtility.GetGoldResourceCost();
-                    string.Format(_costKey, data.FinalPrice);
+                    _costKey = string.Format(_costKey, data.FinalPrice);
                     break;
                 }
         }
-        // Both labels are set with no arguments, so the key strings chosen above do not reach
-        // them.
-        resourceAmount.SetFormatetText();
-        resourceCost.SetFormatetText();
+        // Both labels show the formatted strings chosen above.
+        resourceAmount.SetText(_key);
+        resourceCost.SetText(_costKey);
         return this;
     }
 }
