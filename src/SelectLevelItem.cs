@@ -136,9 +136,12 @@ public class SelectLevelItem : Base
     /// </summary>
     public int InitializeNewStateAnimation()
     {
-        // Requires Setup to have set both rewardObject and pinObject; a pin with no star passed,
-        // or a fully starred one, leaves one of them unset.
-        rewardObject.Scale(Vector3.zero);
+        // Requires Setup to have set pinObject, which a pin with no star passed leaves unset;
+        // rewardObject is skipped when a fully starred pin leaves it unset.
+        if (rewardObject != null)
+        {
+            rewardObject.Scale(Vector3.zero);
+        }
         pinObject.Scale(Vector3.zero);
 
         if (data.isTreStarPassed)
@@ -165,10 +168,13 @@ public class SelectLevelItem : Base
         // Paused so every step is appended before playback begins.
         seq.Pause();
 
-        seq.Append(rewardObject.DOScale(1f, 0.5f));
-        seq.AppendCallback(() => {
-            Instantiate(starEffect, rewardObject, false).SetActive(true);
-        });
+        if (rewardObject != null)
+        {
+            seq.Append(rewardObject.DOScale(1f, 0.5f));
+            seq.AppendCallback(() => {
+                Instantiate(starEffect, rewardObject, false).SetActive(true);
+            });
+        }
         seq.Append(pinObject.DOScale(1f, 0.5f));
         seq.Append(rectTransform.DOScale(1f, 0.2f));
         seq.AppendCallback(() => {
