@@ -36,6 +36,8 @@ public static class SoundManager
     /// </summary>
     public static void TapRegrigerator(string refrigeratorEventPath, Vector3 refrigeratorPosition, bool isOpening)
     {
+        if (refrigeratorEvent.isValid())
+            refrigeratorEvent.release();
         refrigeratorEvent = RuntimeManager.CreateInstance(refrigeratorEventPath);
         refrigeratorEvent.getParameter("OpenDoor", out refrigeratorDoorOpen);
 
@@ -86,6 +88,7 @@ public static class SoundManager
                 break;
         }
         eventInstance.start();
+        eventInstance.release();
     }
 
     /// <summary>
@@ -126,6 +129,7 @@ public static class SoundManager
         eventInstance.getParameter("TrackNumber", out var trackNumberParameter);
         trackNumberParameter.setValue(trackNumber);
         eventInstance.start();
+        eventInstance.release();
     }
 
     #endregion

@@ -52,6 +52,11 @@ namespace FMOD.Studio
             return RESULT.OK;
         }
 
+        public RESULT release()
+        {
+            return data == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
+        }
+
         public RESULT setPaused(bool paused)
         {
             if (data == null)
