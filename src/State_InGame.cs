@@ -649,9 +649,8 @@ public class State_InGame : GameState, EventListener
     public void FlashCookAnimation (RectTransform destination, System.Action callback)
     {
         string bone = "target2";
-        // The destination is converted into the animation's local space, then the animation's
-        // world position is subtracted from it.
-        Vector3 offset = flashCookAnimation.transform.InverseTransformPoint (destination.position) - flashCookAnimation.transform.position;
+        // The offset is the world distance from the animation to the destination.
+        Vector3 offset = destination.position - flashCookAnimation.transform.position;
         if (bone != string.Empty && flashCookAnimation != null) {
             flashCookAnimation.gameObject.SetActive (true);
             var b = flashCookAnimation.Skeleton.FindBone (bone);
@@ -660,10 +659,10 @@ public class State_InGame : GameState, EventListener
             // Unlike the time freeze, the bone position is set outright here, not added to.
             b.X = offset.x;
             b.Y = offset.y;
-            flashCookAnimation.AnimationState.SetAnimation (0, "animation", false);
-            // A new Complete handler is added on every call and never removed, so earlier
-            // callbacks also run when later animations finish.
-            flashCookAnimation.AnimationState.Complete += trackEntry => {
+            var entry = flashCookAnimation.AnimationState.SetAnimation (0, "animation", false);
+            // The Complete handler is tied to this call's track entry, so each callback runs only
+            // when its own animation finishes.
+            entry.Complete += trackEntry => {
                 callback ();
             };
             var renderer = flashCookAnimation.gameObject.GetComponent<MeshRenderer> ();
