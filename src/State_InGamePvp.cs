@@ -346,7 +346,7 @@ public class State_InGamePvp : State_InGame
         Debug.Log("TryActivateStartCountdown");
         if (pvpMatchData.IsBothReady() || pvpMatchData.isOpponentLeft)
         {
-            if (matchState == MatchState.SyncedOnReady)
+            if (matchState >= MatchState.SyncedOnReady)
             {
                 Debug.LogErrorFormat("Match is already in state {0}", matchState);
                 return;
@@ -369,10 +369,11 @@ public class State_InGamePvp : State_InGame
     }
 
     /// <summary>
-    /// A failed ready send leaves the waiting popup open; nothing here retries it.
+    /// A failed ready send leaves the match and returns to the map.
     /// </summary>
     private void FailedSendReadyCallback(string errorString)
     {
+        NetworkExceptionHandlingUtilities.TryGoToMap();
     }
 
     public override void OnEvent(GameEvent evt, object sender)

@@ -171,6 +171,49 @@ namespace Kitchen.Tests
             Assert.Equal("0", Label(match, "OpponentScore"));
         }
 
+        [Fact]
+        public void AReadyThatArrivesAgainAfterTheStartDoesNotChargeTheMatchTwice()
+        {
+            StartOnTheMap();
+            EnterTheHub();
+            var gold = KitchenManager.player.totalCoins;
+            var energy = KitchenManager.player.energy;
+            StartTheMatch();
+
+            GameRun.Type("console PVP SendData 1", "wait 6");
+
+            Assert.Null(Base.gameManager.CurrentPopup);
+            Assert.Equal(gold - 50, KitchenManager.player.totalCoins);
+            Assert.Equal(energy - 2, KitchenManager.player.energy);
+        }
+
+        /// <summary>The mock real-time server, except that sending the ready event fails.</summary>
+        private class ReadyFails : RealtimeMock, RealtimeServer
+        {
+            public new void SendData(RealTimeEvent data, Action<bool> callback, Action<string> errback)
+            {
+                if (data is RealTimeReadyEvent)
+                    errback("offline");
+                else
+                    base.SendData(data, callback, errback);
+            }
+        }
+
+        [Fact]
+        public void AFailedReadySendLeavesTheWaitingPopupForTheMap()
+        {
+            StartOnTheMap();
+            EnterTheHub();
+            typeof(ServerManager).GetField("realtimeServer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(ServiceLocator.Find<ServerManager>(), new ReadyFails());
+
+            GameRun.Type("tap State_HubDivision OnPvpFightButtonClick", "wait 0.5", "tap State_PreFight OnClickStartFight", "wait 0.5",
+                "console PVP SendData 0", "wait 15");
+
+            Assert.IsType<State_Map>(Base.gameManager.CurrentState);
+            Assert.Null(Base.gameManager.CurrentPopup);
+        }
+
         [Theory]
         // Results not ready yet: the game asks again after retryDelay and shows what comes then.
         [InlineData("{\"winnerId\":\"0\",\"retryDelay\":2,\"changes\":{}}", typeof(State_PvpResult), 100)]
