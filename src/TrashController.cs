@@ -23,6 +23,8 @@ public class TrashController : Service
     {
         if (clickedConvertor.currentFoods.Count != 0)
         {
+            if (convertor != null && convertor != clickedConvertor)
+                convertor.CancelTrash();
             convertor = clickedConvertor;
             convertor.ReadyToEmpty();
             onReadyToTrash(true);
