@@ -58,11 +58,13 @@ public class UpgradeItemPresenter : Base
             notification.gameObject.SetActive(false);
             ServiceLocator.Find<GameNotificationCenter>().Consume(GameNotificationTags.ShopUpgrade, data.id.ToString());
             // Indexes the upgrade at currentLevel, so the level must be below the upgrade count.
-            AnalyticsManager.SendShopUpgradeEventAdjust(AnalyticsEventType.ShopUpgradeSelect, item.convertorUpgrades[currentLevel].convertorItem.price.value.ToString(), "Notification", data.type.ToString(), currentLevel);
+            if (currentLevel < item.convertorUpgrades.Count)
+                AnalyticsManager.SendShopUpgradeEventAdjust(AnalyticsEventType.ShopUpgradeSelect, item.convertorUpgrades[currentLevel].convertorItem.price.value.ToString(), "Notification", data.type.ToString(), currentLevel);
         }
         else
         {
-            AnalyticsManager.SendShopUpgradeEventAdjust(AnalyticsEventType.ShopUpgradeSelect, item.convertorUpgrades[currentLevel].convertorItem.price.value.ToString(), string.Empty, data.type.ToString(), currentLevel);
+            if (currentLevel < item.convertorUpgrades.Count)
+                AnalyticsManager.SendShopUpgradeEventAdjust(AnalyticsEventType.ShopUpgradeSelect, item.convertorUpgrades[currentLevel].convertorItem.price.value.ToString(), string.Empty, data.type.ToString(), currentLevel);
         }
     }
 }
