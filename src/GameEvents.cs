@@ -183,19 +183,19 @@ public class InGameCategorySlot : Base, EventListener
             // is selected.
             skeletonGraphic.transform.parent.transform.localScale = new Vector3(1.13f, 1.13f, 1.13f);
             skeletonGraphic.material = new Material(gameManager.glowSpineMaterial);
-            Vector3 vector = Camera.main.WorldToScreenPoint(base.gameObject.transform.position);
+            Vector3 screenPosition = Camera.main.WorldToScreenPoint(base.gameObject.transform.position);
             // Top and Bottom are screen-space y bounds around the slot, e.g. y=500 gives 530 and
             // 464.
-            float value = vector.y + 30;
-            float value2 = vector.y - 36;
+            float top = screenPosition.y + 30;
+            float bottom = screenPosition.y - 36;
             if (SystemInfo.graphicsDeviceType == UnityEngine.Rendering.GraphicsDeviceType.OpenGLES2)
             {
                 // On OpenGLES2 both bounds are -1 instead of screen values.
-                value = -1;
-                value2 = -1;
+                top = -1;
+                bottom = -1;
             }
-            skeletonGraphic.material.SetFloat("Top", value);
-            skeletonGraphic.material.SetFloat("Bottom", value2);
+            skeletonGraphic.material.SetFloat("Top", top);
+            skeletonGraphic.material.SetFloat("Bottom", bottom);
         }
 
         onClickCategory(categoryIngredients, categoryRef);

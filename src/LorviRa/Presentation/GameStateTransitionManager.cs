@@ -10,10 +10,10 @@ namespace LorviRa.Presentation
         public void GoToMap(bool withDelay = true)
         {
             // While the tutorial runs, going to the map opens that tutorial level straight away.
-            int num = TutorialLevel();
-            if (num != -1)
+            int tutorialLevel = TutorialLevel();
+            if (tutorialLevel != -1)
             {
-                PrepareLevel(num);
+                PrepareLevel(tutorialLevel);
                 if (withDelay)
                 {
                     GoToKitchen();

@@ -68,8 +68,8 @@ namespace LorviRa.Presentation.LevelStartPresentation
         private void SetTimeConditionLabel(float amount)
         {
             // Seconds are cut to a whole number first; 125.7 gives "2:05".
-            int num = (int)amount % 60;
-            label.SetText((int)amount / 60 + ":" + ((num < 10) ? ("0" + num) : num.ToString()));
+            int seconds = (int)amount % 60;
+            label.SetText((int)amount / 60 + ":" + ((seconds < 10) ? ("0" + seconds) : seconds.ToString()));
         }
 
         private void SetConditionLabel(int amount)
