@@ -73,7 +73,7 @@ public static class KitchenManager
         get { return s_level; }
         private set { s_level = value; }
     }
-    public static int energy => (int)(TelreTro.Value)s_energy;
+    public static int energy => (int)s_energy;
     public static List<VipClientData> vipClients
     {
         get { return s_vipClients; }

@@ -211,7 +211,7 @@ public class LevelData
             recipes.AddRange(RecipesFor(Difficulty.dueStar));
             if (levelRef.unoStarReward.megaRecipeReward != null)
             {
-                recipes.Add((RecipeConfig)levelRef.unoStarReward.megaRecipeReward);
+                recipes.Add(levelRef.unoStarReward.megaRecipeReward);
             }
         }
 
@@ -220,7 +220,7 @@ public class LevelData
             recipes.AddRange(RecipesFor(Difficulty.treStar));
             if (levelRef.dueStarReward.megaRecipeReward != null)
             {
-                recipes.Add((RecipeConfig)levelRef.dueStarReward.megaRecipeReward);
+                recipes.Add(levelRef.dueStarReward.megaRecipeReward);
             }
         }
 
@@ -228,7 +228,7 @@ public class LevelData
         {
             if (levelRef.treStarReward.megaRecipeReward != null)
             {
-                recipes.Add((RecipeConfig)levelRef.treStarReward.megaRecipeReward);
+                recipes.Add(levelRef.treStarReward.megaRecipeReward);
             }
         }
         

@@ -11,7 +11,7 @@ namespace LorviRa.UserTutorial
 
         public void Init()
         {
-            ServiceLocator.Find<EventManager>().Register((EventListener)this);
+            ServiceLocator.Find<EventManager>().Register(this);
         }
 
         /// <summary>

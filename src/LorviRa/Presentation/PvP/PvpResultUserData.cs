@@ -33,7 +33,7 @@ namespace LorviRa.Presentation.PvP
 
       // Clones the power-up row to show premium ingredients, placed 35 units lower under the same
       // parent. Each Init call makes another clone.
-      pvpPremiumIngredient = Instantiate(pvpPowerUp, pvpPowerUp.transform.parent, false) as PvpPowerUpPI;
+      pvpPremiumIngredient = Instantiate(pvpPowerUp, pvpPowerUp.transform.parent, false);
       pvpPremiumIngredient.transform.localScale = pvpPowerUp.transform.localScale;
       var rectTransform = pvpPremiumIngredient.gameObject.GetComponent<RectTransform>();
       rectTransform.localPosition = new Vector3(rectTransform.localPosition.x, rectTransform.localPosition.y - 35,
