@@ -25,8 +25,7 @@ public class MegaRecipeSelectItem : Base
     {
         callbackFunc = callback;
         // Assumes the recipe is a MegaRecipeConfig.
-        var recipe1 = recipe.As<MegaRecipeConfig>();
-        data = recipe1;
+        data = recipe.As<MegaRecipeConfig>();
 
         foodImage.sprite = data.image;
         var recipeData = KitchenManager.GetMegaRecipeData(data);

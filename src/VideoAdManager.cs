@@ -155,8 +155,7 @@ public class VideoAdManager : Base
 			tapsellShowOptions.immersiveMode = false;
 			tapsellShowOptions.rotationMode = TapsellShowOptions.ROTATION_LOCKED_LANDSCAPE;
 			tapsellShowOptions.showDialog = true;
-			TapsellShowOptions show_options = tapsellShowOptions;
-			Tapsell.showAd(result, show_options);
+			Tapsell.showAd(result, tapsellShowOptions);
 		}, delegate
 		{
 			onError("Tapsell: No Ad Available");

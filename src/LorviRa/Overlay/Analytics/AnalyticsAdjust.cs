@@ -281,14 +281,13 @@ namespace LorviRa.Overlay.Analytics
 
         private void ProcessStageFinishedEvent(StageFinishEvent evt)
         {
-            var e = evt;
-            if (e.levelType == LevelConfig.Type.VIP && e.winState)
+            if (evt.levelType == LevelConfig.Type.VIP && evt.winState)
             {
-                AnalyticsManager.SendFirstTimeEventAdjust(AnalyticsEventType.FlagVipPassed, e.levelId.ToString());
+                AnalyticsManager.SendFirstTimeEventAdjust(AnalyticsEventType.FlagVipPassed, evt.levelId.ToString());
             }
             // Fires only once per player through the first-time sender, for a win with zero stars
             // on level 20057.
-            if (e.levelId == 20057 && e.starNumber == 0 && e.winState)
+            if (evt.levelId == 20057 && evt.starNumber == 0 && evt.winState)
             {
                 AnalyticsManager.SendFirstTimeEventAdjust(AnalyticsEventType.PvpunLocked);
             }
