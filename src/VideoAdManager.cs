@@ -40,14 +40,14 @@ public class VideoAdManager : Base
 	{
 		callbackFunc = callback;
 		// Zero or a negative value fails at once with an empty message and requests nothing.
-		if (provider < 1)
+		if (provider <= (int)VideoAdConfig.Provider.Null)
 		{
 			callbackFunc(arg1: false, arg2: string.Empty);
 			return;
 		}
 		switch (provider)
 		{
-		case 1:
+		case (int)VideoAdConfig.Provider.Tapsell:
 			// Tapsell's failure only logs and reports. It then falls through to Tapligh, and
 			// Tapligh's error alone decides which popup is shown.
 			TapsellRequestAd(reason, delegate(string tapsellError)
@@ -55,7 +55,7 @@ public class VideoAdManager : Base
 				Debug.Log("Tapsell: " + tapsellError);
 				// An AdReason with underlying value 0 is reported as "Retry" and any other value
 				// as "Energy".
-				AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoAd, (reason != 0) ? "Energy" : "Retry", "Tapsell");
+				AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoAd, (reason != VideoAdModel.AdReason.ExtraTime) ? "Energy" : "Retry", "Tapsell");
 				TaplighRequestAd(reason, delegate(string taplighError)
 				{
 					Debug.Log("Tapligh: " + taplighError);
@@ -65,12 +65,12 @@ public class VideoAdManager : Base
 					{
 						ServiceLocator.Find<InGameMessageLogger>().Log(KitchenManagerUtility.GetNoInternetMessage());
 						gameManager.OpenPopup<Popup_Notification>().Setup(KitchenManagerUtility.GetNoInternetMessage());
-						AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoConection, (reason != 0) ? "Energy" : "Retry", "Tapligh");
+						AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoConection, (reason != VideoAdModel.AdReason.ExtraTime) ? "Energy" : "Retry", "Tapligh");
 					}
 					else
 					{
 						gameManager.OpenPopup<Popup_Notification>().Setup(KitchenManagerUtility.GetVideoNotReadyMessage());
-						AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoAd, (reason != 0) ? "Energy" : "Retry", "Tapligh");
+						AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoAd, (reason != VideoAdModel.AdReason.ExtraTime) ? "Energy" : "Retry", "Tapligh");
 					}
 					// Failures use the captured callback, not the field. The message is always
 					// "tapsellError | taplighError", whichever network ran first.
@@ -78,11 +78,11 @@ public class VideoAdManager : Base
 				});
 			});
 			break;
-		case 2:
+		case (int)VideoAdConfig.Provider.Tapligh:
 			TaplighRequestAd(reason, delegate(string taplighError)
 			{
 				Debug.Log("Tapligh: " + taplighError);
-				AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoAd, (reason != 0) ? "Energy" : "Retry", "Tapligh");
+				AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoAd, (reason != VideoAdModel.AdReason.ExtraTime) ? "Energy" : "Retry", "Tapligh");
 				TapsellRequestAd(reason, delegate(string tapsellError)
 				{
 					Debug.Log("Tapsell: " + tapsellError);
@@ -90,12 +90,12 @@ public class VideoAdManager : Base
 					{
 						ServiceLocator.Find<InGameMessageLogger>().Log(KitchenManagerUtility.GetNoInternetMessage());
 						gameManager.OpenPopup<Popup_Notification>().Setup(KitchenManagerUtility.GetNoInternetMessage());
-						AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoConection, (reason != 0) ? "Energy" : "Retry", "Tapsell");
+						AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoConection, (reason != VideoAdModel.AdReason.ExtraTime) ? "Energy" : "Retry", "Tapsell");
 					}
 					else
 					{
 						gameManager.OpenPopup<Popup_Notification>().Setup(KitchenManagerUtility.GetVideoNotReadyMessage());
-						AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoAd, (reason != 0) ? "Energy" : "Retry", "Tapsell");
+						AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdNoAd, (reason != VideoAdModel.AdReason.ExtraTime) ? "Energy" : "Retry", "Tapsell");
 					}
 					callback(arg1: false, arg2: tapsellError + " | " + taplighError);
 				});
@@ -233,12 +233,12 @@ public class VideoAdManager : Base
 			// Only the text "1" counts as a reward.
 			if (reward == "1")
 			{
-				AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdComplete, (reason != 0) ? "Energy" : "Retry", "Tapligh");
+				AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdComplete, (reason != VideoAdModel.AdReason.ExtraTime) ? "Energy" : "Retry", "Tapligh");
 				AnalyticsManager.SendFirstTimeEventAdjust(AnalyticsEventType.FlagFirstAdFinished, "Tapligh");
 			}
 			else
 			{
-				AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdIncomplete, (reason != 0) ? "Energy" : "Retry", "Tapligh");
+				AnalyticsManager.SendAdEventAdjust(AnalyticsEventType.AdIncomplete, (reason != VideoAdModel.AdReason.ExtraTime) ? "Energy" : "Retry", "Tapligh");
 			}
 			callbackFunc(reward == "1", resultToken);
 		};

@@ -83,7 +83,7 @@ namespace LorviRa.Data.Configuration
                 // Event types 21 to 39, 191 to 199, 101 and 102 get the shop timer, 91 to 99 the
                 // tutorial timer, and every other type the match timer; ranges are exclusive, so
                 // 20, 40, 90, 100, 190 and 200 fall through to TimeInMatch.
-                if ((type > 20 && type < 40) || (type > 190 && type < 200) || type == 101 || type == 102)
+                if ((type > 20 && type < 40) || (type > 190 && type < 200) || type == (int)AnalyticsEventType.LowEnergyRefillSuccess || type == (int)AnalyticsEventType.LowEnergyRefillFailed)
                 {
                     params_.Add("TimeInShop");
                 }
