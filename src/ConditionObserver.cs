@@ -76,9 +76,9 @@ public class ConditionObserver : Base
             return false;
         }
 
-        var activeConditionCondition =
+        var activeConvertorComboCondition =
             conditions.Find(x => x.type == ConditionConfig.Type.ActiveConvertorCombo);
-        if (activeConditionCondition != null)
+        if (activeConvertorComboCondition != null)
         {
             activeConvertorComboMultiplier = 1; // hamishe az 1 shroo mishe
             maxActiveConvertorComboMultiplier = 1;

@@ -398,12 +398,12 @@ public class State_InGamePvp : State_InGame
         }
         else if (evt is Network.HttpPvpResultEvent)
         {
-            var event_evt = evt as Network.HttpPvpResultEvent;
+            var pvpResultEvent = evt as Network.HttpPvpResultEvent;
             // A positive retryDelay means results are not ready yet, so the request is sent again
             // after that delay in seconds.
-            if (event_evt.retryDelay > 0)
+            if (pvpResultEvent.retryDelay > 0)
             { 
-                ServiceLocator.Find<UnityClock>().Schedule(event_evt.retryDelay, () =>
+                ServiceLocator.Find<UnityClock>().Schedule(pvpResultEvent.retryDelay, () =>
                 {
                     var networkHttpObject = new NetworkHttpObject();
                     networkHttpObject.SendResultPvpRequest(GoToMap);
@@ -412,7 +412,7 @@ public class State_InGamePvp : State_InGame
             }
             
             // Waits 5 seconds before showing results.
-            ServiceLocator.Find<UnityClock>().Schedule(5f,()=>{ GoToResultState(event_evt); },this);
+            ServiceLocator.Find<UnityClock>().Schedule(5f,()=>{ GoToResultState(pvpResultEvent); },this);
         }
         else if (evt is RealTimeOpponentLeftEvent)
         {
