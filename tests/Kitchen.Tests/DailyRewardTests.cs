@@ -37,23 +37,6 @@ namespace Kitchen.Tests
             PlayerPrefs.SetString(DailyRewardManagementPersistentLoader.key, JsonUtility.ToJson(saved));
         }
 
-        /// <summary>
-        /// The device clock, moved by the frame loop; many reads in one frame mean a loop that never
-        /// lets the frame end.
-        /// </summary>
-        private class SteppedDeviceClock : SystemClock
-        {
-            public DateTime start;
-            private int frame, reads;
-
-            public DateTime CurrentDate()
-            {
-                if (frame != Time.frameCount) { frame = Time.frameCount; reads = 0; }
-                if (++reads > 100) throw new InvalidOperationException("The clock is read in a loop within one frame");
-                return start.AddSeconds(Time.unscaledTime);
-            }
-        }
-
         [Fact]
         public void TheDailyRewardIsClaimedOnceADayAndTheNextOneOnceTheDateMovesOn()
         {

@@ -12,6 +12,23 @@ using Xunit;
 namespace Kitchen.Tests
 {
     /// <summary>
+    /// The device clock, moved by the frame loop from its start; many reads in one frame mean a
+    /// loop that never lets the frame end.
+    /// </summary>
+    public class SteppedDeviceClock : LorviRa.Foundation.SystemUtilities.SystemClock
+    {
+        public DateTime start = DateTime.Now;
+        private int frame, reads;
+
+        public DateTime CurrentDate()
+        {
+            if (frame != UnityEngine.Time.frameCount) { frame = UnityEngine.Time.frameCount; reads = 0; }
+            if (++reads > 100) throw new InvalidOperationException("The clock is read in a loop within one frame");
+            return start.AddSeconds(UnityEngine.Time.unscaledTime);
+        }
+    }
+
+    /// <summary>
     /// Starts the game as the example does (boot scene, then the scenes it loads), on a fresh
     /// data folder unless one is given, and steps it until the first screen is open.
     /// </summary>

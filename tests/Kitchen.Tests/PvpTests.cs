@@ -20,20 +20,6 @@ namespace Kitchen.Tests
     public class PvpTests
     {
         /// <summary>
-        /// The device clock, moved by the frame loop: the match length is measured on the device
-        /// clock, so a match of the mock's 10 seconds lasts 10 seconds of stepped time.
-        /// </summary>
-        private class SteppedDeviceClock : SystemClock
-        {
-            private readonly DateTime start = DateTime.Now;
-
-            public DateTime CurrentDate()
-            {
-                return start.AddSeconds(Time.unscaledTime);
-            }
-        }
-
-        /// <summary>
         /// A game past the tutorial on the second region's map, with its levels unlocked (max level 8),
         /// 2000 gold and 14 gems.
         /// </summary>
@@ -46,6 +32,8 @@ namespace Kitchen.Tests
             var game = GameRun.Start(folder);
             GameRun.Type("console levels unlock", "console more gold", "console more gem");
             Assert.True(KitchenManagerUtility.GetMaxUnlockedLevelIndex() >= 8, "PvP opens at stage 8: the regions need a level of index 8 or more");
+            // The match length is measured on the device clock, so a match of the mock's 10 seconds
+            // lasts 10 seconds of stepped time.
             ServiceLocator.UnRegister<SystemClock>();
             ServiceLocator.Register(new SteppedDeviceClock());
             return Assert.IsType<State_Map>(game.CurrentState);
