@@ -149,11 +149,11 @@ namespace LorviRa.AntiCheat
         /// </summary>
         private void CheckValues(string dataName, int currentValue, int newValue, int simpleValue, SecretInt secretIntValue)
         {
-            // GetValue may rewrite a struct copy when its halves disagree; the straight and
-            // inverse reads still come from the same copy, so the event carries the raw halves.
-            var secretValue = secretIntValue.GetValue();
+            // GetValue repairs this copy when its halves disagree, so the raw halves are read
+            // first and the event carries them.
             var secretStraightValue = secretIntValue.GetStraightValue();
             var secretInverseValue = secretIntValue.GetInverseValue();
+            var secretValue = secretIntValue.GetValue();
             if (simpleValue != currentValue || secretValue != currentValue || secretStraightValue != currentValue ||
                 secretInverseValue != currentValue)
             {
