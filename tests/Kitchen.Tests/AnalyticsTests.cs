@@ -3,8 +3,11 @@ using System.Linq;
 using System.Reflection;
 using com.adjust.sdk;
 using LorviRa;
+using LorviRa.AntiCheat;
 using LorviRa.Data.Configuration;
+using LorviRa.Game.DailyRewardManagement.Base;
 using LorviRa.Presentation;
+using LorviRa.Presentation.DailyRewardPresentation;
 using NiceJson;
 using LorviRa.Utiltiy.Base;
 using LorviRa.Foundation.Base.Server;
@@ -167,6 +170,35 @@ namespace Kitchen.Tests
             // still hold the value from before the edit.
             int current = before + 5000;
             Assert.Equal(string.Join("_", current, current + 2000, before, before, before, before), cheat["activity_source"]);
+        }
+
+        [Fact]
+        public void AnEditThatRaisesOneHalfOfTheSecretCoinsIsReportedWithTheRawHalves()
+        {
+            var game = GameRun.Start();
+            int before = game.player.totalCoins;
+            var data = typeof(Player).GetField("antiCheatData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game.player);
+            var secretField = typeof(AntiCheatData).GetField("secretTotalCoins", BindingFlags.Instance | BindingFlags.NonPublic);
+            object secret = secretField.GetValue(data);
+            typeof(SecretInt).GetField("_value", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(secret, ((SecretInt) secret).EncryptValue(before + 5000));
+            secretField.SetValue(data, secret);
+            ClearSentEvents();
+
+            Commands.Run("more", "gold");
+
+            var cheat = Parameters(Assert.Single(Adjust.StandInTrackedEvents, e => e.StandInEventToken == "1g5b9c"));
+            Assert.Equal(string.Join("_", before, before + 2000, before, before + 5000, before, before), cheat["activity_source"]);
+        }
+
+        [Fact]
+        public void OpeningTheDailyRewardPopupSendsTheWeekAndDayItShows()
+        {
+            var game = GameRun.Start();
+            ServiceLocator.Find<DailyRewardManager>().SetCurrentRewardIndexs(1, 3);
+
+            game.OpenPopup<Popup_DailyReward>().Setup();
+
+            Assert.Equal("1-3", DevToDevParameters(AnalyticsManager.Event.dailyReward)["full_index"]);
         }
 
         [Fact]

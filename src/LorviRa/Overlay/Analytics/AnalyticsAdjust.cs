@@ -255,9 +255,9 @@ namespace LorviRa.Overlay.Analytics
         {
             var p = BaseParams();
             AddStageNumberPlusStars(p);
-            DailyRewardCollection currentRewardCollection = ServiceLocator.Find<DailyRewardManager>().CurrentRewardCollection();
-            DailyRewardCollection rewardCollection = ServiceLocator.Find<DailyRewardManager>().CurrentRewardCollection();
-            p.Add(AnalyticsManager.Param.dailyRewardFullIndex, Concat(currentRewardCollection, rewardCollection));
+            int rewardCollectionIndex = ServiceLocator.Find<DailyRewardManager>().CurrentRewardCollectionIndex();
+            int rewardIndex = ServiceLocator.Find<DailyRewardManager>().CurrentRewardIndex();
+            p.Add(AnalyticsManager.Param.dailyRewardFullIndex, Concat(rewardCollectionIndex, rewardIndex));
             AddEnergy(p);
             AddGemGold(p);
             AddAction(p, "popup");

@@ -75,10 +75,10 @@ namespace LorviRa.Overlay.Analytics
 			var parans = BaseParams();
 			AddStageNumberPlusStars(parans);
 			var dailyRewardCollectionIndex = ServiceLocator.Find<DailyRewardManager>().CurrentRewardCollectionIndex();
-			var drPopupOpenedShownCollection = ServiceLocator.Find<DailyRewardManager>().CurrentRewardCollection();
+			var drPopupOpenedShownRewardIndex = ServiceLocator.Find<DailyRewardManager>().CurrentRewardIndex();
 			// Add, unlike SetParam, throws if the key is already present, so this must stay the
 			// only write of dailyRewardFullIndex.
-			parans.Add(AnalyticsManager.Param.dailyRewardFullIndex, Concat(dailyRewardCollectionIndex, drPopupOpenedShownCollection));
+			parans.Add(AnalyticsManager.Param.dailyRewardFullIndex, Concat(dailyRewardCollectionIndex, drPopupOpenedShownRewardIndex));
 			AddEnergy(parans);
 			AddGemGold(parans);
 			AddAction(parans, "popup");
