@@ -10,6 +10,23 @@ namespace Kitchen.Tests
 {
     public class HintTests
     {
+        [Fact]
+        public void AHintRestartedWithItsCategoryOpenSkipsNoStepWhenTheCategoryIsTappedAgain()
+        {
+            Game game = GameRun.Start();
+            Type("console tutorial resetSequence 4", "console levels unlock", "tap State_InGame OnClickPause", "tap Popup_Pause OnExitButtonClick",
+                "wait 3", "tap LevelPin(Clone)#3 OnClick", "tap Popup_LevelStartPage OnStartLevel", "wait 5");
+            var level = Assert.IsType<State_InGame>(game.CurrentState);
+            Transform sign = level.dynamicHintPresenter.hintSign.transform;
+            // A patty grilled, then the potato hint comes with the vegetables open.
+            Type("tap Meat OnSelect 0", "drag Food(Clone) Grill", "tap Choice(Clone) OnClick", "wait 5", "tap Vegetables OnSelect 0", "wait 6");
+            // The patty served restarts the hint, whose open step is met at once.
+            Type("drag Food(Clone)#1 Serve", "tap Vegetables OnSelect 0", "wait 0.5");
+
+            // The potato is still not in the pan, so its drag hint still shows.
+            Assert.NotEqual(2000f, sign.position.x);
+        }
+
         [Theory]
         [InlineData(4, true)]   // past the tutorial: idling shows the hint
         [InlineData(1, false)]  // in tutorial level 1 the open step holds the hint back

@@ -32,11 +32,8 @@ namespace LorviRa.Presentation.HintSystem
             else
             {
                 gameState.dynamicHintPresenter.ShowTapHintSign(categorySlot.transform.position);
+                Start();
             }
-
-            // Registers even when Next was already called, so this step keeps listening after
-            // being skipped.
-            Start();
         }
 
         public override bool IsSatisfied()
