@@ -80,9 +80,6 @@ public class State_PreFight : GameState, EventListener
 
     private void SelectPowerUP(PvpSpecialItemIcon item)
     {
-        // The slot's old item is dropped from the set before the popup opens; if the popup closes
-        // without submit, the set stays without it while the icon still shows it.
-        selectedPowerUps.Remove(item.GetSelectedItem() as PowerUpConfig);
         gameManager.OpenPopup<Popup_PvpItemSelector>().SetupPowerUp(availablePowerUps, item.GetSelectedItem() as PowerUpConfig).SetCallback(res =>
         {
             if (res == null)
@@ -97,6 +94,8 @@ public class State_PreFight : GameState, EventListener
             {
                 var selected = res as PowerUpConfig;
                 item.SetImage(selected.image);
+                // The slot's old item leaves the set only on submit, so closing the popup keeps it.
+                selectedPowerUps.Remove(item.GetSelectedItem() as PowerUpConfig);
                 item.SetSelectedItem(res);
                 selectedPowerUps.Add(selected);
                 // Each chosen boost is added to a set, so choosing the same boost in two slots
@@ -108,7 +107,6 @@ public class State_PreFight : GameState, EventListener
 
     private void SelectPremiumIngredient(PvpSpecialItemIcon item)
     {
-        selectedPremiumIngredients.Remove(item.GetSelectedItem() as FoodConfig);
         gameManager.OpenPopup<Popup_PvpItemSelector>().SetupPremiumIngredient(availablePremiumIngredients, item.GetSelectedItem() as FoodConfig).SetCallback(res =>
         {
             if (res == null)
@@ -121,6 +119,7 @@ public class State_PreFight : GameState, EventListener
             {
                 var selected = res as FoodConfig;
                 item.SetImage(selected.image);
+                selectedPremiumIngredients.Remove(item.GetSelectedItem() as FoodConfig);
                 item.SetSelectedItem(res);
                 selectedPremiumIngredients.Add(selected);
                 // This reuses the boost analytics event type for ingredients.

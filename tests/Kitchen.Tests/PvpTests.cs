@@ -117,6 +117,19 @@ namespace Kitchen.Tests
         }
 
         [Fact]
+        public void ReopeningAFilledSlotAndGoingBackKeepsItsItemInTheLoadout()
+        {
+            StartOnTheMap();
+            EnterTheHub();
+            GameRun.Type("tap State_HubDivision OnPvpFightButtonClick", "wait 0.5", "tap SpecialItemSlot(Clone) OnClick", "tap SelectableItem(Clone) OnClick",
+                "tap Popup_OnDemandPurchase OnClickBuyButton", "tap Popup_PvpItemSelector OnSubmit", "tap SpecialItemSlot(Clone) OnClick");
+            Host.PressKey(KeyCode.Escape);
+            GameRun.Type("wait 0.1", "tap State_PreFight OnClickStartFight");
+
+            Assert.Single(ServiceLocator.Find<PvpProfileManager>().GetPvpMatchData().selectedPowerUps);
+        }
+
+        [Fact]
         public void PvpMatchChargesItsCostAndShowsTheServersResultAndRewards()
         {
             StartOnTheMap();
